@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using CalviNor;
-using DG.Tweening;
 using System.Linq;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Persistent game-service login that fills Credentials and hands them to the backend login.

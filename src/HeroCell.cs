@@ -3,7 +3,6 @@ using Evmevan;
 using CalviNor;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Purchasing.MiniJSON;
 using UnityEngine.UI;
 
 public class HeroCell : GameTableViewCell

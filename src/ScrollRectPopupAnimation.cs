@@ -2,7 +2,6 @@ using UnityEngine;
 using CalviNor;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using DG.Tweening;
 using System.Collections.Generic;
 
 public class ScrollRectPopupAnimation : GeneralPopupAnimation 

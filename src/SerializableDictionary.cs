@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using TMPro;
-using UnityEngine.Experimental.Rendering;
-using UnityEngine.U2D;
 
 [Serializable]
 public class SerializableDictionary<TKey, TValue>

@@ -3,7 +3,6 @@ using CalviNor;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Rendering;
 using static UnityEngine.ParticleSystem;
 
 public class SheetTextureLocalize : MonoBehaviour

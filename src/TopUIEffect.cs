@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using CalviNor;
 
 public class TopUIEffect : SceneInstance<TopUIEffect>

@@ -1,6 +1,5 @@
 using CalviNor;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 public class VoiceOverController : MonoBehaviour

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace CalviNor
+{
+	/// <summary>
+	/// One button of a popup: its text key and what it does. The alignment and offset place it in
+	/// the popup's layout.
+	/// </summary>
+	public class ButtonFormat {
+
+		public ButtonFormat(string buttonText, UnityAction buttonAction, SpriteAlignment alignment, bool highlight, Vector3 offset)
+		{
+			ButtonText = buttonText;
+			ButtonAction = buttonAction;
+		}
+
+		public string ButtonText { get; private set; }
+
+		public UnityAction ButtonAction { get; private set; }
+	}
+}

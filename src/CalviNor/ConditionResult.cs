@@ -1,0 +1,4 @@
+namespace CalviNor
+{
+	public delegate bool ConditionResult();
+}

@@ -1,0 +1,4 @@
+namespace CalviNor
+{
+	public delegate void MethodString(string s);
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What a daily reward grants; None grants nothing.
+/// </summary>
+public enum DailyRewardEffectType
+{
+    None
+}

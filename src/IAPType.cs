@@ -1,0 +1,7 @@
+/// <summary>
+/// The kind of a shop item.
+/// </summary>
+public enum IAPType
+{
+    PremiumItem
+}
