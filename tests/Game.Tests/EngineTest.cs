@@ -1,0 +1,25 @@
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty engine: no objects, assets or scenes, time 0, random seed 0.
+/// </summary>
+public abstract class EngineTest
+{
+    protected EngineTest()
+    {
+        EngineHost.Reset();
+    }
+
+    /// <summary>
+    /// A scene object with the given components; Awake and OnEnable run as each one is added.
+    /// </summary>
+    protected static T Spawn<T>(params System.Type[] before) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name, before);
+        return go.AddComponent<T>();
+    }
+}
