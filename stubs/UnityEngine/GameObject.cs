@@ -80,6 +80,7 @@ namespace UnityEngine
                 return transform;
             }
             var component = (Component)Activator.CreateInstance(type, true);
+            Serialization.FillNulls(component, 0);
             Attach(component);
             if (activeInHierarchy) Engine.Wake(component);
             return component;

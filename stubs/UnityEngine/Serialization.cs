@@ -44,7 +44,24 @@ namespace UnityEngine
         {
             (source as ISerializationCallbackReceiver)?.OnBeforeSerialize();
             foreach (FieldInfo f in Fields(source.GetType())) f.SetValue(target, Copy(f.GetValue(source), map));
+            FillNulls(target, 0);
             (target as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+        }
+
+        /// <summary>
+        /// As Unity's serializer does, gives every serialized field that is not an object reference
+        /// a value: "" for a string, an empty array or list, a new instance of a serializable class.
+        /// </summary>
+        internal static void FillNulls(object target, int depth)
+        {
+            foreach (FieldInfo f in Fields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(t) || depth > 7) continue;
+                object value = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t);
+                if (!t.IsArray && !(value is IList) && !(value is string)) FillNulls(value, depth + 1);
+                f.SetValue(target, value);
+            }
         }
 
         private static object Copy(object value, Dictionary<object, object> map)
