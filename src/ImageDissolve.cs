@@ -57,6 +57,7 @@ public class ImageDissolve : MonoBehaviour
         // Step count, e.g. 0.2 / 0.02 = 10 updates; a time below updatePeriod gives 0 steps, only
         // the final colour.
         int step = (int)(time / updatePeriod);
+        isPlaying = true;
         thread = Playing(step, delay);
         StartCoroutine(thread);
     }
