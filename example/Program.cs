@@ -16,6 +16,8 @@ public static class Program
     {
         public VisibleCounterCell template;
 
+        void Start() { GetComponent<TableView>().dataSource = this; }
+
         public int GetNumberOfRowsForTableView(TableView tableView) { return 10; }
 
         public float GetHeightForRowInTableView(TableView tableView, int row) { return 40f; }
@@ -32,7 +34,10 @@ public static class Program
 
     public static void Main()
     {
-        EngineHost.Prefab("Prefab/Popup/SimplePopup", () => new GameObject("SimplePopup", typeof(ScrollRectPopupAnimation), typeof(SimplePopup)));
+        foreach (string popup in new[] { "SimplePopup", "StorePopup" })
+        {
+            EngineHost.Prefab("Prefab/Popup/" + popup, () => new GameObject(popup, typeof(ScrollRectPopupAnimation), typeof(SimplePopup)));
+        }
         VisibleCounterCell template = EngineHost.Prefab(null, () =>
         {
             var cell = new GameObject("Cell", typeof(RectTransform), typeof(VisibleCounterCell)).GetComponent<VisibleCounterCell>();
@@ -52,27 +57,32 @@ public static class Program
         list.GetComponent<ScrollRect>().content = new GameObject("Content", typeof(RectTransform)).transform as RectTransform;
         list.GetComponent<ScrollRect>().content.SetParent(list.transform, false);
         list.GetComponent<CounterList>().template = template;
-        list.GetComponent<TableView>().dataSource = list.GetComponent<CounterList>();
 
         PopupManager popups = PopupManager.Instance;
         popups.ShowMessagePopup("txt_welcome", "txt_welcome_content");
-        Console.WriteLine("active popup: " + popups.ActivePopup.name + " under " + popups.ActivePopup.transform.parent.name);
+        Console.WriteLine("message popup shown at once under " + popups.ActivePopup.transform.parent.name);
+        popups.ShowGemShopPopup();
+        SimplePopup store = popups.ActivePopup;
         popups.QuitGamePopup();
+        SimplePopup quit = store.transform.parent.GetChild(2).GetComponent<SimplePopup>();
         EngineHost.Advance(1f);
-        popups.ActivePopup.Close();
+        Console.WriteLine("queued: " + store.name + " active " + store.gameObject.activeSelf + ", " + quit.name + " waiting behind it, active " + quit.gameObject.activeSelf);
+        store.Close();
         EngineHost.Advance(1f);
-        Console.WriteLine("after closing it the queued popup shows: " + popups.ActivePopup.gameObject.activeSelf);
+        Console.WriteLine(store.name + " closed, active " + store.gameObject.activeSelf + "; the queued quit popup now active " + quit.gameObject.activeSelf
+            + ", and the manager's active popup: " + (popups.ActivePopup == quit));
 
-        var worker = new Thread(() => Dispatcher.Instance.Enqueue(() => Console.WriteLine("dispatched to thread " + Thread.CurrentThread.ManagedThreadId)));
+        var worker = new Thread(() => Dispatcher.Instance.Enqueue(() => Console.WriteLine("dispatcher: ran on thread " + Thread.CurrentThread.ManagedThreadId)));
         worker.Start();
         worker.Join();
-        Console.WriteLine("main thread " + Thread.CurrentThread.ManagedThreadId + ", running a frame");
+        Console.WriteLine("dispatcher: enqueued on thread " + worker.ManagedThreadId + ", running a frame on thread " + Thread.CurrentThread.ManagedThreadId);
         EngineHost.Frame();
 
         TableView table = list.GetComponent<TableView>();
-        foreach (VisibleCounterCell cell in table.GetAllCell()) Console.WriteLine(cell.m_rowNumberText.text + ": " + cell.m_visibleCountText.text);
+        Console.WriteLine("table, rows in view:");
+        foreach (VisibleCounterCell cell in table.GetAllCell()) Console.WriteLine("  " + cell.m_rowNumberText.text + ", " + cell.m_visibleCountText.text);
         table.scrollY = 200;
-        Console.WriteLine("scrolled to 200:");
-        foreach (VisibleCounterCell cell in table.GetAllCell()) Console.WriteLine(cell.m_rowNumberText.text + ": " + cell.m_visibleCountText.text);
+        Console.WriteLine("table scrolled down 200, its cells reused:");
+        foreach (VisibleCounterCell cell in table.GetAllCell()) Console.WriteLine("  " + cell.m_rowNumberText.text + ", " + cell.m_visibleCountText.text);
     }
 }
