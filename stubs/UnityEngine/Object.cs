@@ -1,9 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Object): names, Unity's "fake null" for destroyed
 // objects, Instantiate with serialized-field copying, Destroy, DontDestroyOnLoad and scene searches.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
