@@ -54,8 +54,6 @@ namespace UnityEngine
                 else Engine.Disable(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
-        public static int StringToHash(string name)
+        internal static int StringToHash(string name)
         {
             int hash = 17;
             foreach (char c in name) hash = hash * 31 + c;

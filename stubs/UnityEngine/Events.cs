@@ -20,8 +20,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { calls.Add(call); }
 
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray()) call();

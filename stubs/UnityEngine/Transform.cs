@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.children.IndexOf(this); }
-
         public void SetAsLastSibling()
         {
             if (m_Parent == null) return;

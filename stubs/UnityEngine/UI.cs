@@ -89,7 +89,7 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
-        public Image image { get { return targetGraphic as Image; } set { m_TargetGraphic = value; } }
+        public Image image { get { return targetGraphic as Image; } }
     }
 
     public class Button : Selectable
@@ -99,7 +99,7 @@ namespace UnityEngine.UI
 
         [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
     }
 
     [RequireComponent(typeof(RectTransform))]
