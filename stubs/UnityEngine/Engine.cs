@@ -135,6 +135,14 @@ namespace UnityEngine
             Send(b, "OnDisable");
         }
 
+        /// <summary>Sends the activation messages when whether go is active in the hierarchy changed from was.</summary>
+        internal static void ActivationChanged(GameObject go, bool was)
+        {
+            bool now = go.activeInHierarchy;
+            if (!was && now) Activate(go);
+            else if (was && !now) Deactivate(go);
+        }
+
         /// <summary>Sends Awake and OnEnable through an object that has just become active in the hierarchy.</summary>
         internal static void Activate(GameObject go)
         {

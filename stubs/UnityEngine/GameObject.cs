@@ -50,9 +50,7 @@ namespace UnityEngine
             if (activeSelfValue == value) return;
             bool was = activeInHierarchy;
             activeSelfValue = value;
-            bool now = activeInHierarchy;
-            if (!was && now) Engine.Activate(this);
-            else if (was && !now) Engine.Deactivate(this);
+            Engine.ActivationChanged(this, was);
         }
 
         internal void Attach(Component component)

@@ -69,7 +69,7 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CloneHierarchy(sourceObject, map);
             copy.name = sourceObject.name + "(Clone)";
-            foreach (var pair in new List<KeyValuePair<object, object>>(map))
+            foreach (KeyValuePair<object, object> pair in map)
             {
                 if (pair.Key is Component c && !(c is Transform)) Serialization.CopyFields(c, (Component)pair.Value, map);
             }

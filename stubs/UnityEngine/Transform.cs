@@ -84,9 +84,7 @@ namespace UnityEngine
         {
             bool was = gameObject.activeInHierarchy;
             SetParentQuiet(parent, worldPositionStays);
-            bool now = gameObject.activeInHierarchy;
-            if (!was && now) Engine.Activate(gameObject);
-            else if (was && !now) Engine.Deactivate(gameObject);
+            Engine.ActivationChanged(gameObject, was);
         }
 
         internal void SetParentQuiet(Transform parent, bool worldPositionStays)
