@@ -58,7 +58,7 @@ public class AchievementMenu : SimplePopup
         GemPosition = gemObject.position;
         // The scroll rect is on only while the menu is shown.
         scrollRect.enabled = true;
-        SoundManager.instance.OnPopupShow();
+        SoundManager.Instance.OnPopupShow();
     }
 
     public override void Close()
@@ -66,7 +66,7 @@ public class AchievementMenu : SimplePopup
         base.Close();
 
         scrollRect.enabled = false;
-        SoundManager.instance.OnPopupClose();
+        SoundManager.Instance.OnPopupClose();
         SoundManager.Instance.Play("UIButtonClick");
 
         // Passes the type name so listeners can tell which popup closed.

@@ -63,6 +63,15 @@ namespace UnityEngine
         [SerializeField] private float m_Volume = 1f;
 
         public float volume { get { return m_Volume; } set { m_Volume = value; } }
+
+        public AudioClip clip { get; set; }
+
+        public bool loop { get; set; }
+
+        /// <summary>Nothing is heard: the source only remembers that it plays its clip.</summary>
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = clip != null; }
     }
 
     public sealed class ParticleSystem : Component

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>
+/// The game's data: the static tables, read once from Resources/Data/, and the player's runtime
+/// state (currencies, heroes, skills) built on the save.
+/// </summary>
+public class DataCenter
+{
+    public static Dictionary<int, HeroData> HeroDataDic = Load<HeroData>("Heroes", hero => hero.Id);
+    public static Dictionary<int, PassiveSkillTypeData> PassiveSkillTypeDataDic = Load<PassiveSkillTypeData>("PassiveSkillTypes", skill => skill.TypeId);
+    public static Dictionary<int, ActiveSkillData> ActiveSkillDataDic = Load<ActiveSkillData>("ActiveSkills", skill => skill.Id);
+    /// <summary>
+    /// Keyed by id, which runs from 0 in the order of the achievement list.
+    /// </summary>
+    public static Dictionary<int, AchievementData> AchievementsList = Load<AchievementData>("Achievements", achievement => achievement.Id);
+    public static Dictionary<int, ShopItemData> ShopItemDic = Load<ShopItemData>("Shop", item => item.Id);
+    /// <summary>
+    /// The shop items that sell a premium hero, in id order.
+    /// </summary>
+    public static List<int> PremiumCharacterShopIdList = ShopItemDic.Values.Where(item => item.HeroId > 20).Select(item => item.Id).OrderBy(id => id).ToList();
+    /// <summary>
+    /// Each shop item sold in a bundle, with the bundle's shop id.
+    /// </summary>
+    public static Dictionary<int, int> BundleVsShopItemDic = JsonConvert.DeserializeObject<Dictionary<int, int>>(Resources.Load<TextAsset>("Data/BundleVsShopItem").text);
+
+    private static DataCenter instance;
+
+    public static DataCenter Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new DataCenter();
+            }
+            return instance;
+        }
+    }
+
+    private readonly List<Hero> heroOrder;
+
+    private DataCenter()
+    {
+        heroOrder = HeroDataDic.Values.Select(data => new Hero(data)).ToList();
+        HeroDic = heroOrder.ToDictionary(hero => hero.Id);
+        ActiveSkillDynamicData = ActiveSkillDataDic.Values.ToDictionary(data => data.Id, data => new ActiveSkill(data));
+    }
+
+    public Dictionary<int, Hero> HeroDic { get; private set; }
+
+    public Dictionary<int, ActiveSkill> ActiveSkillDynamicData { get; private set; }
+
+    /// <summary>
+    /// The player's own hero.
+    /// </summary>
+    public Hero Heman
+    {
+        get { return HeroDic[0]; }
+    }
+
+    public double MainCurrency
+    {
+        get { return GameSave.MainCurrency; }
+    }
+
+    public long PremiumCurrency
+    {
+        get { return GameSave.PremiumCurrency; }
+    }
+
+    public long Relics
+    {
+        get { return GameSave.Relics; }
+    }
+
+    /// <summary>
+    /// The heroes in the order of the hero data.
+    /// </summary>
+    public Hero GetHeroByOrder(int order)
+    {
+        return heroOrder[order];
+    }
+
+    /// <summary>
+    /// The balance for display, with the currency's icon in front when asked.
+    /// </summary>
+    public string GetCurrency(Currency currency, bool containUnitIcon)
+    {
+        string amount = GetBalance(currency).ToDecimalDisplay();
+        return containUnitIcon ? "<sprite=" + (int)currency + "> " + amount : amount;
+    }
+
+    public bool CheckEnoughCurrency(Currency currency, long price)
+    {
+        return GetBalance(currency) >= price;
+    }
+
+    /// <summary>
+    /// The price of the hero's next passive skill, in coins; true when the coins cover it.
+    /// </summary>
+    public bool CheckPassiveSkillPrice(int heroId, int skillId, out double price)
+    {
+        price = HeroDic[heroId].BaseUpgradePrice * GameSetting.SkillCostMultiplier;
+        return MainCurrency >= price;
+    }
+
+    /// <summary>
+    /// The gems that bring the dead hero back; true when the gems cover it.
+    /// </summary>
+    public bool CheckReviveCost(int heroId, out long price)
+    {
+        price = GameSetting.ReviveCost;
+        return PremiumCurrency >= price;
+    }
+
+    /// <summary>
+    /// The keys the next artifact costs; true when the keys cover it.
+    /// </summary>
+    public bool CheckArtifactPrice(out long gemPrice)
+    {
+        gemPrice = GameSetting.ArtifactBasePrice * (GameSave.ArtifactCount + 1);
+        return Relics >= gemPrice;
+    }
+
+    /// <summary>
+    /// How many levels the coins buy for the hero, up to its level cap.
+    /// </summary>
+    public int CheckHeroUpgradableLevel(int heroId)
+    {
+        Hero hero = HeroDic[heroId];
+        int levels = 0;
+        while (levels < hero.MaxLevel - hero.Level && hero.GetUpgradePrice(levels + 1) <= MainCurrency)
+        {
+            levels++;
+        }
+        return levels;
+    }
+
+    private double GetBalance(Currency currency)
+    {
+        switch (currency)
+        {
+            case Currency.Coin:
+                return MainCurrency;
+            case Currency.Gem:
+                return PremiumCurrency;
+            case Currency.Key:
+                return Relics;
+            default:
+                return GameSave.TournamentPoints;
+        }
+    }
+
+    private static Dictionary<int, T> Load<T>(string table, Func<T, int> key)
+    {
+        return JsonConvert.DeserializeObject<List<T>>(Resources.Load<TextAsset>("Data/" + table).text).ToDictionary(key);
+    }
+}

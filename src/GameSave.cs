@@ -1,0 +1,209 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Evmevan;
+using UnityEngine;
+
+/// <summary>
+/// The player's progress and settings, kept in PlayerPrefs. Large numbers are kept as text.
+/// </summary>
+public static class GameSave
+{
+    public static double MainCurrency
+    {
+        get { return GetDouble("MainCurrency"); }
+        set { SetDouble("MainCurrency", value); }
+    }
+
+    public static long PremiumCurrency
+    {
+        get { return (long)GetDouble("PremiumCurrency"); }
+        set { SetDouble("PremiumCurrency", value); }
+    }
+
+    public static long Relics
+    {
+        get { return (long)GetDouble("Relics"); }
+        set { SetDouble("Relics", value); }
+    }
+
+    public static long TournamentPoints
+    {
+        get { return (long)GetDouble("TournamentPoints"); }
+    }
+
+    /// <summary>
+    /// The highest id among the heroes bought; the player starts with hero 0.
+    /// </summary>
+    public static int HighestHero
+    {
+        get { return PlayerPrefs.GetInt("HighestHero", 0); }
+        set { PlayerPrefs.SetInt("HighestHero", value); }
+    }
+
+    /// <summary>
+    /// 0 until the hero is bought. The player's own hero, 0, starts at level 1.
+    /// </summary>
+    public static int GetHeroLevel(int heroId)
+    {
+        return PlayerPrefs.GetInt("HeroLevel" + heroId, heroId == 0 ? 1 : 0);
+    }
+
+    public static void SetHeroLevel(int heroId, int level)
+    {
+        PlayerPrefs.SetInt("HeroLevel" + heroId, level);
+    }
+
+    public static int GetHeroEvolveCount(int heroId)
+    {
+        return PlayerPrefs.GetInt("HeroEvolve" + heroId, 0);
+    }
+
+    public static void SetHeroEvolveCount(int heroId, int count)
+    {
+        PlayerPrefs.SetInt("HeroEvolve" + heroId, count);
+    }
+
+    /// <summary>
+    /// The passive skill ids the hero owns, in the order they were unlocked.
+    /// </summary>
+    public static List<int> GetHeroSkills(int heroId)
+    {
+        string saved = PlayerPrefs.GetString("HeroSkills" + heroId, "");
+        return saved.Length == 0 ? new List<int>() : saved.Split(',').Select(int.Parse).ToList();
+    }
+
+    public static void SetHeroSkills(int heroId, List<int> skills)
+    {
+        PlayerPrefs.SetString("HeroSkills" + heroId, string.Join(",", skills));
+    }
+
+    /// <summary>
+    /// Seconds left before a dead hero is back; 0 while it is alive.
+    /// </summary>
+    public static float GetHeroDeadTime(int heroId)
+    {
+        return PlayerPrefs.GetFloat("HeroDeadTime" + heroId, 0f);
+    }
+
+    public static void SetHeroDeadTime(int heroId, float seconds)
+    {
+        PlayerPrefs.SetFloat("HeroDeadTime" + heroId, seconds);
+    }
+
+    public static int GetWeaponLevel(int heroId)
+    {
+        return PlayerPrefs.GetInt("WeaponLevel" + heroId, 0);
+    }
+
+    public static float GetWeaponModifier(int heroId)
+    {
+        return GetWeaponLevel(heroId) * GameSetting.WeaponLevelModifier;
+    }
+
+    public static int GetActiveSkillLevel(int skillId)
+    {
+        return PlayerPrefs.GetInt("ActiveSkillLevel" + skillId, 0);
+    }
+
+    public static int ArtifactCount
+    {
+        get { return PlayerPrefs.GetInt("ArtifactCount", 0); }
+    }
+
+    /// <summary>
+    /// How many of the achievement's conditions the progress has reached.
+    /// </summary>
+    public static int GetAchievementLevel(int id)
+    {
+        return PlayerPrefs.GetInt("AchievementLevel" + id, 0);
+    }
+
+    public static void SetAchievementLevel(int id, int level)
+    {
+        PlayerPrefs.SetInt("AchievementLevel" + id, level);
+    }
+
+    /// <summary>
+    /// How many of the achievement's rewards have been collected.
+    /// </summary>
+    public static int GetAchievementRewardLevel(int id)
+    {
+        return PlayerPrefs.GetInt("AchievementRewardLevel" + id, 0);
+    }
+
+    public static void SetAchievementRewardLevel(int id, int level)
+    {
+        PlayerPrefs.SetInt("AchievementRewardLevel" + id, level);
+    }
+
+    /// <summary>
+    /// True while a reached level's reward waits to be collected.
+    /// </summary>
+    public static bool IsAchievementReward(int id)
+    {
+        return GetAchievementRewardLevel(id) < GetAchievementLevel(id);
+    }
+
+    public static double GetAchievementProgress(int id)
+    {
+        return GetDouble("AchievementProgress" + id);
+    }
+
+    public static void SetAchievementProgress(int id, double progress)
+    {
+        SetDouble("AchievementProgress" + id, progress);
+    }
+
+    /// <summary>
+    /// How many times the shop item has been bought.
+    /// </summary>
+    public static int GetPurchaseRecord(int shopItemId)
+    {
+        return PlayerPrefs.GetInt("PurchaseRecord" + shopItemId, 0);
+    }
+
+    public static bool GetBundleStart(int bundleId)
+    {
+        return PlayerPrefs.GetInt("BundleStart" + bundleId, 0) == 1;
+    }
+
+    /// <summary>
+    /// When the bundle ends, as a date and time text.
+    /// </summary>
+    public static string GetBundleTime(int bundleId)
+    {
+        return PlayerPrefs.GetString("BundleTime" + bundleId, "");
+    }
+
+    /// <summary>
+    /// The store's lasting DPS multiplier; 1 until bought.
+    /// </summary>
+    public static float StoreDPSPermanentMultiplier
+    {
+        get { return PlayerPrefs.GetFloat("StoreDPSPermanentMultiplier", 1f); }
+        set { PlayerPrefs.SetFloat("StoreDPSPermanentMultiplier", value); }
+    }
+
+    public static bool VibrationOn
+    {
+        get { return PlayerPrefs.GetInt("VibrationOn", 1) == 1; }
+        set { PlayerPrefs.SetInt("VibrationOn", value ? 1 : 0); }
+    }
+
+    public static LanguageCode Language
+    {
+        get { return (LanguageCode)PlayerPrefs.GetInt("Language", (int)LanguageCode.English); }
+        set { PlayerPrefs.SetInt("Language", (int)value); }
+    }
+
+    private static double GetDouble(string key)
+    {
+        return double.Parse(PlayerPrefs.GetString(key, "0"), CultureInfo.InvariantCulture);
+    }
+
+    private static void SetDouble(string key, double value)
+    {
+        PlayerPrefs.SetString(key, value.ToString("R", CultureInfo.InvariantCulture));
+    }
+}
