@@ -12,7 +12,7 @@ public class DataCenter
 {
     public static Dictionary<int, HeroData> HeroDataDic = Load<HeroData>("Heroes", hero => hero.Id);
     public static Dictionary<int, PassiveSkillTypeData> PassiveSkillTypeDataDic = Load<PassiveSkillTypeData>("PassiveSkillTypes", skill => skill.TypeId);
-    public static Dictionary<int, ActiveSkillData> ActiveSkillDataDic = Load<ActiveSkillData>("ActiveSkills", skill => skill.Id);
+    private static Dictionary<int, ActiveSkillData> ActiveSkillDataDic = Load<ActiveSkillData>("ActiveSkills", skill => skill.Id);
     /// <summary>
     /// Keyed by id, which runs from 0 in the order of the achievement list.
     /// </summary>

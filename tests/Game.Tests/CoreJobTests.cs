@@ -226,6 +226,10 @@ public class AchievementJobTests : GameTest
 		Assert.NotNull(top.GetComponentInChildren<PointToPointAnimator>());
 		Assert.Equal(new[] { "Buy 50 hero levels", "10/50", "<sprite=1> 10", "Collect", "False" }, Row(cells[0]));
 		Assert.Equal(0.2f, Get<Image>(Get<AchievementProgressBar>(cells[0], "progressBar"), "imageProgress").fillAmount);
+		// The game clock redraws the progress once a second.
+		GameSave.SetAchievementProgress(0, 12);
+		EngineHost.Advance(1.1f);
+		Assert.Equal("12/50", Row(cells[0])[1]);
 	}
 
 	[Fact]
