@@ -140,6 +140,15 @@ public class DataCenter
         return levels;
     }
 
+    /// <summary>
+    /// Something the property depends on has changed, such as a store multiplier. Prices and damage
+    /// are worked out when read, so the views that show them redraw.
+    /// </summary>
+    public void UpdateData(GameProperty property)
+    {
+        SceneInstance<ActionController>.Instance.ForceUpdate();
+    }
+
     private double GetBalance(Currency currency)
     {
         switch (currency)
