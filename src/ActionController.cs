@@ -135,8 +135,7 @@ public class ActionController : SceneInstance<ActionController>
         }
 
         hero.HeroAnimation.Revive();
-        GameSave.PremiumCurrency -= price;
-        if (OnPremiumCurrencyIncreased != null) OnPremiumCurrencyIncreased(-price);
+        ChangePremiumCurrency(-price);
         if (OnHeroRevived != null) OnHeroRevived(heroId);
         return true;
     }
@@ -163,10 +162,15 @@ public class ActionController : SceneInstance<ActionController>
         int rewardLevel = GameSave.GetAchievementRewardLevel(achievementId);
         long reward = GameSetting.AchievementRewardList[rewardLevel];
         GameSave.SetAchievementRewardLevel(achievementId, rewardLevel + 1);
-        GameSave.PremiumCurrency += reward;
-        if (OnPremiumCurrencyIncreased != null) OnPremiumCurrencyIncreased(reward);
+        ChangePremiumCurrency(reward);
         if (OnAchievementRewardCollected != null) OnAchievementRewardCollected(achievementId);
         return true;
+    }
+
+    private static void ChangePremiumCurrency(long change)
+    {
+        GameSave.PremiumCurrency += change;
+        if (OnPremiumCurrencyIncreased != null) OnPremiumCurrencyIncreased(change);
     }
 
     private static void PayMainCurrency(double price)

@@ -43,7 +43,11 @@ public class Hero
 
     public bool IsAvaliable
     {
-        get { return Level > 0 || Level == -2; }
+        get
+        {
+            int level = Level;
+            return level > 0 || level == -2;
+        }
     }
 
     public bool IsAlive
@@ -61,7 +65,11 @@ public class Hero
     /// </summary>
     public double Damage
     {
-        get { return DamageAt(Level == -2 ? 1 : Math.Max(Level, 0)) * GameSave.StoreDPSPermanentMultiplier; }
+        get
+        {
+            int level = Level;
+            return DamageAt(level == -2 ? 1 : Math.Max(level, 0)) * GameSave.StoreDPSPermanentMultiplier;
+        }
     }
 
     /// <summary>
@@ -69,7 +77,11 @@ public class Hero
     /// </summary>
     public double DamageIncrease
     {
-        get { return DamageAt(Math.Max(Level, 0) + 1) - DamageAt(Math.Max(Level, 0)); }
+        get
+        {
+            int level = Math.Max(Level, 0);
+            return DamageAt(level + 1) - DamageAt(level);
+        }
     }
 
     public double BaseUpgradePrice
