@@ -188,16 +188,9 @@ public class AchievementJobTests : GameTest
 	{
 		var cell = EngineHost.Prefab(null, () => Wire(new GameObject("Cell", typeof(RectTransform), typeof(AchievementCell)))).GetComponent<AchievementCell>();
 		((RectTransform)cell.transform).sizeDelta = new Vector2(100, 40);
-		var go = new GameObject("T");
-		go.SetActive(false);
-		view = go.AddComponent<TableView>();
-		var content = new GameObject("C", typeof(RectTransform)).transform as RectTransform;
-		content.SetParent(go.transform, false);
-		go.GetComponent<ScrollRect>().content = content;
-		var table = go.AddComponent<AchievementTableView>();
-		EngineHost.SetField(table, "tableViewScript", view);
-		EngineHost.SetField(table, "tableViewCell", cell);
-		go.SetActive(true);
+		var table = Table<AchievementTableView>(cell, 100);
+		view = table.TableViewScript;
+		table.gameObject.SetActive(true);
 		EngineHost.Frame();
 		return view.GetAllCell().Cast<AchievementCell>().OrderBy(c => c.RowNumber).ToArray();
 	}

@@ -46,14 +46,10 @@ public class HeroListTests : GameTest
             return go;
         }).GetComponent<HeroCell>();
         var shopCell = EngineHost.Prefab(null, () => Wire(new GameObject("Shop", typeof(RectTransform), typeof(ShopCell)))).GetComponent<ShopCell>();
-        var list = Wire(new GameObject("Heroes", typeof(TableView)));
-        list.SetActive(false);
-        view = list.GetComponent<TableView>();
-        ((RectTransform)list.transform).sizeDelta = new Vector2(100, 3000);
-        var table = list.AddComponent<HeroesTableView>();
-        EngineHost.SetField(table, "tableViewScript", view);
-        EngineHost.SetField(table, "tableViewCell", heroCell);
+        var table = Table<HeroesTableView>(heroCell, 3000);
         EngineHost.SetField(table, "shopCell", shopCell);
+        GameObject list = table.gameObject;
+        view = table.TableViewScript;
         list.SetActive(true);
         EngineHost.Frame();
         EngineHost.Frame();
