@@ -27,6 +27,12 @@ public class DataCenter
     /// </summary>
     public static Dictionary<int, int> BundleVsShopItemDic = JsonConvert.DeserializeObject<Dictionary<int, int>>(Resources.Load<TextAsset>("Data/BundleVsShopItem").text);
 
+    /// <summary>
+    /// Each store product's local price and currency code, filled from the store's product details.
+    /// </summary>
+    public static Dictionary<string, double> ProductLocalPriceValueList = new Dictionary<string, double>();
+    public static Dictionary<string, string> ProductLocalPriceCurrencyList = new Dictionary<string, string>();
+
     private static DataCenter instance;
 
     public static DataCenter Instance
