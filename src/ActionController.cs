@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The game's actions. Each checks that it is allowed and paid for, pays, changes the state, then
@@ -165,6 +166,95 @@ public class ActionController : SceneInstance<ActionController>
         ChangePremiumCurrency(reward);
         if (OnAchievementRewardCollected != null) OnAchievementRewardCollected(achievementId);
         return true;
+    }
+
+    /// <summary>
+    /// True for a package: a real-money item that the shops show in the package cell.
+    /// </summary>
+    public bool CheckIsPackageIAP(int shopItemId)
+    {
+        return DataCenter.ShopItemDic[shopItemId].IAPType == IAPType.Package;
+    }
+
+    /// <summary>
+    /// Buys a shop item; one that isn't consumable is bought once. An item priced in gems is paid,
+    /// recorded and granted at once. A real-money item goes to the store, and is recorded and
+    /// granted only when the store answers it paid; true then means the store was asked.
+    /// </summary>
+    public bool PurchaseStoreItem(int shopItemId)
+    {
+        ShopItemData item = DataCenter.ShopItemDic[shopItemId];
+        if (!item.IsConsumable && GameSave.GetPurchaseRecord(shopItemId) > 0)
+        {
+            return false;
+        }
+
+        if (item.CurrencyType == ShopCurrency.Real)
+        {
+            IAPController.IAPPurchaseCallback = OnIAPPurchased;
+            IAPController.Instance.Purchase(item.ProductId);
+            return true;
+        }
+
+        if (!DataCenter.Instance.CheckEnoughCurrency(Currency.Gem, item.Price))
+        {
+            return false;
+        }
+
+        ChangePremiumCurrency(-item.Price);
+        GrantStoreItem(item);
+        return true;
+    }
+
+    /// <summary>
+    /// A product restored by the store: its item is granted again unless it is consumable or the
+    /// save has it already.
+    /// </summary>
+    public bool RestoreStoreItem(string productId)
+    {
+        ShopItemData item = DataCenter.ShopItemDic.Values.FirstOrDefault(i => i.ProductId == productId);
+        if (item.IsConsumable || GameSave.GetPurchaseRecord(item.Id) > 0)
+        {
+            return false;
+        }
+
+        GrantStoreItem(item);
+        return true;
+    }
+
+    /// <summary>
+    /// The store's answer to a purchase: a paid one is granted, then confirmed to the store.
+    /// </summary>
+    private static void OnIAPPurchased(int code, string content, IAPVerifiedProduct product)
+    {
+        if (code != (int)IAPCode.SUCCESS)
+        {
+            return;
+        }
+
+        GrantStoreItem(DataCenter.ShopItemDic.Values.First(item => item.ProductId == product.productId));
+        IAPController.Instance.ConfirmPurchase(product.productId);
+    }
+
+    /// <summary>
+    /// Records the purchase and grants the item: gems add their value, a bundle grants each item it
+    /// holds first.
+    /// </summary>
+    private static void GrantStoreItem(ShopItemData item)
+    {
+        GameSave.SetPurchaseRecord(item.Id, GameSave.GetPurchaseRecord(item.Id) + 1);
+        if (item.IAPType == IAPType.Gem)
+        {
+            ChangePremiumCurrency((long)item.Value);
+        }
+        foreach (KeyValuePair<int, int> pair in DataCenter.BundleVsShopItemDic)
+        {
+            if (pair.Value == item.Id)
+            {
+                GrantStoreItem(DataCenter.ShopItemDic[pair.Key]);
+            }
+        }
+        if (OnStorePurchased != null) OnStorePurchased(item.Id);
     }
 
     private static void ChangePremiumCurrency(long change)

@@ -22,7 +22,32 @@ public class BundleController
         }
     }
 
-    public event Action<int> BundleComplete;
+    private Action<int> bundleComplete;
+    private List<int> running = new List<int>();
+    private ShopTableView shopTableView;
+
+    /// <summary>
+    /// Raised when a bundle's time ends before it is bought. While anyone listens, the bundles are
+    /// checked once a second of game time.
+    /// </summary>
+    public event Action<int> BundleComplete
+    {
+        add
+        {
+            bundleComplete += value;
+            running = new List<int>(BundleInCountdown.Keys);
+            InGameTimer.TimeUpdateEvent -= CheckBundles;
+            InGameTimer.TimeUpdateEvent += CheckBundles;
+        }
+        remove
+        {
+            bundleComplete -= value;
+            if (bundleComplete == null)
+            {
+                InGameTimer.TimeUpdateEvent -= CheckBundles;
+            }
+        }
+    }
 
     /// <summary>
     /// The bundles running now, by bundle id.
@@ -41,6 +66,48 @@ public class BundleController
             }
             return bundles;
         }
+    }
+
+    /// <summary>
+    /// The effect shop, which shows a row for each bundle on sale.
+    /// </summary>
+    public void SetShopTableView(ShopTableView view)
+    {
+        shopTableView = view;
+    }
+
+    /// <summary>
+    /// Puts the bundle on sale until end; the shop shows its row.
+    /// </summary>
+    public void StartBundle(int bundleId, DateTime end)
+    {
+        GameSave.SetBundleStart(bundleId, end);
+        running.Add(bundleId);
+        if (shopTableView != null)
+        {
+            shopTableView.ShowShopBundleCell(bundleId);
+        }
+    }
+
+    /// <summary>
+    /// A bundle that was on sale at the last check and no longer is has ended, unless it was bought:
+    /// the shop drops its row and BundleComplete is raised.
+    /// </summary>
+    private void CheckBundles()
+    {
+        List<int> now = new List<int>(BundleInCountdown.Keys);
+        foreach (int bundleId in running)
+        {
+            if (!now.Contains(bundleId) && GameSave.GetPurchaseRecord(bundleId) <= 0)
+            {
+                if (shopTableView != null)
+                {
+                    shopTableView.HideShopBundleCell(bundleId);
+                }
+                if (bundleComplete != null) bundleComplete(bundleId);
+            }
+        }
+        running = now;
     }
 
     /// <summary>

@@ -26,6 +26,17 @@ public class DataCenter
     /// Each shop item sold in a bundle, with the bundle's shop id.
     /// </summary>
     public static Dictionary<int, int> BundleVsShopItemDic = JsonConvert.DeserializeObject<Dictionary<int, int>>(Resources.Load<TextAsset>("Data/BundleVsShopItem").text);
+    /// <summary>
+    /// The effect shop's items by row from 0, in display order: the effects paid with gems and the
+    /// packages sold beside them. An item sold in a bundle joins them once its bundle is bought or
+    /// has ended.
+    /// </summary>
+    public static Dictionary<int, ShopItemData> EffectItemDic = ByRow(ShopItemDic.Values.Where(item => (item.IAPType == IAPType.Effect || item.IAPType == IAPType.Package)
+        && (!BundleVsShopItemDic.ContainsKey(item.Id) || IsBundleOver(BundleVsShopItemDic[item.Id]))));
+    /// <summary>
+    /// The real-money shop's items by row from 0, in display order: gems and packages.
+    /// </summary>
+    public static Dictionary<int, ShopItemData> IAPDic = ByRow(ShopItemDic.Values.Where(item => item.CurrencyType == ShopCurrency.Real && item.IAPType != IAPType.PremiumItem));
 
     /// <summary>
     /// Each store product's local price and currency code, filled from the store's product details.
@@ -168,6 +179,28 @@ public class DataCenter
             default:
                 return GameSave.TournamentPoints;
         }
+    }
+
+    /// <summary>
+    /// A bundle's item goes back among the effect items, in its place; an item listed already stays
+    /// once.
+    /// </summary>
+    public void AddEffectItemDic(int shopItemId)
+    {
+        if (!EffectItemDic.Values.Any(item => item.Id == shopItemId))
+        {
+            EffectItemDic = ByRow(EffectItemDic.Values.Concat(new[] { ShopItemDic[shopItemId] }));
+        }
+    }
+
+    private static Dictionary<int, ShopItemData> ByRow(IEnumerable<ShopItemData> items)
+    {
+        return items.OrderBy(item => item.SortingOrder).ThenBy(item => item.Id).Select((item, row) => new { item, row }).ToDictionary(pair => pair.row, pair => pair.item);
+    }
+
+    private static bool IsBundleOver(int bundleId)
+    {
+        return GameSave.GetPurchaseRecord(bundleId) > 0 || (GameSave.GetBundleStart(bundleId) && !BundleController.Instance.CheckBundleEnd(bundleId));
     }
 
     private static Dictionary<int, T> Load<T>(string table, Func<T, int> key)

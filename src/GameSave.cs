@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -183,6 +184,58 @@ public static class GameSave
     {
         get { return PlayerPrefs.GetFloat("StoreDPSPermanentMultiplier", 1f); }
         set { PlayerPrefs.SetFloat("StoreDPSPermanentMultiplier", value); }
+    }
+
+    /// <summary>
+    /// The store's lasting gold and relics multipliers; 1 until bought.
+    /// </summary>
+    public static float StoreGoldPermanentMultiplier
+    {
+        get { return PlayerPrefs.GetFloat("StoreGoldPermanentMultiplier", 1f); }
+        set { PlayerPrefs.SetFloat("StoreGoldPermanentMultiplier", value); }
+    }
+
+    public static float StoreRelicsPermanentMultiplier
+    {
+        get { return PlayerPrefs.GetFloat("StoreRelicsPermanentMultiplier", 1f); }
+        set { PlayerPrefs.SetFloat("StoreRelicsPermanentMultiplier", value); }
+    }
+
+    public static void SetPurchaseRecord(int shopItemId, int count)
+    {
+        PlayerPrefs.SetInt("PurchaseRecord" + shopItemId, count);
+    }
+
+    /// <summary>
+    /// The bundle is on sale from now until end.
+    /// </summary>
+    public static void SetBundleStart(int bundleId, DateTime end)
+    {
+        PlayerPrefs.SetInt("BundleStart" + bundleId, 1);
+        SetBundleTime(bundleId, end);
+    }
+
+    public static void SetBundleTime(int bundleId, DateTime end)
+    {
+        PlayerPrefs.SetString("BundleTime" + bundleId, end.ToString("s", CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>
+    /// When the Easter event ends, as a date and time text; empty until the date is received.
+    /// </summary>
+    public static string EasterEventEndDate
+    {
+        get { return PlayerPrefs.GetString("EasterEventEndDate", string.Empty); }
+        set { PlayerPrefs.SetString("EasterEventEndDate", value); }
+    }
+
+    /// <summary>
+    /// True once all three trinity stones have been owned.
+    /// </summary>
+    public static bool TrinityComplete
+    {
+        get { return PlayerPrefs.GetInt("TrinityComplete", 0) == 1; }
+        set { PlayerPrefs.SetInt("TrinityComplete", value ? 1 : 0); }
     }
 
     public static bool VibrationOn

@@ -61,6 +61,11 @@ public static class GameSetting
     /// </summary>
     public static int[] AchievementRewardList = { 5, 10, 15, 20, 30 };
 
+    /// <summary>
+    /// How many bundle rows the effect shop shows above its effect items.
+    /// </summary>
+    public static int BundleCount;
+
     public static int GetSkillUnlockedCount(int heroLevel)
     {
         int count = 0;

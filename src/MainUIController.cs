@@ -1,3 +1,4 @@
+using System.Collections;
 using CalviNor;
 using UnityEngine;
 
@@ -18,5 +19,21 @@ public class MainUIController : SceneInstance<MainUIController>
     public void UpgradeEffect(int heroId)
     {
         ReuseableObjectManager.Instantiate("Prefab/Effect/HeroUpgrade", transform);
+    }
+
+    /// <summary>
+    /// The bundle that ShowBundlePopup shows.
+    /// </summary>
+    public int BundleId { get; set; }
+
+    /// <summary>
+    /// Shows the popup of the bundle BundleId; the popup gets the id as "id".
+    /// </summary>
+    public void ShowBundlePopup()
+    {
+        Hashtable properties = new Hashtable();
+        properties[PopupProperty.Prefab] = SceneInstance<PopupManager>.Instance.GetPopupPrefab(PopupPrefab.BundlePopup);
+        properties["id"] = BundleId;
+        SceneInstance<PopupManager>.Instance.ShowPopup(properties);
     }
 }

@@ -169,7 +169,7 @@ public class ShopTableView : TableViewBase
 
         if (shopIAPCell != null)
         {
-            int id = DataCenter.ShopItemDic[DataCenter.EffectItemDic[row].Id].Id;
+            int id = DataCenter.ShopItemDic[DataCenter.IAPDic[row].Id].Id;
             if (SceneInstance<ActionController>.Instance.CheckIsPackageIAP(id))
             {
                 cell = shopIAPCell;
@@ -253,6 +253,7 @@ public class ShopTableView : TableViewBase
     public void ShowShopBundleCell(int bundleId)
     {
         InitBundleCell(bundleId);
+        bundleArray = shopBundleList.OrderBy(o => ((BundleCell)o).BundleId).ToArray();
         ReloadData();
     }
 
@@ -276,6 +277,7 @@ public class ShopTableView : TableViewBase
 
         // Kept in step with the list so the next row count matches the cells still shown.
         GameSetting.BundleCount = shopBundleList.Count;
+        bundleArray = shopBundleList.OrderBy(o => ((BundleCell)o).BundleId).ToArray();
 
         ReloadData();
     }

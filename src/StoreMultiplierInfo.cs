@@ -53,10 +53,10 @@ public class StoreMultiplierInfo : MonoBehaviour
 				SetInfo(FairyEffectTimerHandler.Sprites.GetSpriteByName("icon_store_11"), GameSave.StoreDPSPermanentMultiplier.ToPercentagePrecise() + " DPS");
 				break;
 			case StoreMultiplierType.Gold:
-				SetInfo(FairyEffectTimerHandler.Sprites.GetSpriteByName("icon_store_10"), GameSave.StoreDPSPermanentMultiplier.ToPercentagePrecise() + " Gold");
+				SetInfo(FairyEffectTimerHandler.Sprites.GetSpriteByName("icon_store_10"), GameSave.StoreGoldPermanentMultiplier.ToPercentagePrecise() + " Gold");
 				break;
 			case StoreMultiplierType.Rune:
-				SetInfo(FairyEffectTimerHandler.Sprites.GetSpriteByName("icon_store_12"), GameSave.StoreDPSPermanentMultiplier.ToPercentagePrecise() + " Runes");
+				SetInfo(FairyEffectTimerHandler.Sprites.GetSpriteByName("icon_store_12"), GameSave.StoreRelicsPermanentMultiplier.ToPercentagePrecise() + " Runes");
 				break;
 		}
 	}
