@@ -32,6 +32,7 @@ public class IAPVerifiedProduct
     public string productId;
 }
 
+/// <summary>The billing agent: one store per app, reached through Instance.</summary>
 public class IAPAgent
 {
     private static IAPAgent instance;

@@ -11,7 +11,7 @@ using Xunit;
 
 public class ShopJobTests : GameTest, IDisposable
 {
-    readonly Dictionary<int, ShopItemData> effects = new Dictionary<int, ShopItemData>(DataCenter.EffectItemDic);
+    readonly Dictionary<int, ShopItemData> effects;
     readonly ActionController actions;
     readonly PopupManager popups;
     readonly List<int> bought = new List<int>();
@@ -19,6 +19,7 @@ public class ShopJobTests : GameTest, IDisposable
 
     public ShopJobTests()
     {
+        effects = DataCenter.EffectItemDic;
         IAPAgent.Reset();
         foreach (string name in new[] { "TutorialHints", "BundleNotificationPopup", "CustomizationPopup", "BundlePopup" })
             EngineHost.Prefab("Prefab/Popup/" + name, () => new GameObject(name, typeof(ScrollRectPopupAnimation), typeof(ProbePopup)));
