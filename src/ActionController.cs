@@ -21,6 +21,9 @@ public class ActionController : SceneInstance<ActionController>
     public static event Action<int> OnHeroRevived;
     public static event Action<int> OnActiveSkillUpgraded;
     public static event Action<int> OnAchievementRewardCollected;
+    public static event Action<EnemyType> OnMonsterGenerated;
+    public static event Action<EnemyType> OnMonsterBeKilled;
+    public static event Action<EnemyType> OnLeaveBossBattle;
 
     /// <summary>
     /// Makes every listening view redraw from the current state.
@@ -164,6 +167,78 @@ public class ActionController : SceneInstance<ActionController>
         GameSave.SetAchievementRewardLevel(achievementId, rewardLevel + 1);
         ChangePremiumCurrency(reward);
         if (OnAchievementRewardCollected != null) OnAchievementRewardCollected(achievementId);
+        return true;
+    }
+
+    /// <summary>
+    /// Gives the player an amount of the currency, such as a reward. BlueCoin is not held.
+    /// </summary>
+    public void GainCurrency(Currency currency, long amount)
+    {
+        switch (currency)
+        {
+            case Currency.Coin:
+                GameSave.MainCurrency += amount;
+                if (OnMainCurrencyIncreased != null) OnMainCurrencyIncreased(amount);
+                break;
+            case Currency.Gem:
+                ChangePremiumCurrency(amount);
+                break;
+            case Currency.Key:
+                GameSave.Relics += amount;
+                if (OnRelicsIncreased != null) OnRelicsIncreased(amount);
+                break;
+            case Currency.TournamentPoint:
+                GameSave.TournamentPoints += amount;
+                if (OnTournamentPointsIncreased != null) OnTournamentPointsIncreased(amount);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// A monster of the type comes into the stage, with its round's HP.
+    /// </summary>
+    public void GenerateMonster(EnemyType type)
+    {
+        DataCenter.Instance.CurrentStage.SetMonster(type);
+        if (OnMonsterGenerated != null) OnMonsterGenerated(type);
+    }
+
+    /// <summary>
+    /// A tap on the monster deals the player's hero's damage, WeakPointDamageMultiplier times it on
+    /// a weak point and CriticalDamageMultiplier times more when critical. The hit that kills the
+    /// monster takes the player to the next round.
+    /// </summary>
+    public bool TapAttack(AttackType type, bool critical)
+    {
+        StageInfo stage = DataCenter.Instance.CurrentStage;
+        if (stage.MonsterHp <= 0)
+        {
+            return false;
+        }
+
+        double damage = DataCenter.Instance.Heman.Damage * (type == AttackType.WeakPoint ? GameSetting.WeakPointDamageMultiplier : 1) * (critical ? GameSetting.CriticalDamageMultiplier : 1);
+        if (stage.Hit(damage))
+        {
+            GameSave.CurrentRound++;
+            if (OnMonsterBeKilled != null) OnMonsterBeKilled(stage.MonsterType);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// The player leaves a boss before killing it; the round stays.
+    /// </summary>
+    public bool LeaveBossBattle()
+    {
+        StageInfo stage = DataCenter.Instance.CurrentStage;
+        if (stage.MonsterHp <= 0 || stage.MonsterType != EnemyType.Boss)
+        {
+            return false;
+        }
+
+        stage.RemoveMonster();
+        if (OnLeaveBossBattle != null) OnLeaveBossBattle(EnemyType.Boss);
         return true;
     }
 

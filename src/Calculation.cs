@@ -2,6 +2,11 @@ using UnityEngine;
 
 public static class Calculation
 {
+    public static float Clamp(float value, float min, float max)
+    {
+        return Mathf.Clamp(value, min, max);
+    }
+
     /// <summary>
     /// A random point inside the circle of radius around center, in the XY plane at center's depth.
     /// </summary>

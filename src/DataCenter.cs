@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
+using SampleClassLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -26,6 +27,17 @@ public class DataCenter
     /// Each shop item sold in a bundle, with the bundle's shop id.
     /// </summary>
     public static Dictionary<int, int> BundleVsShopItemDic = JsonConvert.DeserializeObject<Dictionary<int, int>>(Resources.Load<TextAsset>("Data/BundleVsShopItem").text);
+    public static Dictionary<int, ArtifactData> ArtifactDataDic = Load<ArtifactData>("Artifacts", artifact => artifact.Id);
+    public static Dictionary<int, ArtifactRarityData> ArtifactRarityDic = Load<ArtifactRarityData>("ArtifactRarities", rarity => rarity.Rarity);
+    /// <summary>
+    /// Keyed by the day of the streak, from 0.
+    /// </summary>
+    public static Dictionary<int, DailyRewardData> DailyRewardDataDic = Load<DailyRewardData>("DailyRewards", day => day.Id);
+    public static Dictionary<int, BingoPrizeData> BingoPrizesDataDic = Load<BingoPrizeData>("BingoPrizes", prize => prize.Id);
+    /// <summary>
+    /// Keyed by id, from 1 to the count.
+    /// </summary>
+    public static Dictionary<int, WeaponData> WeaponDataDic = Load<WeaponData>("Weapons", weapon => weapon.Id);
 
     /// <summary>
     /// Each store product's local price and currency code, filled from the store's product details.
@@ -54,11 +66,22 @@ public class DataCenter
         heroOrder = HeroDataDic.Values.Select(data => new Hero(data)).ToList();
         HeroDic = heroOrder.ToDictionary(hero => hero.Id);
         ActiveSkillDynamicData = ActiveSkillDataDic.Values.ToDictionary(data => data.Id, data => new ActiveSkill(data));
+        CurrentStage = new StageInfo();
+        ArtifactEffect = new ArtifactEffectCollection();
     }
 
     public Dictionary<int, Hero> HeroDic { get; private set; }
 
     public Dictionary<int, ActiveSkill> ActiveSkillDynamicData { get; private set; }
+
+    public StageInfo CurrentStage { get; private set; }
+
+    public ArtifactEffectCollection ArtifactEffect { get; private set; }
+
+    /// <summary>
+    /// While on, a weak point comes at every chance.
+    /// </summary>
+    public bool ActiveForceWeakPoint { get; set; }
 
     /// <summary>
     /// The player's own hero.

@@ -8,5 +8,8 @@ public enum GameProperty
     TotalDPS,
     GoldAmount,
     BossGoldAmount,
-    ChestGoldAmount
+    ChestGoldAmount,
+    WeakPointFrequency,
+    WeakPointSpeed,
+    WeakPointArea
 }

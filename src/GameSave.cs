@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -30,6 +31,43 @@ public static class GameSave
     public static long TournamentPoints
     {
         get { return (long)GetDouble("TournamentPoints"); }
+        set { SetDouble("TournamentPoints", value); }
+    }
+
+    /// <summary>
+    /// True once the welcome gift has been collected.
+    /// </summary>
+    public static bool WelcomeGift
+    {
+        get { return PlayerPrefs.GetInt("WelcomeGift", 0) == 1; }
+        set { PlayerPrefs.SetInt("WelcomeGift", value ? 1 : 0); }
+    }
+
+    /// <summary>
+    /// Daily rewards claimed in a row, and the day of the last claim (DateTime.MinValue before the
+    /// first).
+    /// </summary>
+    public static int DailyRewardStreak
+    {
+        get { return PlayerPrefs.GetInt("DailyRewardStreak", 0); }
+    }
+
+    public static DateTime LastDailyRewardDate
+    {
+        get
+        {
+            string saved = PlayerPrefs.GetString("LastDailyRewardDate", "");
+            return saved.Length == 0 ? DateTime.MinValue : DateTime.Parse(saved, CultureInfo.InvariantCulture);
+        }
+    }
+
+    /// <summary>
+    /// The round the player fights in, from 1.
+    /// </summary>
+    public static int CurrentRound
+    {
+        get { return PlayerPrefs.GetInt("CurrentRound", 1); }
+        set { PlayerPrefs.SetInt("CurrentRound", value); }
     }
 
     /// <summary>
@@ -101,6 +139,19 @@ public static class GameSave
         return GetWeaponLevel(heroId) * GameSetting.WeaponLevelModifier;
     }
 
+    public static void SetWeaponLevel(int heroId, int level)
+    {
+        PlayerPrefs.SetInt("WeaponLevel" + heroId, level);
+    }
+
+    /// <summary>
+    /// The full sets of weapons: the lowest level among all the weapons.
+    /// </summary>
+    public static int WeaponCollectionLevel
+    {
+        get { return DataCenter.WeaponDataDic.Keys.Min(id => GetWeaponLevel(id)); }
+    }
+
     public static int GetActiveSkillLevel(int skillId)
     {
         return PlayerPrefs.GetInt("ActiveSkillLevel" + skillId, 0);
@@ -109,6 +160,14 @@ public static class GameSave
     public static int ArtifactCount
     {
         get { return PlayerPrefs.GetInt("ArtifactCount", 0); }
+    }
+
+    /// <summary>
+    /// 0 until the artifact is owned.
+    /// </summary>
+    public static int GetArtifactLevel(int id)
+    {
+        return PlayerPrefs.GetInt("ArtifactLevel" + id, 0);
     }
 
     /// <summary>

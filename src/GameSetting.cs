@@ -46,6 +46,23 @@ public static class GameSetting
     public const float WeaponLevelModifier = 0.1f;
 
     /// <summary>
+    /// Weapons drawn by one weapon spin.
+    /// </summary>
+    public const int WeaponDrawCount = 3;
+
+    /// <summary>
+    /// The first round's monster HP; each round's monster has MonsterHpGrowth times the one before.
+    /// </summary>
+    public const double MonsterBaseHp = 10;
+    public const double MonsterHpGrowth = 1.15;
+
+    /// <summary>
+    /// A tap on a weak point, and a critical tap, deal this many times the tap's damage.
+    /// </summary>
+    public const double WeakPointDamageMultiplier = 5;
+    public const double CriticalDamageMultiplier = 2;
+
+    /// <summary>
     /// The hero levels at which the first, second, ... passive skill can be unlocked.
     /// </summary>
     public static int[] SkillUnlockLevel = { 10, 25, 50, 75 };

@@ -7,6 +7,16 @@ using UnityEngine;
 /// </summary>
 public class MainUIController : SceneInstance<MainUIController>
 {
+    [SerializeField] private Transform rewardGroup;
+
+    /// <summary>
+    /// Where reward buttons are placed.
+    /// </summary>
+    public Transform RewardGroup
+    {
+        get { return rewardGroup; }
+    }
+
     /// <summary>
     /// A hero just bought: the effect starts where the hero's icon is.
     /// </summary>

@@ -13,5 +13,6 @@ public enum PopupPrefab
     SimpleRewardPopup,
     BingoPopup,
     TutorialHints,
-    WhatsNewPopup
+    WhatsNewPopup,
+    WeaponListPopup
 }
