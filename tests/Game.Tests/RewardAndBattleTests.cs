@@ -180,3 +180,93 @@ public class RewardJobTests : GameTest
 		Assert.Equal("Golden Idol", Page()[0]);
 	}
 }
+
+public class BattleJobTests : GameTest
+{
+	static T Off<T>(params Type[] with) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name, with);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	static int Levels() => Enumerable.Range(1, 20).Sum(GameSave.GetWeaponLevel);
+
+	[Fact]
+	public void WeaponListOpensOnEitherPageWithItsIconsOnceAndBackReturnsOrCloses()
+	{
+		var icon = EngineHost.Prefab(null, () => Wire(new GameObject("Icon", typeof(WeaponListIcon))));
+		EngineHost.Prefab("Prefab/Popup/WeaponListPopup", () =>
+		{
+			var go = Wire(new GameObject("Weapons", typeof(ScrollRectPopupAnimation), typeof(WeaponListPopup)));
+			var popup = go.GetComponent<WeaponListPopup>();
+			EngineHost.SetField(popup, "iconPrefab", icon);
+			EngineHost.SetField(popup, "pageAnimation", new[] { "Master", "Weapon" }.Select(n => new GameObject(n, typeof(UITweenFadeCrossAnimation)).GetComponent<UITweenFadeCrossAnimation>()).ToArray());
+			return go;
+		});
+		var manager = Spawn<PopupManager>();
+		for (int i = 1; i <= 20; i++) GameSave.SetWeaponLevel(i, i == 3 ? 2 : 1);
+		Spawn<WeaponCell>().ShowWeaponListPopup();
+		var popup = (WeaponListPopup)manager.ActivePopup;
+		GameObject back = Get<GameObject>(popup, "backButton");
+		var icons = Get<GridLayoutGroup>(popup, "weaponIconGroup").GetComponentsInChildren<WeaponListIcon>(true);
+		string Texts() => string.Join("|", Get<TextMeshProUGUI>(popup, "damageDescText").text, Get<TextMeshProUGUI>(popup, "damageModifierText").text, Get<Text>(popup, "collectionLevelText").text);
+		Assert.Equal("1 full sets|Heroes' DPS x600%|Every weapon to Lv.2", Texts());
+		Assert.Equal((20, "weapon_3", "frame_weapon_1", "frame_weapon_0"), (icons.Length, Get<Image>(icons[2], "icon").sprite.name, Get<Image>(icons[2], "frame").sprite.name, Get<Image>(icons[3], "frame").sprite.name));
+		Assert.False(back.activeSelf);
+		popup.BackAction();
+		EngineHost.Advance(0.5f);
+		Assert.False(popup.gameObject.activeSelf);
+
+		GameSave.SetWeaponLevel(5, 0);
+		manager.AddPopupToQueueAndShow(new Hashtable { [PopupProperty.Prefab] = manager.GetPopupPrefab(PopupPrefab.WeaponListPopup), ["WeaponPage"] = false });
+		Assert.Same(popup, manager.ActivePopup);
+		EngineHost.Advance(0.5f);
+		popup.ShowWeaponList();
+		Assert.Equal((20, true, "Weapon upgrades"), (icons[0].transform.parent.childCount, back.activeSelf, popup.Title.text));
+		Assert.Equal("0 full sets|Heroes' DPS x100%|Every weapon to Lv.1", Texts());
+		Assert.True(Get<Image>(icons[4], "lockImage").gameObject.activeSelf);
+		popup.BackAction();
+		Assert.Equal((false, "Heroes", 1, true), (back.activeSelf, popup.Title.text, popup.Id, popup.gameObject.activeSelf));
+		popup.BackAction();
+		EngineHost.Advance(0.5f);
+		Assert.False(popup.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void WeaponSpinDrawsOnceShowsLightingThenResultAndWaitsForItsPopup()
+	{
+		Spawn<PopupManager>();
+		var result = Off<WeaponSpinResultHandler>();
+		var shown = Off<ProbePopup>(typeof(ScrollRectPopupAnimation));
+		EngineHost.SetField(result, "resultPopup", shown);
+		Wire(result.gameObject).SetActive(true);
+		var spin = Wire(Spawn<WeaponSpinPopup>(typeof(ScrollRectPopupAnimation)).gameObject).GetComponent<WeaponSpinPopup>();
+		int inits = 0;
+		WeaponSpinPopup.OnSetInitAnimComplete += () => inits++;
+		spin.StartSpin();
+		Assert.Equal((3, false), (Levels(), Get<GameObject>(spin, "backButton").activeSelf));
+		GameObject lighting = Get<GameObject>(result, "lighting");
+		lighting.SetActive(false);
+		EngineHost.Advance(1.05f);
+		spin.StartSpin();
+		Assert.Equal((true, 3), (lighting.activeSelf, Levels()));
+		EngineHost.Advance(1.5f);
+		Assert.Equal((false, 3, 1), (lighting.activeSelf, ((List<WeaponData>)shown.Parameters["Weapons"]).Count, inits));
+		spin.StartSpin();
+		shown.Close();
+		EngineHost.Advance(0.5f);
+		spin.StartSpin();
+		Assert.Equal(6, Levels());
+	}
+
+	[Fact]
+	public void DrawFollowsTheWeaponsWeights()
+	{
+		for (int i = 0; i < 1000; i++) WeaponListHandler.Instance.DrawWeapon();
+		int Group(int rest) => Enumerable.Range(1, 20).Where(id => id % 4 == rest).Sum(GameSave.GetWeaponLevel);
+		Assert.Equal(3000, Levels());
+		Assert.InRange(Group(0), 1100, 1300);
+		Assert.InRange(Group(3), 240, 360);
+	}
+}
