@@ -14,15 +14,20 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static RewardJobTests;
 
 public class RewardJobTests : GameTest
 {
-	static T Off<T>(params Type[] with) where T : Component
+	internal static T Off<T>(params Type[] with) where T : Component
 	{
 		var go = new GameObject(typeof(T).Name, with);
 		go.SetActive(false);
 		return go.AddComponent<T>();
 	}
+
+	internal static void Set(object target, string field, object value) => EngineHost.SetField(target, field, value);
+
+	internal static bool On(Component c) => c.gameObject.activeSelf;
 
 	static GameObject Popup<T>(string path) where T : SimplePopup =>
 		EngineHost.Prefab(path, () => Wire(new GameObject(typeof(T).Name, typeof(ScrollRectPopupAnimation), typeof(T))));
@@ -30,15 +35,15 @@ public class RewardJobTests : GameTest
 	static Sprite Img() => Sprite.Create(null, new Rect(), Vector2.zero);
 
 	[Fact]
-	public void WelcomeGiftQueuesItsPopupAndCollectingGrantsSavesAndRemovesTheButton()
+	public void WelcomeGiftPopupGrantsSavesAndRemovesTheButton()
 	{
 		EngineHost.Prefab("Prefab/RewardButtons/DailyRewardButton", () => new GameObject("Gift", typeof(RectTransform), typeof(Button)));
 		var icon = EngineHost.Prefab(null, () => Wire(new GameObject("Icon", typeof(RewardIcon))));
-		EngineHost.SetField(Popup<SimpleRewardPopup>("Prefab/Popup/SimpleRewardPopup").GetComponent<SimpleRewardPopup>(), "rewardPrefab", icon);
+		Set(Popup<SimpleRewardPopup>("Prefab/Popup/SimpleRewardPopup").GetComponent<SimpleRewardPopup>(), "rewardPrefab", icon);
 		var manager = Spawn<PopupManager>();
 		Spawn<ActionController>();
 		var group = new GameObject("Group").transform;
-		EngineHost.SetField(Spawn<MainUIController>(), "rewardGroup", group);
+		Set(Spawn<MainUIController>(), "rewardGroup", group);
 		GameSave.WelcomeGift = true;
 		Spawn<Reward>();
 		EngineHost.Frame();
@@ -47,11 +52,11 @@ public class RewardJobTests : GameTest
 		GameSave.WelcomeGift = false;
 		var reward = Spawn<Reward>();
 		Sprite bg = Img(), gem = Img();
-		EngineHost.SetField(reward, "rewardName", "txt_max");
-		EngineHost.SetField(reward, "description", "txt_reward");
-		EngineHost.SetField(reward, "additionalDescription", "txt_level");
-		EngineHost.SetField(reward, "background", bg);
-		EngineHost.SetField(reward, "rewardItems", new[] { new Reward.RewardItem { icon = gem, currency = Currency.Gem, amount = 5 }, new Reward.RewardItem { currency = Currency.Coin, amount = 100 } });
+		Set(reward, "rewardName", "txt_max");
+		Set(reward, "description", "txt_reward");
+		Set(reward, "additionalDescription", "txt_level");
+		Set(reward, "background", bg);
+		Set(reward, "rewardItems", new[] { new Reward.RewardItem { icon = gem, currency = Currency.Gem, amount = 5 }, new Reward.RewardItem { currency = Currency.Coin, amount = 100 } });
 		EngineHost.Frame();
 		var button = group.GetComponentInChildren<Button>();
 		long gems = 0;
@@ -65,7 +70,7 @@ public class RewardJobTests : GameTest
 		Get<Button>(popup, "collectButton").onClick.Invoke();
 		EngineHost.Advance(0.5f);
 		Assert.Equal((5L, 100.0, true, 5L), (GameSave.PremiumCurrency, GameSave.MainCurrency, GameSave.WelcomeGift, gems));
-		Assert.True(button == null && !popup.gameObject.activeSelf);
+		Assert.True(button == null && !On(popup));
 		reward.ResetReward();
 		Assert.False(GameSave.WelcomeGift);
 	}
@@ -80,7 +85,7 @@ public class RewardJobTests : GameTest
 			Get<TextMeshProUGUI>(cell, "quantityText").gameObject.AddComponent<TMProLocalize>();
 			return cell;
 		}).ToList();
-		EngineHost.SetField(Spawn<DailyRewardCellGroup>(), "cellList", cells);
+		Set(Spawn<DailyRewardCellGroup>(), "cellList", cells);
 		return cells;
 	}
 
@@ -92,10 +97,10 @@ public class RewardJobTests : GameTest
 	}
 
 	static string Show(DailyRewardCell c) => string.Join("|", Get<TextMeshProUGUI>(c, "dayText").text, Get<TextMeshProUGUI>(c, "quantityText").text,
-		Get<Text>(c, "status").gameObject.activeSelf ? Get<Text>(c, "status").text : "", Get<Image>(c, "lockBG").gameObject.activeSelf ? "locked" : "");
+		On(Get<Text>(c, "status")) ? Get<Text>(c, "status").text : "", On(Get<Image>(c, "lockBG")) ? "locked" : "");
 
 	[Fact]
-	public void DailyCellsShowEachDayAroundTodayAndLockThePast()
+	public void DailyCellsShowEachDayAroundToday()
 	{
 		var cells = Days();
 		Claimed(2, 1);
@@ -105,7 +110,7 @@ public class RewardJobTests : GameTest
 	}
 
 	[Fact]
-	public void TheStreakMovesTodayOnAfterAClaimStartsOverAfterAMissedDayAndGrowsEachRound()
+	public void StreakMovesOnAfterAClaimRestartsAfterAMissedDayAndGrows()
 	{
 		var cells = Days();
 		Claimed(3, 0);
@@ -117,7 +122,7 @@ public class RewardJobTests : GameTest
 	}
 
 	[Fact]
-	public void OfflinePopupCollectsAndOffersTheVideoOnlyWithAnAd()
+	public void OfflinePopupCollectsAndPlaysVideoOnlyWithAnAd()
 	{
 		var prefab = Popup<OfflinePopup>("Prefab/Popup/Offline");
 		var video = Get<Button>(prefab.GetComponent<OfflinePopup>(), "freeVideoButton");
@@ -137,7 +142,7 @@ public class RewardJobTests : GameTest
 		Assert.False(video.interactable);
 		Get<Button>(popup, "collectButton").onClick.Invoke();
 		EngineHost.Advance(0.5f);
-		Assert.Equal((false, "collect"), (popup.gameObject.activeSelf, string.Join(",", runs)));
+		Assert.Equal((false, "collect"), (On(popup), string.Join(",", runs)));
 
 		SSAgent.Instance.HasVideoAd = true;
 		popup.Show();
@@ -148,7 +153,7 @@ public class RewardJobTests : GameTest
 	}
 
 	[Fact]
-	public void ArtifactIconsLockUntilOwnedAndTheDetailPageShowsTheLevelsEffects()
+	public void ArtifactIconsLockUntilOwnedAndDetailShowsEffects()
 	{
 		var iconView = Wire(Spawn<ArtifactIcon>().gameObject).GetComponent<ArtifactIcon>();
 		var lockImage = Get<GameObject>(iconView, "lockImage");
@@ -183,25 +188,19 @@ public class RewardJobTests : GameTest
 
 public class BattleJobTests : GameTest
 {
-	static T Off<T>(params Type[] with) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name, with);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
 
 	static int Levels() => Enumerable.Range(1, 20).Sum(GameSave.GetWeaponLevel);
 
 	[Fact]
-	public void WeaponListOpensOnEitherPageWithItsIconsOnceAndBackReturnsOrCloses()
+	public void WeaponListOpensOnEitherPageAndBackReturnsOrCloses()
 	{
 		var icon = EngineHost.Prefab(null, () => Wire(new GameObject("Icon", typeof(WeaponListIcon))));
 		EngineHost.Prefab("Prefab/Popup/WeaponListPopup", () =>
 		{
 			var go = Wire(new GameObject("Weapons", typeof(ScrollRectPopupAnimation), typeof(WeaponListPopup)));
 			var popup = go.GetComponent<WeaponListPopup>();
-			EngineHost.SetField(popup, "iconPrefab", icon);
-			EngineHost.SetField(popup, "pageAnimation", new[] { "Master", "Weapon" }.Select(n => new GameObject(n, typeof(UITweenFadeCrossAnimation)).GetComponent<UITweenFadeCrossAnimation>()).ToArray());
+			Set(popup, "iconPrefab", icon);
+			Set(popup, "pageAnimation", new[] { "Master", "Weapon" }.Select(n => new GameObject(n, typeof(UITweenFadeCrossAnimation)).GetComponent<UITweenFadeCrossAnimation>()).ToArray());
 			return go;
 		});
 		var manager = Spawn<PopupManager>();
@@ -216,7 +215,7 @@ public class BattleJobTests : GameTest
 		Assert.False(back.activeSelf);
 		popup.BackAction();
 		EngineHost.Advance(0.5f);
-		Assert.False(popup.gameObject.activeSelf);
+		Assert.False(On(popup));
 
 		GameSave.SetWeaponLevel(5, 0);
 		manager.AddPopupToQueueAndShow(new Hashtable { [PopupProperty.Prefab] = manager.GetPopupPrefab(PopupPrefab.WeaponListPopup), ["WeaponPage"] = false });
@@ -225,21 +224,21 @@ public class BattleJobTests : GameTest
 		popup.ShowWeaponList();
 		Assert.Equal((20, true, "Weapon upgrades"), (icons[0].transform.parent.childCount, back.activeSelf, popup.Title.text));
 		Assert.Equal("0 full sets|Heroes' DPS x100%|Every weapon to Lv.1", Texts());
-		Assert.True(Get<Image>(icons[4], "lockImage").gameObject.activeSelf);
+		Assert.True(On(Get<Image>(icons[4], "lockImage")));
 		popup.BackAction();
-		Assert.Equal((false, "Heroes", 1, true), (back.activeSelf, popup.Title.text, popup.Id, popup.gameObject.activeSelf));
+		Assert.Equal((false, "Heroes", 1, true), (back.activeSelf, popup.Title.text, popup.Id, On(popup)));
 		popup.BackAction();
 		EngineHost.Advance(0.5f);
-		Assert.False(popup.gameObject.activeSelf);
+		Assert.False(On(popup));
 	}
 
 	[Fact]
-	public void WeaponSpinDrawsOnceShowsLightingThenResultAndWaitsForItsPopup()
+	public void WeaponSpinShowsLightingThenResultAndWaitsForIt()
 	{
 		Spawn<PopupManager>();
 		var result = Off<WeaponSpinResultHandler>();
 		var shown = Off<ProbePopup>(typeof(ScrollRectPopupAnimation));
-		EngineHost.SetField(result, "resultPopup", shown);
+		Set(result, "resultPopup", shown);
 		Wire(result.gameObject).SetActive(true);
 		var spin = Wire(Spawn<WeaponSpinPopup>(typeof(ScrollRectPopupAnimation)).gameObject).GetComponent<WeaponSpinPopup>();
 		int inits = 0;
@@ -268,5 +267,170 @@ public class BattleJobTests : GameTest
 		Assert.Equal(3000, Levels());
 		Assert.InRange(Group(0), 1100, 1300);
 		Assert.InRange(Group(3), 240, 360);
+	}
+
+	[Fact]
+	public void BingoPageBuildsCellsOnceAndRelocalizesThem()
+	{
+		EngineHost.Prefab("Prefab/BingoPrizeCell", () =>
+		{
+			var go = Wire(new GameObject("Prize", typeof(BingoPrizeCell)));
+			Set(go.GetComponent<BingoPrizeCell>(), "prizes", new[] { 0, 1 }.Select(i =>
+			{
+				var p = Wire(new GameObject("P", typeof(PrizeReward)));
+				p.transform.SetParent(go.transform);
+				return p.GetComponent<PrizeReward>();
+			}).ToArray());
+			return go;
+		});
+		var page = Off<BingoPrizePage>();
+		var content = new GameObject("Content").transform;
+		Set(page, "content", content);
+		page.gameObject.SetActive(true);
+		EngineHost.Frame();
+		var cells = content.GetComponentsInChildren<BingoPrizeCell>(true);
+		string Row(BingoPrizeCell c) => Get<Text>(c, "description").text + "|" + Get<Text>(c, "condition").text;
+		Assert.Equal(new[] { "First line|Complete 1 lines", "Three lines|Complete 3 lines", "Full card|Hit 25 numbers" }, cells.Select(Row));
+		var prizes = Get<PrizeReward[]>(cells[1], "prizes");
+		Assert.Equal(("1", "icon_key", "frame_bingo_2", false), (Get<Text>(prizes[1], "amoutText").text, Get<Image>(prizes[1], "iconImage").sprite.name,
+			Get<Image>(cells[1], "frame").sprite.name, On(Get<PrizeReward[]>(cells[0], "prizes")[1])));
+		page.gameObject.SetActive(false);
+		GameSave.Language = LanguageCode.Japanese;
+		page.gameObject.SetActive(true);
+		EngineHost.Frame();
+		Assert.Equal((3, "bingo_prize_1|bingo_condition_lines"), (content.childCount, Row(cells[0])));
+	}
+
+	[Fact]
+	public void PowerUpIntrosPlayThenCallBackOrAreSkipped()
+	{
+		var clip = new AudioClip();
+		var sound = ScriptableObject.CreateInstance<AudioEvent>();
+		Set(sound, "clip", clip);
+		SimplePowerUpIntro Intro(string name) => EngineHost.Prefab(null, () =>
+		{
+			var go = Wire(new GameObject(name, typeof(TextPowerUpIntro)));
+			Set(go.GetComponent<TextPowerUpIntro>(), "introName", name);
+			Set(go.GetComponent<TextPowerUpIntro>(), "audioEvent", sound);
+			return go;
+		}).GetComponent<SimplePowerUpIntro>();
+		var c = Off<PowerUpIntroController>();
+		Set(c, "powerUpIntroList", new[] { Intro("Speech"), Intro("Speech"), Intro("Flash") });
+		c.gameObject.SetActive(true);
+		EngineHost.Frame();
+		var clones = c.GetComponentsInChildren<TextPowerUpIntro>(true);
+		int runs = 0;
+		c.PlayPowerUpIntro(new ActiveSkillData { PowerUpIntro = "Speech", SpeechCommand = "Go!" }, () => runs++);
+		var speech = clones[0];
+		Assert.Equal((2, "Go!", true, true, clip, true), (clones.Length, Get<TextMeshProUGUI>(speech, "text").text, On(speech),
+			speech.GetComponent<Animation>().isPlaying, speech.GetComponent<AudioSource>().clip, c.IsPlayingIntro));
+		EngineHost.Frame();
+		Assert.Equal(0, runs);
+		speech.PlayComplete();
+		EngineHost.Frame();
+		Assert.Equal((1, false, false), (runs, c.IsPlayingIntro, On(speech)));
+		c.PlayPowerUpIntro(new ActiveSkillData { PowerUpIntro = "None" }, () => runs++);
+		Assert.Contains(EngineHost.Logs, l => l.Contains("powerup intro does not exists"));
+		Set(c, "introTriggerPercentage", 0f);
+		c.PlayPowerUpIntro(new ActiveSkillData { PowerUpIntro = "Speech" }, () => runs++);
+		Assert.Equal((2, false), (runs, On(speech)));
+	}
+
+	[Fact]
+	public void WeakPointsComeWhileAMonsterLivesEndAndAreReused()
+	{
+		var data = new SkeletonData();
+		data.Skins.AddRange(new[] { new Skin("en"), new Skin("jp") });
+		var asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		asset.skeletonData = data;
+		EngineHost.Prefab("Prefab/Effect/WeakPointFocus", () =>
+		{
+			var go = new GameObject("Point", typeof(WeakPointHandler));
+			Set(go.GetComponent<WeakPointHandler>(), "skinSettings", new List<SkinSetting> { new SkinSetting { code = LanguageCode.English, skinName = "en" }, new SkinSetting { code = LanguageCode.Japanese, skinName = "jp" } });
+			var spine = new GameObject("Spine").AddComponent<SkeletonGraphic>();
+			spine.skeletonDataAsset = asset;
+			spine.transform.SetParent(go.transform);
+			return go;
+		});
+		var actions = Spawn<ActionController>();
+		var gen = Spawn<WeakPointGenerator>();
+		GameSave.CurrentRound = 10;
+		DataCenter.Instance.ActiveForceWeakPoint = true;
+		EngineHost.Advance(1.1f);
+		Assert.Equal(0, gen.WeakPointCount);
+		actions.GenerateMonster(EnemyType.Normal);
+		EngineHost.Advance(3f);
+		var point = gen.GetComponentInChildren<WeakPointHandler>();
+		var skin = point.GetComponentInChildren<SkeletonGraphic>().Skeleton;
+		Vector3 at = point.transform.position;
+		EngineHost.Frame();
+		Assert.Equal((1, 0.96f, "en"), (gen.WeakPointCount, point.transform.localScale.x, skin.Skin.Name));
+		Assert.NotEqual(at, point.transform.position);
+		GameSave.Language = LanguageCode.Japanese;
+		Spawn<Localization>().UpdateLocalization();
+		Assert.Equal("jp", skin.Skin.Name);
+
+		double hp = DataCenter.Instance.CurrentStage.MonsterHp;
+		EngineHost.Send(point.gameObject, "OnMouseDown");
+		Assert.Equal((hp - 10, false, 0), (DataCenter.Instance.CurrentStage.MonsterHp, On(point), gen.WeakPointCount));
+		EngineHost.Advance(1f);
+		float duration = 0;
+		int timeouts = 0;
+		point.WeakpointTimer.OnCounting += (left, total) => duration = total;
+		point.WeakpointTimer.OnTimeIsUp += id => timeouts++;
+		Assert.Equal((true, 1), (On(point), gen.transform.childCount));
+		EngineHost.Advance(8f);
+		Assert.Equal((7.275f, 1), (duration, timeouts));
+		while (actions.TapAttack(AttackType.Normal, false)) { }
+		EngineHost.Advance(2f);
+		Assert.Equal((11, false, 0), (GameSave.CurrentRound, On(point), gen.WeakPointCount));
+		DataCenter.Instance.ActiveForceWeakPoint = false;
+	}
+
+	[Fact]
+	public void WeakPointValuesFollowRoundAndArtifactsWithinBounds()
+	{
+		var g = Spawn<WeakPointGenerator>();
+		double[] At(int round)
+		{
+			GameSave.CurrentRound = round;
+			return new[] { g.GetProbability(), g.GetSize(), g.GetSpeed(), g.GetDuration() }.Select(v => Math.Round(v, 3)).ToArray();
+		}
+		Assert.Equal(new[] { 0.25, 1, 0, 7.5, 0.15, 0.6, 1.6, 5.25, 0.05, 0.4, 3.2, 3 }, At(1).Concat(At(100)).Concat(At(1000)));
+		PlayerPrefs.SetInt("ArtifactLevel3", 20);
+		PlayerPrefs.SetInt("ArtifactLevel4", 4);
+		PlayerPrefs.SetInt("ArtifactLevel5", 3);
+		PlayerPrefs.SetInt("ArtifactLevel1", 5);
+		Assert.Equal(new[] { 0.8, 1, 0, 7.5, 0.8, 0.9, 0.8, 5.25 }, At(1).Concat(At(100)));
+		DataCenter.Instance.ActiveForceWeakPoint = true;
+		Assert.Equal(2, g.GetProbability());
+		DataCenter.Instance.ActiveForceWeakPoint = false;
+	}
+
+	[Fact]
+	public void CurrencyIconsHoldWhileGainsGoOnAndCoinsNeverFade()
+	{
+		var a = Off<CurrencyAnimation>();
+		var fades = Enumerable.Range(0, 5).Select(i => Off<UITweenFadeCrossAnimation>()).ToArray();
+		var scalers = Enumerable.Range(0, 5).Select(i => Spawn<ScalingAnimator>()).ToArray();
+		Set(a, "transitions", fades);
+		Set(a, "currencyAnimators", scalers);
+		Set(a, "targets", scalers.Select(s => s.transform).ToArray());
+		a.gameObject.SetActive(true);
+		scalers[2].transform.position = new Vector3(3, 4, 0);
+		Assert.Equal(new Vector3(3, 4, 0), a.GetTarget(Currency.Key));
+		a.Play(Currency.Gem);
+		EngineHost.Frame();
+		Assert.True(scalers[1].transform.localScale.x > 1);
+		a.FadeIn(Currency.Coin);
+		a.FadeIn(Currency.BlueCoin);
+		a.FadeIn(Currency.Gem);
+		EngineHost.Advance(1.5f);
+		Assert.Equal((false, false, true, 1f), (On(fades[0]), On(fades[4]), On(fades[1]), fades[1].GetComponent<CanvasGroup>().alpha));
+		a.FadeIn(Currency.Gem);
+		EngineHost.Advance(1.5f);
+		Assert.True(On(fades[1]));
+		EngineHost.Advance(1.5f);
+		Assert.Equal((false, 1f), (On(fades[1]), scalers[1].transform.localScale.x));
 	}
 }
