@@ -188,6 +188,8 @@ public class DataCenter
                 return PremiumCurrency;
             case Currency.Key:
                 return Relics;
+            case Currency.BlueCoin:
+                return 0;
             default:
                 return GameSave.TournamentPoints;
         }
