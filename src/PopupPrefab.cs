@@ -14,5 +14,6 @@ public enum PopupPrefab
     BingoPopup,
     TutorialHints,
     WhatsNewPopup,
-    BundlePopup
+    BundlePopup,
+    WeaponListPopup
 }
