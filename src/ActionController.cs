@@ -21,6 +21,8 @@ public class ActionController : SceneInstance<ActionController>
     public static event Action<int> OnHeroRevived;
     public static event Action<int> OnActiveSkillUpgraded;
     public static event Action<int> OnAchievementRewardCollected;
+    public static event Action<int> OnStageCompleted;
+    public static event Action<int> OnArtifactPurchased;
 
     /// <summary>
     /// Makes every listening view redraw from the current state.
@@ -165,6 +167,22 @@ public class ActionController : SceneInstance<ActionController>
         ChangePremiumCurrency(reward);
         if (OnAchievementRewardCollected != null) OnAchievementRewardCollected(achievementId);
         return true;
+    }
+
+    /// <summary>
+    /// The battle has cleared the stage.
+    /// </summary>
+    public void CompleteStage(int stage)
+    {
+        if (OnStageCompleted != null) OnStageCompleted(stage);
+    }
+
+    /// <summary>
+    /// The artifact purchase has paid for the artifact and added it.
+    /// </summary>
+    public void ArtifactPurchased(int artifactId)
+    {
+        if (OnArtifactPurchased != null) OnArtifactPurchased(artifactId);
     }
 
     private static void ChangePremiumCurrency(long change)

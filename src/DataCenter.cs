@@ -155,6 +155,30 @@ public class DataCenter
         SceneInstance<ActionController>.Instance.ForceUpdate();
     }
 
+    /// <summary>
+    /// Seconds from the server's now until the free artifact upgrade is free again; -1 when it is
+    /// free already, never taken, or the server time is unknown.
+    /// </summary>
+    public int TryGetFreeUpgradeTime()
+    {
+        int now = InGameTimer.ServerTime;
+        if (now == -1 || GameSave.FreeUpgradeTime == -1)
+        {
+            return -1;
+        }
+        int remain = GameSave.FreeUpgradeTime + GameSetting.FreeUpgradeDuration - now;
+        return remain > 0 ? remain : -1;
+    }
+
+    /// <summary>
+    /// The coins the heroes earn while the game is away for duration seconds: their DPS for that
+    /// long.
+    /// </summary>
+    public double CalculateOfflineBonus(int duration)
+    {
+        return HeroDic.Values.Sum(hero => hero.Damage) * duration;
+    }
+
     private double GetBalance(Currency currency)
     {
         switch (currency)

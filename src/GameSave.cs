@@ -191,6 +191,80 @@ public static class GameSave
         set { PlayerPrefs.SetInt("VibrationOn", value ? 1 : 0); }
     }
 
+    /// <summary>
+    /// Whether the game service is on; a sign-in turns it on.
+    /// </summary>
+    public static bool GameServiceActive
+    {
+        get { return PlayerPrefs.GetInt("GameServiceActive", 0) == 1; }
+        set { PlayerPrefs.SetInt("GameServiceActive", value ? 1 : 0); }
+    }
+
+    public static bool NotificationOn
+    {
+        get { return PlayerPrefs.GetInt("NotificationOn", 1) == 1; }
+        set { PlayerPrefs.SetInt("NotificationOn", value ? 1 : 0); }
+    }
+
+    public static bool VoiceOverOn
+    {
+        get { return PlayerPrefs.GetInt("VoiceOverOn", 1) == 1; }
+        set { PlayerPrefs.SetInt("VoiceOverOn", value ? 1 : 0); }
+    }
+
+    /// <summary>
+    /// The server time at which the free artifact upgrade was last taken; -1 when none.
+    /// </summary>
+    public static int FreeUpgradeTime
+    {
+        get { return PlayerPrefs.GetInt("FreeUpgradeTime", -1); }
+        set { PlayerPrefs.SetInt("FreeUpgradeTime", value); }
+    }
+
+    /// <summary>
+    /// The server time at which the free upgrade reminder was last scheduled.
+    /// </summary>
+    public static int LastFreeUpgradeResetTime
+    {
+        get { return PlayerPrefs.GetInt("LastFreeUpgradeResetTime", 0); }
+        set { PlayerPrefs.SetInt("LastFreeUpgradeResetTime", value); }
+    }
+
+    /// <summary>
+    /// The version of the news the player chose not to see again.
+    /// </summary>
+    public static int NewsVersion
+    {
+        get { return PlayerPrefs.GetInt("NewsVersion", 0); }
+        set { PlayerPrefs.SetInt("NewsVersion", value); }
+    }
+
+    /// <summary>
+    /// The general tutorial's step: 0 before it starts, -1 once it is done.
+    /// </summary>
+    public static int GeneralTutorial
+    {
+        get { return PlayerPrefs.GetInt("GeneralTutorial", 0); }
+        set { PlayerPrefs.SetInt("GeneralTutorial", value); }
+    }
+
+    /// <summary>
+    /// A game whose tutorial has not started yet.
+    /// </summary>
+    public static bool IsNewGame
+    {
+        get { return GeneralTutorial == 0; }
+    }
+
+    /// <summary>
+    /// True until the player buys an artifact for the first time.
+    /// </summary>
+    public static bool FirstTimePurchaseArtifact
+    {
+        get { return PlayerPrefs.GetInt("FirstTimePurchaseArtifact", 1) == 1; }
+        set { PlayerPrefs.SetInt("FirstTimePurchaseArtifact", value ? 1 : 0); }
+    }
+
     public static LanguageCode Language
     {
         get { return (LanguageCode)PlayerPrefs.GetInt("Language", (int)LanguageCode.English); }

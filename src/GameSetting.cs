@@ -61,6 +61,13 @@ public static class GameSetting
     /// </summary>
     public static int[] AchievementRewardList = { 5, 10, 15, 20, 30 };
 
+    /// <summary>
+    /// Seconds after the free artifact upgrade is taken until it is free again, and the least
+    /// server time between two reminders of it.
+    /// </summary>
+    public const int FreeUpgradeDuration = 4 * 60 * 60;
+    public const int FreeUpgradeResetInterval = 24 * 60 * 60;
+
     public static int GetSkillUnlockedCount(int heroLevel)
     {
         int count = 0;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
@@ -22,11 +25,83 @@ public class PluginWrapper
     }
 
     /// <summary>
+    /// Raised with the result when the age check sets IsValidAge.
+    /// </summary>
+    public static event Action<bool> OnAgeSet;
+
+    /// <summary>
     /// Whether the player passed the age check. It is saved, and false until the check passes.
     /// </summary>
     public bool IsValidAge
     {
         get { return PlayerPrefs.GetInt(ValidAgeKey, 0) == 1; }
-        set { PlayerPrefs.SetInt(ValidAgeKey, value ? 1 : 0); }
+        set
+        {
+            PlayerPrefs.SetInt(ValidAgeKey, value ? 1 : 0);
+            if (OnAgeSet != null) OnAgeSet(value);
+        }
+    }
+
+    private AppSettingData settings = JsonConvert.DeserializeObject<AppSettingData>(Resources.Load<TextAsset>("Data/AppSettings").text);
+    private Dictionary<string, bool> socialRewardTable;
+
+    public bool IsNetworkAvailable
+    {
+        get { return Application.internetReachability != NetworkReachability.NotReachable; }
+    }
+
+    public string EventNewsLink
+    {
+        get { return settings.EventNewsLink; }
+    }
+
+    public string UpdateNewsLink
+    {
+        get { return settings.UpdateNewsLink; }
+    }
+
+    /// <summary>
+    /// The version of the current news; the player has seen older ones.
+    /// </summary>
+    public int NewsVersionNum
+    {
+        get { return settings.NewsVersionNum; }
+    }
+
+    /// <summary>
+    /// Whether the holiday half-price sale is on.
+    /// </summary>
+    public bool HolidayActive
+    {
+        get { return settings.HolidayActive; }
+    }
+
+    public string StorePageUrl
+    {
+        get { return settings.StorePageUrl; }
+    }
+
+    /// <summary>
+    /// Each social reward on offer, true once the player has taken it; the reward's claim sets it.
+    /// </summary>
+    public Dictionary<string, bool> SocialRewardTable
+    {
+        get
+        {
+            if (socialRewardTable == null)
+            {
+                socialRewardTable = new Dictionary<string, bool>();
+                foreach (string social in settings.SocialRewards)
+                {
+                    socialRewardTable[social] = false;
+                }
+            }
+            return socialRewardTable;
+        }
+    }
+
+    public void ShowFBPage()
+    {
+        Application.OpenURL(settings.FacebookPageUrl);
     }
 }

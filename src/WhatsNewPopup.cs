@@ -24,8 +24,9 @@ public class WhatsNewPopup : SimplePopup {
         uiWebView.CallFromJSEvent += WebViewCallExternal;
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         uiWebView.CallFromJSEvent -= WebViewCallExternal;
     }
 

@@ -72,6 +72,8 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = clip != null; }
+
+        public void Stop() { isPlaying = false; }
     }
 
     public sealed class ParticleSystem : Component

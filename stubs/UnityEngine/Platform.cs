@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's platform services: Time, Debug, PlayerPrefs (in memory),
-// Application, Input (set by the host), Screen, Handheld, SleepTimeout and their enums.
+// Application (its network state set by the host), Input (set by the host), Screen, Handheld,
+// SleepTimeout and their enums.
 using System;
 using System.Collections.Generic;
 
@@ -59,8 +60,21 @@ namespace UnityEngine
     public static class Application
     {
         internal static bool quitRequested;
+        internal static readonly List<string> openedUrls = new List<string>();
+
+        public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static void Quit() { quitRequested = true; }
+
+        /// <summary>Nothing opens: the URL is only recorded.</summary>
+        public static void OpenURL(string url) { openedUrls.Add(url); }
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
     }
 
     public enum KeyCode
