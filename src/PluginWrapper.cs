@@ -69,11 +69,13 @@ public class PluginWrapper
     }
 
     /// <summary>
-    /// Whether the holiday half-price sale is on.
+    /// Whether the holiday half-price sale is on; the settings tell at the start, the platform side
+    /// when the sale changes.
     /// </summary>
     public bool HolidayActive
     {
         get { return settings.HolidayActive; }
+        set { settings.HolidayActive = value; }
     }
 
     public string StorePageUrl

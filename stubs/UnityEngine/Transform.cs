@@ -46,7 +46,12 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-            set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+            set
+            {
+                // Like Unity, a rotation of zero length (such as new Quaternion(0, 0, 0, 0)) is taken as none.
+                if (value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0) value = Quaternion.identity;
+                m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
+            }
         }
 
         internal Vector3 lossyScale

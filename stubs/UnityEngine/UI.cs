@@ -38,10 +38,12 @@ namespace UnityEngine.UI
             StartCoroutine(fade);
         }
 
+        /// <summary>Like Unity's tween, each step first counts the frame's time, the first one too.</summary>
         private IEnumerator Fade(float from, float to, float duration)
         {
-            for (float t = 0; t < duration; t += Time.deltaTime)
+            for (float t = 0; t < duration; )
             {
+                t += Time.deltaTime;
                 canvasRenderer.SetAlpha(Mathf.Lerp(from, to, t / duration));
                 yield return null;
             }
