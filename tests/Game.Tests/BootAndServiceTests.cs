@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using CalviNor;
 using Facebook.Unity;
@@ -95,6 +94,7 @@ public class BootAndServiceTests : GameTest
 		GameSave.GameServiceActive = true;
 		menu.ShowLeaderboard();
 		Assert.StartsWith("LoadingPopup", popups.ActivePopup.name);
+		Assert.Null(PGCloudSavedGameManager.Instance.FailureMessage);
 		gs.LoginInWithAction(GSAction.LoadSave);
 		Assert.Equal("Failed to Login Social", PGCloudSavedGameManager.Instance.FailureMessage);
 		board.PostLeaderBoard("stage", 10);
