@@ -25,6 +25,8 @@ public class ActionController : SceneInstance<ActionController>
     public static event Action<EnemyType> OnMonsterGenerated;
     public static event Action<EnemyType> OnMonsterBeKilled;
     public static event Action<EnemyType> OnLeaveBossBattle;
+    public static event Action<int> OnStageCompleted;
+    public static event Action<int> OnArtifactPurchased;
 
     /// <summary>
     /// Makes every listening view redraw from the current state.
@@ -330,6 +332,22 @@ public class ActionController : SceneInstance<ActionController>
         stage.RemoveMonster();
         if (OnLeaveBossBattle != null) OnLeaveBossBattle(EnemyType.Boss);
         return true;
+    }
+
+    /// <summary>
+    /// The battle has cleared the stage.
+    /// </summary>
+    public void CompleteStage(int stage)
+    {
+        if (OnStageCompleted != null) OnStageCompleted(stage);
+    }
+
+    /// <summary>
+    /// The artifact purchase has paid for the artifact and added it.
+    /// </summary>
+    public void ArtifactPurchased(int artifactId)
+    {
+        if (OnArtifactPurchased != null) OnArtifactPurchased(artifactId);
     }
 
     private static void ChangePremiumCurrency(long change)
