@@ -314,6 +314,7 @@ public class ActionController : SceneInstance<ActionController>
         {
             GameSave.CurrentRound++;
             if (OnMonsterBeKilled != null) OnMonsterBeKilled(stage.MonsterType);
+            CompleteStage(stage.CurrentRound - 1);
         }
         return true;
     }
@@ -335,7 +336,7 @@ public class ActionController : SceneInstance<ActionController>
     }
 
     /// <summary>
-    /// The battle has cleared the stage.
+    /// The battle has cleared the stage: its monster is killed.
     /// </summary>
     public void CompleteStage(int stage)
     {
@@ -343,11 +344,22 @@ public class ActionController : SceneInstance<ActionController>
     }
 
     /// <summary>
-    /// The artifact purchase has paid for the artifact and added it.
+    /// Buys an artifact the player doesn't own yet for the keys CheckArtifactPrice asks; it starts
+    /// at level 1.
     /// </summary>
-    public void ArtifactPurchased(int artifactId)
+    public bool PurchaseArtifact(int artifactId)
     {
+        long price;
+        if (GameSave.GetArtifactLevel(artifactId) > 0 || !DataCenter.Instance.CheckArtifactPrice(out price))
+        {
+            return false;
+        }
+
+        GainCurrency(Currency.Key, -price);
+        GameSave.ArtifactCount++;
+        GameSave.SetArtifactLevel(artifactId, 1);
         if (OnArtifactPurchased != null) OnArtifactPurchased(artifactId);
+        return true;
     }
 
     private static void ChangePremiumCurrency(long change)

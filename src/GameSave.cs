@@ -160,6 +160,7 @@ public static class GameSave
     public static int ArtifactCount
     {
         get { return PlayerPrefs.GetInt("ArtifactCount", 0); }
+        set { PlayerPrefs.SetInt("ArtifactCount", value); }
     }
 
     /// <summary>
@@ -168,6 +169,11 @@ public static class GameSave
     public static int GetArtifactLevel(int id)
     {
         return PlayerPrefs.GetInt("ArtifactLevel" + id, 0);
+    }
+
+    public static void SetArtifactLevel(int id, int level)
+    {
+        PlayerPrefs.SetInt("ArtifactLevel" + id, level);
     }
 
     /// <summary>

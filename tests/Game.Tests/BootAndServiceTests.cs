@@ -131,6 +131,8 @@ public class BootAndServiceTests : GameTest
 		EngineHost.Broadcast("OnApplicationPause", true);
 		EngineHost.Broadcast("OnApplicationPause", false);
 
+		DataCenter.ProductLocalPriceValueList.Clear();
+		DataCenter.ProductLocalPriceCurrencyList.Clear();
 		DataCenter.ProductLocalPriceValueList["hero_21"] = 4.99;
 		DataCenter.ProductLocalPriceCurrencyList["hero_21"] = "USD";
 		DataCenter.ProductLocalPriceValueList["bundle_23"] = 9.99;
@@ -147,7 +149,6 @@ public class BootAndServiceTests : GameTest
 		Assert.Equal("hero_21", FB.Calls[2].Parameters["fb_content_id"]);
 		Assert.Equal("Achievement_2", FB.Calls[4].Parameters["fb_content_id"]);
 		Assert.Equal(200, FB.Calls[5].Parameters["fb_level"]);
-		DataCenter.ProductLocalPriceValueList.Clear();
 		DataCenter.ProductLocalPriceCurrencyList.Clear();
 	}
 
@@ -259,7 +260,8 @@ public class BootAndServiceTests : GameTest
 		EngineHost.Frame();
 		Assert.Null(popups.ActivePopup);
 		GameSave.GeneralTutorial = -1;
-		actions.ArtifactPurchased(1);
+		GameSave.Relics = 3;
+		Assert.True(actions.PurchaseArtifact(1));
 		Assert.False(GameSave.FirstTimePurchaseArtifact);
 		var popup = (WhatsNewPopup)popups.ActivePopup;
 		var web = popup.GetComponentInChildren<WebViewObject>();
@@ -283,7 +285,9 @@ public class BootAndServiceTests : GameTest
 		EngineHost.Advance(0.5f);
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.False(web.Visibility);
-		actions.ArtifactPurchased(2);
+		Assert.False(actions.PurchaseArtifact(1));
+		Assert.True(actions.PurchaseArtifact(2));
+		Assert.Equal((0L, 2, 1), (GameSave.Relics, GameSave.ArtifactCount, GameSave.GetArtifactLevel(2)));
 		Assert.Null(popups.ActivePopup);
 
 		handler.CheckAndDisplayWhatsNewPopup();
