@@ -1,88 +1,83 @@
 // The start. Unity is the host of these scripts; here this program does the host's part: it builds
-// the objects a scene would hold (engine scenes are not written), runs frames, and prints what the
-// game's code did.
+// the objects the boot scene holds and the battle scene's builder (engine scenes are not written),
+// signs the device's account in, runs frames, and prints what the game's code did.
 using System;
-using System.Threading;
-using CalviNor;
-using Prinovio;
-using Prinovio.Examples;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Program
 {
-    /// <summary>Prinovio's sample list: ten rows, each counting how often its cell came into view.</summary>
-    private class CounterList : MonoBehaviour, ITableViewDataSource
+    public static void Main()
     {
-        public VisibleCounterCell template;
-
-        void Start() { GetComponent<TableView>().dataSource = this; }
-
-        public int GetNumberOfRowsForTableView(TableView tableView) { return 10; }
-
-        public float GetHeightForRowInTableView(TableView tableView, int row) { return 40f; }
-
-        public TableViewCell GetCellForRowInTableView(TableView tableView, int row)
+        Prinovio.TableView heroList = null;
+        EngineHost.RegisterScene(InitGame.BattleScene, () =>
         {
-            var cell = tableView.GetReusableCell(template.reuseIdentifier) as VisibleCounterCell;
-            if (cell == null) cell = Instantiate(template);
-            cell.SetRowNumber(row);
-            cell.NotifyBecameVisible();
-            return cell;
+            Console.WriteLine("scene " + InitGame.BattleScene + " loaded");
+            new GameObject("ActionController", typeof(ActionController));
+            new GameObject("MainUIController", typeof(MainUIController));
+            new GameObject("PopupManager", typeof(CalviNor.PopupManager));
+            heroList = HeroList();
+        });
+
+        // The boot scene.
+        new GameObject("Dispatcher", typeof(Dispatcher));
+        new GameObject("GSController", typeof(GSController));
+        new GameObject("ParseController", typeof(ParseController));
+        var loadingBar = EngineHost.Wire(new GameObject("LoadingBar", typeof(RectTransform), typeof(ProgressBar)));
+        EngineHost.SetField(new GameObject("InitGame").AddComponent<InitGame>(), "loadingBar", loadingBar.GetComponent<ProgressBar>());
+        GameAgent.Instance.GiveAccount("player-1", "token-1");
+
+        var label = loadingBar.GetComponentInChildren<TMPro.TextMeshProUGUI>();
+        string shown = label.text;
+        for (int frame = 0; heroList == null && frame < 600; frame++)
+        {
+            EngineHost.Frame();
+            if (label.text != shown) Console.WriteLine("loading bar: " + (shown = label.text));
+        }
+        ParseController parse = SceneInstance<ParseController>.Instance;
+        Console.WriteLine("login: " + (GameSave.GameServiceActive ? "signed in to the game service as " : "no sign-in, guest ") + parse.UserId + ", token " + parse.AuthToken);
+
+        EngineHost.Frame();
+        EngineHost.Frame();
+        var rows = heroList.GetAllCell().OfType<HeroCell>().OrderBy(cell => cell.RowNumber).ToList();
+        Console.WriteLine("hero list: " + rows.Count + " rows shown, " + DataCenter.HeroDataDic.Count + " heroes");
+        foreach (HeroCell row in rows.Take(3))
+        {
+            Console.WriteLine("  row " + row.RowNumber + ": " + string.Join(" | ", row.GetComponentsInChildren<Text>(false).Select(text => text.text).Where(text => text.Length > 0)));
         }
     }
 
-    public static void Main()
+    /// <summary>The hero table, as the battle scene's prefab holds it: a table view and its cells.</summary>
+    private static Prinovio.TableView HeroList()
     {
-        foreach (string popup in new[] { "SimplePopup", "StorePopup" })
+        GameObject[] Children(GameObject parent, int count) => Enumerable.Range(0, count).Select(i =>
         {
-            EngineHost.Prefab("Prefab/Popup/" + popup, () => new GameObject(popup, typeof(ScrollRectPopupAnimation), typeof(SimplePopup)));
-        }
-        VisibleCounterCell template = EngineHost.Prefab(null, () =>
+            var child = new GameObject("Child" + i, typeof(Image));
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }).ToArray();
+        var heroCell = EngineHost.Prefab(null, () =>
         {
-            var cell = new GameObject("Cell", typeof(RectTransform), typeof(VisibleCounterCell)).GetComponent<VisibleCounterCell>();
-            cell.m_rowNumberText = new GameObject("Row", typeof(Text)).GetComponent<Text>();
-            cell.m_visibleCountText = new GameObject("Count", typeof(Text)).GetComponent<Text>();
-            cell.m_rowNumberText.transform.SetParent(cell.transform, false);
-            cell.m_visibleCountText.transform.SetParent(cell.transform, false);
+            var cell = EngineHost.Wire(new GameObject("HeroCell", typeof(RectTransform), typeof(HeroCell))).GetComponent<HeroCell>();
+            var fields = typeof(HeroCell).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            var skills = (SkillSetter)fields.First(f => f.Name == "skillSetter").GetValue(cell);
+            EngineHost.SetField(skills, "skillBoxes", Children(skills.gameObject, 4).Select(box => box.GetComponent<Image>()).ToArray());
+            EngineHost.SetField(fields.First(f => f.Name == "levelupButton").GetValue(cell), "multipleButtons", Children(cell.gameObject, 2));
+            EngineHost.SetField(cell, "dieBlock", Children(cell.gameObject, 1));
+            EngineHost.SetField(cell, "lockObjects", Children(cell.gameObject, 1));
             return cell.gameObject;
-        }).GetComponent<VisibleCounterCell>();
+        });
+        var shopCell = EngineHost.Prefab(null, () => EngineHost.Wire(new GameObject("ShopCell", typeof(RectTransform), typeof(ShopCell))));
 
-        // The scene.
-        var canvas = new GameObject("Canvas", typeof(Canvas));
-        new GameObject("PopupContainer", typeof(PopupContainer)).transform.SetParent(canvas.transform, false);
-        new GameObject("PopupManager", typeof(PopupManager));
-        new GameObject("Dispatcher", typeof(Dispatcher));
-        var list = new GameObject("List", typeof(TableView), typeof(CounterList));
-        list.GetComponent<ScrollRect>().content = new GameObject("Content", typeof(RectTransform)).transform as RectTransform;
-        list.GetComponent<ScrollRect>().content.SetParent(list.transform, false);
-        list.GetComponent<CounterList>().template = template;
-
-        PopupManager popups = PopupManager.Instance;
-        popups.ShowMessagePopup("txt_welcome", "txt_welcome_content");
-        Console.WriteLine("message popup shown at once under " + popups.ActivePopup.transform.parent.name);
-        popups.ShowGemShopPopup();
-        SimplePopup store = popups.ActivePopup;
-        popups.QuitGamePopup();
-        SimplePopup quit = store.transform.parent.GetChild(2).GetComponent<SimplePopup>();
-        EngineHost.Advance(1f);
-        Console.WriteLine("queued: " + store.name + " active " + store.gameObject.activeSelf + ", " + quit.name + " waiting behind it, active " + quit.gameObject.activeSelf);
-        store.Close();
-        EngineHost.Advance(1f);
-        Console.WriteLine(store.name + " closed, active " + store.gameObject.activeSelf + "; the queued quit popup now active " + quit.gameObject.activeSelf
-            + ", and the manager's active popup: " + (popups.ActivePopup == quit));
-
-        var worker = new Thread(() => Dispatcher.Instance.Enqueue(() => Console.WriteLine("dispatcher: ran on thread " + Thread.CurrentThread.ManagedThreadId)));
-        worker.Start();
-        worker.Join();
-        Console.WriteLine("dispatcher: enqueued on thread " + worker.ManagedThreadId + ", running a frame on thread " + Thread.CurrentThread.ManagedThreadId);
-        EngineHost.Frame();
-
-        TableView table = list.GetComponent<TableView>();
-        Console.WriteLine("table, rows in view:");
-        foreach (VisibleCounterCell cell in table.GetAllCell()) Console.WriteLine("  " + cell.m_rowNumberText.text + ", " + cell.m_visibleCountText.text);
-        table.scrollY = 200;
-        Console.WriteLine("table scrolled down 200, its cells reused:");
-        foreach (VisibleCounterCell cell in table.GetAllCell()) Console.WriteLine("  " + cell.m_rowNumberText.text + ", " + cell.m_visibleCountText.text);
+        var list = EngineHost.Wire(new GameObject("HeroList", typeof(Prinovio.TableView)));
+        list.SetActive(false);
+        ((RectTransform)list.transform).sizeDelta = new Vector2(100, 3000);
+        var table = list.AddComponent<HeroesTableView>();
+        EngineHost.SetField(table, "tableViewScript", list.GetComponent<Prinovio.TableView>());
+        EngineHost.SetField(table, "tableViewCell", heroCell.GetComponent<HeroCell>());
+        EngineHost.SetField(table, "shopCell", shopCell.GetComponent<ShopCell>());
+        list.SetActive(true);
+        return list.GetComponent<Prinovio.TableView>();
     }
 }
