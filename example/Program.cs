@@ -22,6 +22,7 @@ public static class Program
 
         // The boot scene.
         new GameObject("Dispatcher", typeof(Dispatcher));
+        new GameObject("IAPController", typeof(IAPController));
         new GameObject("GSController", typeof(GSController));
         new GameObject("ParseController", typeof(ParseController));
         var loadingBar = EngineHost.Wire(new GameObject("LoadingBar", typeof(RectTransform), typeof(ProgressBar)));

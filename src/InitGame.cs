@@ -2,9 +2,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The boot scene's controller and the game's start: it loads the data, shows the loading bar and
-/// starts the game service, whose sign-in (or its countdown) leads through ParseController back to
-/// StartGame. A new game plays the comic first, which calls StartGameImmediately when it ends.
+/// The boot scene's controller and the game's start: it loads the data, shows the loading bar, sets
+/// up the store and starts the game service, whose sign-in (or its countdown) leads through
+/// ParseController back to StartGame. A new game plays the comic first, which calls
+/// StartGameImmediately when it ends.
 /// </summary>
 public class InitGame : SceneInstance<InitGame>
 {
@@ -19,6 +20,7 @@ public class InitGame : SceneInstance<InitGame>
         DataCenter data = DataCenter.Instance;
         SetLoadingBar(0);
         SceneInstance<GSController>.Instance.InitGameService();
+        IAPController.Instance.Initialize();
     }
 
     public void SetLoadingBar(int percent)

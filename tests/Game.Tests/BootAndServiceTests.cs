@@ -45,7 +45,9 @@ public class BootAndServiceTests : GameTest
 
 	ParseController Boot(out Image bar, ComicController comic = null)
 	{
+		IAPAgent.Reset();
 		Spawn<Dispatcher>();
+		Spawn<IAPController>();
 		Spawn<GSController>();
 		var parse = Spawn<ParseController>();
 		var pb = Spawn<ProgressBar>();
@@ -74,7 +76,7 @@ public class BootAndServiceTests : GameTest
 		Assert.Equal(account == null ? 0f : 0.5f, bar.fillAmount);
 		Assert.Equal(debug ? null : account ?? "", parse.UserId);
 		Assert.Equal(debug ? null : account == null ? "" : "tok", parse.AuthToken);
-		Assert.Equal(account != null, GameSave.GameServiceActive);
+		Assert.Equal((account != null, true), (GameSave.GameServiceActive, IAPAgent.Instance.isShopInit));
 
 		Spawn<UpdateGamePopup>().OnUpdateGameClicked();
 		Assert.Equal(new[] { plugin.StorePageUrl }, EngineHost.OpenedURLs);
