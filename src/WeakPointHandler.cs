@@ -85,11 +85,11 @@ public class WeakPointHandler : MonoBehaviour
     /// </summary>
     public void OnMouseDown()
     {
-        // 點擊弱點
-        SceneInstance<ActionController>.Instance.TapAttack(AttackType.WeakPoint, true);
-
         // 停止弱點
         EndWeakPoint(0);
+
+        // 點擊弱點
+        SceneInstance<ActionController>.Instance.TapAttack(AttackType.WeakPoint, true);
     }
 
     private void Update()

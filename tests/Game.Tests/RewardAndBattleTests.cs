@@ -384,6 +384,11 @@ public class BattleJobTests : GameTest
 		while (actions.TapAttack(AttackType.Normal, false)) { }
 		EngineHost.Advance(2f);
 		Assert.Equal((11, false, 0), (GameSave.CurrentRound, On(point), gen.WeakPointCount));
+		GameSave.CurrentRound = 1;
+		actions.GenerateMonster(EnemyType.Normal);
+		EngineHost.Advance(1f);
+		EngineHost.Send(point.gameObject, "OnMouseDown");
+		Assert.Equal((2, false, 0), (GameSave.CurrentRound, On(point), gen.WeakPointCount));
 		DataCenter.Instance.ActiveForceWeakPoint = false;
 	}
 
