@@ -98,7 +98,7 @@ public class PluginWrapper
 
     public bool IsNetworkAvailable
     {
-        get { return Application.internetReachability != NetworkReachability.NotReachable; }
+        get { return AppDataManager.IsNetworkReachable; }
     }
 
     public string EventNewsLink
