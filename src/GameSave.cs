@@ -39,8 +39,8 @@ public static class GameSave
     /// </summary>
     public static bool WelcomeGift
     {
-        get { return PlayerPrefs.GetInt("WelcomeGift", 0) == 1; }
-        set { PlayerPrefs.SetInt("WelcomeGift", value ? 1 : 0); }
+        get { return GetBool("WelcomeGift", false); }
+        set { SetBool("WelcomeGift", value); }
     }
 
     /// <summary>
@@ -298,14 +298,14 @@ public static class GameSave
     /// </summary>
     public static bool TrinityComplete
     {
-        get { return PlayerPrefs.GetInt("TrinityComplete", 0) == 1; }
-        set { PlayerPrefs.SetInt("TrinityComplete", value ? 1 : 0); }
+        get { return GetBool("TrinityComplete", false); }
+        set { SetBool("TrinityComplete", value); }
     }
 
     public static bool VibrationOn
     {
-        get { return PlayerPrefs.GetInt("VibrationOn", 1) == 1; }
-        set { PlayerPrefs.SetInt("VibrationOn", value ? 1 : 0); }
+        get { return GetBool("VibrationOn", true); }
+        set { SetBool("VibrationOn", value); }
     }
 
     /// <summary>
@@ -313,20 +313,20 @@ public static class GameSave
     /// </summary>
     public static bool GameServiceActive
     {
-        get { return PlayerPrefs.GetInt("GameServiceActive", 0) == 1; }
-        set { PlayerPrefs.SetInt("GameServiceActive", value ? 1 : 0); }
+        get { return GetBool("GameServiceActive", false); }
+        set { SetBool("GameServiceActive", value); }
     }
 
     public static bool NotificationOn
     {
-        get { return PlayerPrefs.GetInt("NotificationOn", 1) == 1; }
-        set { PlayerPrefs.SetInt("NotificationOn", value ? 1 : 0); }
+        get { return GetBool("NotificationOn", true); }
+        set { SetBool("NotificationOn", value); }
     }
 
     public static bool VoiceOverOn
     {
-        get { return PlayerPrefs.GetInt("VoiceOverOn", 1) == 1; }
-        set { PlayerPrefs.SetInt("VoiceOverOn", value ? 1 : 0); }
+        get { return GetBool("VoiceOverOn", true); }
+        set { SetBool("VoiceOverOn", value); }
     }
 
     /// <summary>
@@ -378,14 +378,24 @@ public static class GameSave
     /// </summary>
     public static bool FirstTimePurchaseArtifact
     {
-        get { return PlayerPrefs.GetInt("FirstTimePurchaseArtifact", 1) == 1; }
-        set { PlayerPrefs.SetInt("FirstTimePurchaseArtifact", value ? 1 : 0); }
+        get { return GetBool("FirstTimePurchaseArtifact", true); }
+        set { SetBool("FirstTimePurchaseArtifact", value); }
     }
 
     public static LanguageCode Language
     {
         get { return (LanguageCode)PlayerPrefs.GetInt("Language", (int)LanguageCode.English); }
         set { PlayerPrefs.SetInt("Language", (int)value); }
+    }
+
+    private static bool GetBool(string key, bool byDefault)
+    {
+        return PlayerPrefs.GetInt(key, byDefault ? 1 : 0) == 1;
+    }
+
+    private static void SetBool(string key, bool value)
+    {
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
     }
 
     private static double GetDouble(string key)
