@@ -36,10 +36,11 @@ namespace CalviNor
 		
 		void OnLevelWasLoaded (int level)
 		{
-			// Both lists are emptied on every level load, so nothing from the previous scene stays
-			// listed as active or pending.
+			// Both lists and the popup queue are emptied on every level load, so nothing from the
+			// previous scene stays listed as active or pending.
 			popupList.Clear();
 			queuePopupData = new Queue<Hashtable>();
+			QueueSystem.Clear();
 		}
 		
 		public SimplePopup ActivePopup
@@ -64,7 +65,7 @@ namespace CalviNor
 		
 		public void RemoveActivePopup()
 		{
-			// Always drops the top entry, whichever popup is actually closing.
+			// Drops the top entry, whichever popup it is.
 			if(popupList.Count > 0) popupList.RemoveAt(popupList.Count-1);
 		}
 

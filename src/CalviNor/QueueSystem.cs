@@ -20,6 +20,22 @@ namespace CalviNor
 			}
 		}
 
+		/// <summary>
+		/// True while the object waits for its turn.
+		/// </summary>
+		public static bool IsWaiting(QueueObject queueObject)
+		{
+			return queue.Contains(queueObject);
+		}
+
+		/// <summary>
+		/// Drops every waiting object; the current one keeps its turn.
+		/// </summary>
+		public static void Clear()
+		{
+			queue.Clear();
+		}
+
 		internal static void OnCompleted(QueueObject queueObject)
 		{
 			if (queueObject == current)

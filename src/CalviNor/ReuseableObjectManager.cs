@@ -5,7 +5,8 @@ namespace CalviNor
 {
 	/// <summary>
 	/// Instantiates prefabs, and hands back an inactive instance of the same prefab instead when one
-	/// is left over from earlier use, activated again.
+	/// is left over from earlier use, activated again. An instance still waiting in QueueSystem is
+	/// not left over.
 	/// </summary>
 	public static class ReuseableObjectManager {
 
@@ -50,7 +51,7 @@ namespace CalviNor
 				return null;
 			}
 			list.RemoveAll(instance => instance == null);
-			return list.Find(instance => !instance.activeSelf);
+			return list.Find(instance => !instance.activeSelf && !QueueSystem.IsWaiting(instance.GetComponent<QueueObject>()));
 		}
 
 		private static GameObject Keep(GameObject prefab, GameObject instance)

@@ -88,8 +88,8 @@ namespace CalviNor
 		public virtual void Close()
 		{
 			TriggerPopupWillCloseEvent ();
-			// Removes the manager's top entry, not necessarily this popup.
-			SceneInstance<PopupManager>.Instance.RemoveActivePopup();
+			// Removes this popup from the manager's list, wherever it stands.
+			SceneInstance<PopupManager>.Instance.RemoveActivePopup(this);
 			PopupAnimation.Close(()=>{
 				PopupDidClose();
 				TriggerPopupDidCloseEvent ();

@@ -82,17 +82,19 @@ public class PopupTests : EngineTest
     [Fact]
     public void QueuedPopupsShowOneAtATimeWithTheirOwnParametersInOrder()
     {
-        var first = new Hashtable { [PopupProperty.Prefab] = manager.GetPopupPrefab(PopupPrefab.SimplePopup), [PopupProperty.Title] = "A" };
-        manager.AddPopupToQueueAndShow(first);
         manager.ShowGemShopPopup();
+        manager.AddPopupToQueueAndShow(new Hashtable { [PopupProperty.Prefab] = manager.GetPopupPrefab(PopupPrefab.SimplePopup), [PopupProperty.Title] = "A" });
         manager.QuitGamePopup();
-        ProbePopup a = Active;
-        Assert.Equal("A", a.Parameters[PopupProperty.Title]);
+        ProbePopup shop = Active;
+        Assert.StartsWith("StorePopup", shop.name);
         Assert.Single(manager.GetComponentsInChildren<ProbePopup>(false));
 
-        a.Close();
+        // A message shown meanwhile does not take the object of a popup still waiting.
+        manager.ShowMessagePopup("M", "");
+        ProbePopup message = Active;
+        shop.Close();
         EngineHost.Advance(0.5f);
-        Assert.StartsWith("StorePopup", Active.name);
+        Assert.Equal(("M", "A"), (message.Parameters[PopupProperty.Title], Active.Parameters[PopupProperty.Title]));
         Active.Close();
         EngineHost.Advance(0.5f);
         Assert.Equal("txt_quit_game", Active.Parameters[PopupProperty.Title]);
@@ -145,13 +147,16 @@ public class PopupTests : EngineTest
         ProbePopup a = Active;
         manager.ShowMessagePopup("B", "");
         ProbePopup b = Active;
-        manager.RemoveActivePopup(a);
+        a.Close();
         Assert.Same(b, manager.ActivePopup);
         manager.ShowMessagePopup("C", "");
         manager.RemoveActivePopup(a);
         manager.RemoveActivePopup();
         Assert.Same(b, manager.ActivePopup);
 
+        manager.QuitGamePopup();
+        ProbePopup quit = Active;
+        manager.ShowGemShopPopup();
         PopupManager second = null;
         EngineHost.RegisterScene("Next", () => second = Spawn<PopupManager>());
         SceneManager.LoadScene("Next");
@@ -159,6 +164,12 @@ public class PopupTests : EngineTest
         Assert.Null(manager.ActivePopup);
         Assert.Same(manager, PopupManager.Instance);
         Assert.True(second == null);
+
+        // The shop waiting across the load is dropped with its parameters.
+        manager.QuitGamePopup();
+        quit.Close();
+        EngineHost.Advance(0.5f);
+        Assert.StartsWith("SimplePopup", Active.name);
     }
 
     [Fact]
