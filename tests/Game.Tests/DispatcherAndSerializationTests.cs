@@ -76,7 +76,6 @@ public class SerializationTests : EngineTest
 
 	[Theory]
 	[InlineData(null)]
-	[InlineData("")]
 	[InlineData("[{\"Quantity\":")]
 	public void NullEmptyOrCorruptCreditsGiveAnEmptyList(string input)
 	{

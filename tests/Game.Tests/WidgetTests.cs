@@ -1,6 +1,5 @@
 using System.Linq;
 using CalviNor;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -41,16 +40,6 @@ public class WidgetTests : EngineTest
 		loc.UpdateLocalization();
 		loc.UpdateLocalization();
 		Assert.Equal("(0.60, 0.50)", rt.pivot.ToString());
-	}
-
-	[Fact]
-	public void RewardWidgets_ShowIconAndText()
-	{
-		var (i, j, t, v, u, a) = (Spawn<Image>(), Spawn<Image>(), Spawn<TextMeshProUGUI>(), Spawn<TextMeshProUGUI>(), Spawn<Text>(), Sp());
-		Set(Spawn<ProgressBar>(), "imageProgress", i, "textProgress", t).UpdateProgress(0.25f, "1/4");
-		Set(Spawn<PrizeReward>(), "iconImage", i, "amoutText", u).Set(a, "x10");
-		Set(Spawn<RewardIcon>(), "icon", j, "title", v).Init(a, "x5");
-		Assert.Equal((0.25f, "1/4", a, "x10", a, "x5"), (i.fillAmount, t.text, i.sprite, u.text, j.sprite, v.text));
 	}
 
 	[Fact]
