@@ -13,10 +13,16 @@ namespace CalviNor
 		{
 			ButtonText = buttonText;
 			ButtonAction = buttonAction;
+			Alignment = alignment;
+			Offset = offset;
 		}
 
 		public string ButtonText { get; private set; }
 
 		public UnityAction ButtonAction { get; private set; }
+
+		public SpriteAlignment Alignment { get; private set; }
+
+		public Vector3 Offset { get; private set; }
 	}
 }

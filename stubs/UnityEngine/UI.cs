@@ -1,6 +1,6 @@
-// Stand-in for Unity's UI package (UnityEngine.UI): graphics, images, texts, buttons and the scroll
-// rect hold their state so that it can be read back; CrossFadeAlpha fades over game time and the
-// scroll rect's inertia moves its content. Nothing is drawn and no pointer input arrives.
+// Stand-in for Unity's UI package (UnityEngine.UI): graphics, images, texts, buttons, input fields and
+// the scroll rect hold their state so that it can be read back; CrossFadeAlpha fades over game time
+// and the scroll rect's inertia moves its content. Nothing is drawn and no pointer input arrives.
 using System;
 using System.Collections;
 using UnityEngine.Events;
@@ -102,6 +102,14 @@ namespace UnityEngine.UI
         [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick { get { return m_OnClick; } }
+    }
+
+    /// <summary>Holds the text typed in; the host sets it as a player would.</summary>
+    public class InputField : Selectable
+    {
+        [SerializeField] private string m_Text = "";
+
+        public string text { get { return m_Text; } set { m_Text = value; } }
     }
 
     [RequireComponent(typeof(RectTransform))]

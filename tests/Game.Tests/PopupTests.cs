@@ -26,13 +26,13 @@ public class ProbePopup : SimplePopup
     public override void PopupDidShow() { log.Add("shown"); }
 }
 
-public class PopupTests : EngineTest
+public class PopupTests : GameTest
 {
     private readonly PopupManager manager;
 
     public PopupTests()
     {
-        foreach (string name in new[] { "SimplePopup", "StorePopup", "LoadingPopup", "MathGatePopup" })
+        foreach (string name in new[] { "SimplePopup", "StorePopup", "LoadingPopup" })
         {
             EngineHost.Prefab("Prefab/Popup/" + name, () =>
             {
@@ -41,10 +41,20 @@ public class PopupTests : EngineTest
                 return go;
             });
         }
+        View<MathGatePopup>("MathGatePopup");
         manager = Spawn<PopupManager>();
     }
 
     private ProbePopup Active { get { return (ProbePopup)manager.ActivePopup; } }
+
+    private static void View<T>(string name) where T : SimplePopup
+    {
+        EngineHost.Prefab("Prefab/Popup/" + name, () => Wire(new GameObject(name, typeof(RectTransform), typeof(ScrollRectPopupAnimation), typeof(T))));
+    }
+
+    private static string Label(Component popup, string field) { return Get<Text>(popup, field).text; }
+
+    private static void Click(Component popup, string field) { Get<Button>(popup, field).onClick.Invoke(); }
 
     [Fact]
     public void ShowPopupInitsAndShowsTheParametersUnderTheContainer()
@@ -69,17 +79,6 @@ public class PopupTests : EngineTest
     }
 
     [Fact]
-    public void WithoutAContainerPopupsGoUnderTheManagerAndInternetPopupsNameTheirProblem()
-    {
-        manager.NoInternetPopup();
-        manager.UnstableInternetPopup();
-        Assert.Same(manager.transform, Active.transform.parent);
-        Assert.Equal("txt_unstable_internet", Active.Parameters[PopupProperty.Description]);
-        manager.RemoveActivePopup();
-        Assert.Equal("txt_connection_fail", Active.Parameters[PopupProperty.Description]);
-    }
-
-    [Fact]
     public void QueuedPopupsShowOneAtATimeWithTheirOwnParametersInOrder()
     {
         manager.ShowGemShopPopup();
@@ -98,10 +97,6 @@ public class PopupTests : EngineTest
         Active.Close();
         EngineHost.Advance(0.5f);
         Assert.Equal("txt_quit_game", Active.Parameters[PopupProperty.Title]);
-        Assert.Null(((ButtonFormat)Active.Parameters[PopupProperty.DismissButton]).ButtonAction);
-        Assert.False(EngineHost.QuitRequested);
-        ((ButtonFormat)Active.Parameters[PopupProperty.ConfirmButton]).ButtonAction();
-        Assert.True(EngineHost.QuitRequested);
     }
 
     [Theory]
@@ -124,20 +119,78 @@ public class PopupTests : EngineTest
     }
 
     [Fact]
-    public void MathGateStandsBeforeTheActionUntilTheAgeIsValid()
+    public void MathGateRunsTheActionAfterTheRightAnswerOrAValidAge()
     {
         int runs = 0;
-        UnityAction action = () => runs++;
-        manager.HandleShowMathGatePopup(action);
-        Assert.StartsWith("MathGatePopup", Active.name);
-        Assert.Same(action, Active.Parameters["callback"]);
-        Assert.Equal(0, runs);
+        foreach (string answer in new[] { "", "0", null })
+        {
+            manager.HandleShowMathGatePopup(() => runs++);
+            var gate = (MathGatePopup)manager.ActivePopup;
+            string[] terms = Label(gate, "question").Split(' ');
+            Get<InputField>(gate, "answer").text = answer ?? (int.Parse(terms[0]) + int.Parse(terms[2])).ToString();
+            Click(gate, "confirmButton");
+            Assert.Equal((answer == null ? 1 : 0, null), (runs, manager.ActivePopup));
+            EngineHost.Advance(0.5f);
+        }
 
-        manager.RemoveActivePopup();
         PluginWrapper.Instance.IsValidAge = true;
-        manager.HandleShowMathGatePopup(action);
-        Assert.Equal(1, runs);
+        manager.HandleShowMathGatePopup(() => runs++);
+        Assert.Equal((2, null), (runs, manager.ActivePopup));
+    }
+
+    [Fact]
+    public void MessagePopupShowsItsKeysImageAndButtons()
+    {
+        View<MessagePopup>("SimplePopup");
+        View<MessagePopup>("TutorialHints");
+        manager.NoInternetPopup();
+        var network = (MessagePopup)manager.ActivePopup;
+        manager.UnstableInternetPopup();
+        var unstable = (MessagePopup)manager.ActivePopup;
+        Assert.Same(manager.transform, unstable.transform.parent);
+        Assert.Equal(("txt_network_problem", "txt_connection_fail", "txt_unstable_internet", "txt_ok"), (Label(network, "title"), Label(network, "description"), Label(unstable, "description"), Label(network, "confirmText")));
+        Assert.False(Get<Image>(network, "image").gameObject.activeSelf || Get<Button>(network, "dismissButton").gameObject.activeSelf);
+        Click(unstable, "confirmButton");
+        Assert.Same(network, manager.ActivePopup);
+        Click(network, "confirmButton");
         Assert.Null(manager.ActivePopup);
+        EngineHost.Advance(0.5f);
+
+        manager.QuitGamePopup();
+        var quit = (MessagePopup)manager.ActivePopup;
+        Assert.Equal((new Vector3(100, 50), new Vector3(-100, 50), "txt_no"), (Get<Button>(quit, "confirmButton").transform.localPosition, Get<Button>(quit, "dismissButton").transform.localPosition, Label(quit, "dismissText")));
+        Click(quit, "dismissButton");
+        Assert.Equal((false, null), (EngineHost.QuitRequested, manager.ActivePopup));
+        EngineHost.Advance(0.5f);
+        manager.QuitGamePopup();
+        Click(manager.ActivePopup, "confirmButton");
+        Assert.True(EngineHost.QuitRequested);
+
+        int effects = 0;
+        Sprite stone = Sprite.Create(null, new Rect(), Vector2.zero);
+        manager.ShowPopup(new Hashtable { [PopupProperty.Prefab] = manager.GetPopupPrefab(PopupPrefab.TutorialHints), [PopupProperty.Image] = stone,
+            [PopupProperty.ConfirmButton] = new ButtonFormat("txt_ok", () => effects++, SpriteAlignment.BottomCenter, false, new Vector3(0, 100)) });
+        Image image = Get<Image>(manager.ActivePopup, "image");
+        Assert.Equal((true, stone), (image.gameObject.activeSelf, image.sprite));
+        Click(manager.ActivePopup, "confirmButton");
+        Assert.Equal((1, null), (effects, manager.ActivePopup));
+    }
+
+    [Fact]
+    public void HeroDetailShowsWhatItIsGiven()
+    {
+        View<HeroPopup>("HeroDetailPopup");
+        object prefab = manager.GetPopupPrefab(PopupPrefab.HeroDetailPopup);
+        manager.AddPopupToQueueAndShow(new Hashtable { [PopupProperty.Prefab] = prefab, ["title"] = "T", ["name"] = "N", ["lv"] = "L",
+            ["dps"] = "D", ["description"] = "S", ["icon"] = "detail_hero_1", ["isUnlocked"] = false, ["id"] = 1, ["WeaponPage"] = false });
+        var popup = (HeroPopup)manager.ActivePopup;
+        Image icon = Get<Image>(popup, "icon");
+        Assert.Equal(("N", "L", "D", "S", "detail_hero_1", Color.black), (Label(popup, "heroName"), Label(popup, "level"), Label(popup, "dps"), Label(popup, "description"), icon.sprite.name, icon.color));
+        popup.Close();
+        EngineHost.Advance(0.5f);
+
+        manager.AddPopupToQueueAndShow(new Hashtable { [PopupProperty.Prefab] = prefab, ["WeaponPage"] = true });
+        Assert.Equal((popup, "T", 1), (manager.ActivePopup, popup.Title.text, popup.Id));
     }
 
     [Fact]
