@@ -64,7 +64,9 @@ public static class Program
             var fields = typeof(HeroCell).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             var skills = (SkillSetter)fields.First(f => f.Name == "skillSetter").GetValue(cell);
             EngineHost.SetField(skills, "skillBoxes", Children(skills.gameObject, 4).Select(box => box.GetComponent<Image>()).ToArray());
-            EngineHost.SetField(fields.First(f => f.Name == "levelupButton").GetValue(cell), "multipleButtons", Children(cell.gameObject, 2));
+            var levelup = (HeroUpgradeButton)fields.First(f => f.Name == "levelupButton").GetValue(cell);
+            EngineHost.SetField(levelup, "multipleButtons", Children(cell.gameObject, 2));
+            EngineHost.AddPersistentListener(levelup.MainButton.onClick, cell.OnFirstClick);
             EngineHost.SetField(cell, "dieBlock", Children(cell.gameObject, 1));
             EngineHost.SetField(cell, "lockObjects", Children(cell.gameObject, 1));
             return cell.gameObject;

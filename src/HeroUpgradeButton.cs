@@ -39,10 +39,12 @@ public class HeroUpgradeButton : MonoBehaviour
 
     /// <summary>
     /// How many of the x1, x10 and x100 buttons the coins fully pay for, within the levels left;
-    /// 0 when several levels may not be bought at once.
+    /// 0 when several levels may not be bought at once. Turns the main button on, as a premium row
+    /// may have left it off.
     /// </summary>
     public int UpdateActiveButton()
     {
+        mainButton.interactable = true;
         int levels = allowMultipleButton ? Mathf.Min(DataCenter.Instance.CheckHeroUpgradableLevel(id), maxUpgradeLevel) : 0;
         int active = levels >= 100 ? 3 : levels >= 10 ? 2 : levels >= 1 ? 1 : 0;
         multipleButtons.SetActive(active > 0);

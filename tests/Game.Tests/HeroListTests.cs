@@ -41,6 +41,7 @@ public class HeroListTests : GameTest
             var skills = Get<SkillSetter>(cell, "skillSetter");
             EngineHost.SetField(skills, "skillBoxes", Children(skills.gameObject, 4).Select(c => c.GetComponent<Image>()).ToArray());
             EngineHost.SetField(Get<HeroUpgradeButton>(cell, "levelupButton"), "multipleButtons", Children(go, 2));
+            EngineHost.AddPersistentListener(Get<HeroUpgradeButton>(cell, "levelupButton").MainButton.onClick, cell.OnFirstClick);
             EngineHost.SetField(cell, "dieBlock", Children(go, 1));
             EngineHost.SetField(cell, "lockObjects", Children(go, 1));
             return go;
@@ -90,6 +91,16 @@ public class HeroListTests : GameTest
         Assert.False(Get<SkillSetter>(premium, "skillSetter").gameObject.activeSelf);
         premium.OnFirstClick();
         Assert.Equal(-1, DataCenter.Instance.HeroDic[21].Level);
+
+        // A row reused from the premium row clicks again.
+        ((RectTransform)view.transform).sizeDelta = new Vector2(100, 500);
+        view.scrollY = 3000;
+        view.scrollY = 0;
+        Button main = Get<HeroUpgradeButton>(Row(0), "levelupButton").MainButton;
+        Assert.True(main.interactable);
+        Coins(100);
+        main.onClick.Invoke();
+        Assert.Equal(2, DataCenter.Instance.Heman.Level);
     }
 
     [Fact]
