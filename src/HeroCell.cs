@@ -37,6 +37,8 @@ public class HeroCell : GameTableViewCell
 
 	public override void UpdateInformations()
 	{
+		// A reused cell drops its last hero's countdown before it takes the row's hero.
+		RemoveDeadListener();
 		// Shop rows come first in the table, so they are subtracted to get the hero order.
 		data = DataCenter.Instance.GetHeroByOrder(RowNumber - HeroesTableView.CustomCellCount);
 
@@ -104,14 +106,13 @@ public class HeroCell : GameTableViewCell
 	}
 
 	/// <summary>
-	/// Reassigns data to the last available premium hero. Callers that rely on data afterwards must
-	/// run UpdateInformations first.
+	/// Shows the damage of the last available premium hero; the cell keeps its own hero.
 	/// </summary>
 	public void UpdatePremiumInformations()
 	{
 		for (int id = 21; id < GameSetting.MaxHeroCount; id++)
 		{
-			data = DataCenter.Instance.HeroDic[id];
+			Hero data = DataCenter.Instance.HeroDic[id];
 			if (data.IsAvaliable)
 			{
 				description.text = (data.Damage).ToDecimalDisplay();

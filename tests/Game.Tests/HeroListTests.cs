@@ -168,7 +168,8 @@ public class HeroListTests : GameTest
     public void ADeadHeroCountsDownAndGemsBringItBack()
     {
         GameSave.SetHeroLevel(1, 5);
-        List();
+        GameSave.SetHeroLevel(20, 5);
+        GameObject list = List();
         HeroCell hero = Row(1);
         Assert.True(actions.KillHero(1));
         Assert.Equal(("<sprite=1> 5", "Revive", "btn_die"), (Text(hero, "price"), Text(hero, "buttonDescription"), Button(hero).name));
@@ -187,6 +188,20 @@ public class HeroListTests : GameTest
         EngineHost.Advance(GameSetting.HeroDeadTime + 0.5f, 0.25f);
         Assert.True(DataCenter.Instance.HeroDic[1].IsAlive);
         Assert.Equal(new[] { "dead 1", "revived 1", "dead 1", "revived 1" }, events);
+
+        // Each row counts down its own hero, once, however often the list reopens.
+        actions.KillHero(20);
+        EngineHost.Advance(5f);
+        actions.KillHero(1);
+        for (int i = 0; i < 3; i++)
+        {
+            list.SetActive(false);
+            list.SetActive(true);
+        }
+        EngineHost.Advance(1.5f);
+        Assert.Contains(">0:59<", Text(Row(1), "countDownText"));
+        Assert.Contains(">0:54<", Text(Row(20), "countDownText"));
+        Assert.All(new[] { 1, 20 }, id => Assert.Equal(2, Get<Action<float, float>>(DataCenter.Instance.HeroDic[id].HeroAnimation.DeadTimer, "OnCounting").GetInvocationList().Length));
     }
 
     [Fact]
