@@ -232,7 +232,7 @@ public class HeroListTests : GameTest
         HeroCell heman = Row(0);
         heman.ShowHeroDetail();
         var popup = (ProbePopup)popups.ActivePopup;
-        Assert.Equal(("Heroes", "Hero 0", "Lv. <#1A89FF>1</color>", 0), ((string)popup.Parameters["title"], (string)popup.Parameters["name"], (string)popup.Parameters["lv"], (int)popup.Parameters["id"]));
+        Assert.Equal(("Heroes", "Hero 0", "Lv. <#1A89FF>1</color>", "DPS. <#E53127>1</color>", 0), ((string)popup.Parameters["title"], (string)popup.Parameters["name"], (string)popup.Parameters["lv"], (string)popup.Parameters["dps"], (int)popup.Parameters["id"]));
         Assert.True((bool)popup.Parameters["isUnlocked"]);
         Assert.Equal(0, HeroPassiveSkillTableView.SelectedHeroId);
         popup.Close();

@@ -53,7 +53,7 @@ public class RewardJobTests : GameTest
 		var reward = Spawn<Reward>();
 		Sprite bg = Img(), gem = Img();
 		Set(reward, "rewardName", "txt_max");
-		Set(reward, "description", "txt_reward");
+		Set(reward, "description", "txt_time_return");
 		Set(reward, "additionalDescription", "txt_level");
 		Set(reward, "background", bg);
 		Set(reward, "rewardItems", new[] { new Reward.RewardItem { icon = gem, currency = Currency.Gem, amount = 5 }, new Reward.RewardItem { currency = Currency.Coin, amount = 100 } });
@@ -64,6 +64,7 @@ public class RewardJobTests : GameTest
 		button.onClick.Invoke();
 		var popup = (SimpleRewardPopup)manager.ActivePopup;
 		Assert.Equal(("MAX", bg), (Get<Text>(popup, "titleText").text, Get<Image>(popup, "bgImage").sprite));
+		Assert.Contains(">App name<", Get<TextMeshProUGUI>(popup, "descriptionText").text);
 		var icons = Get<Transform>(popup, "rewardPanel").GetComponentsInChildren<RewardIcon>(true);
 		Assert.Equal((2, gem, "5"), (icons.Length, Get<Image>(icons[0], "icon").sprite, Get<TextMeshProUGUI>(icons[0], "title").text));
 
@@ -174,12 +175,12 @@ public class RewardJobTests : GameTest
 		var page = Off<ArtifactListItemUpdate>();
 		Wire(page.gameObject);
 		page.gameObject.SetActive(true);
-		string[] Page() => new[] { Get<Text>(page, "artifactName").text, Get<TextMeshProUGUI>(page, "lv").text, Get<Text>(page, "mainEffect").text,
+		string[] Page() => new[] { Get<Text>(page, "artifactName").text, Get<Text>(page, "story").text, Get<TextMeshProUGUI>(page, "lv").text, Get<Text>(page, "mainEffect").text,
 			Get<Text>(page, "sideEffect").text, Get<Image>(page, "icon").sprite.name + (Get<Image>(page, "icon").color.Equals(Color.white) ? "" : " black") };
-		Assert.Equal(new[] { "Wide Lens", "Lv. <#1A89FF>2</color>", "+0.2 weak point size", "+all damage 15%", "spin_artifact_5" }, Page());
+		Assert.Equal(new[] { "Wide Lens", "Story 5", "Lv. <#1A89FF>2</color>", "+0.2 weak point size", "+all damage 15%", "spin_artifact_5" }, Page());
 		ArtifactListPopup.SelectedArtifactId = 1;
 		page.UpdatePage();
-		Assert.Equal(new[] { "Golden Idol", "Lv. <#1A89FF>1</color>", "+12.5% gold", "+all damage 10%", "spin_artifact_1 black" }, Page());
+		Assert.Equal(new[] { "Golden Idol", "Story 1", "Lv. <#1A89FF>1</color>", "+12.5% gold", "+all damage 10%", "spin_artifact_1 black" }, Page());
 		ArtifactListPopup.SelectedArtifactId = -1;
 		page.UpdatePage();
 		Assert.Equal("Golden Idol", Page()[0]);
