@@ -101,25 +101,20 @@ public class RewardJobTests : GameTest
 		On(Get<Text>(c, "status")) ? Get<Text>(c, "status").text : "", On(Get<Image>(c, "lockBG")) ? "locked" : "");
 
 	[Fact]
-	public void DailyCellsShowEachDayAroundToday()
-	{
-		var cells = Days();
-		Claimed(2, 1);
-		Assert.Equal(new[] { "Day 1|100 coins||locked", "Day 2|+25% DPS||locked", "Day 3|5 gems|Today|", "Day 4|500 coins|Tomorrow|", "Day 5|+50% DPS||", "|||locked" },
-			cells.Take(5).Append(cells[7]).Select(Show));
-		Assert.Equal("day_3", Get<Image>(cells[2], "rewardIcon").sprite.name);
-	}
-
-	[Fact]
 	public void StreakMovesOnAfterAClaimRestartsAfterAMissedDayAndGrows()
 	{
 		var cells = Days();
 		Claimed(3, 0);
-		Assert.Equal(new[] { "Today|locked", "Tomorrow|" }, cells.Skip(2).Take(2).Select(c => Show(c).Split('|', 3)[2]));
+		Assert.Equal(new[] { "Day 2|+25% DPS||locked", "Day 3|5 gems|Today|locked", "Day 4|500 coins|Tomorrow|", "|||locked" }, cells.Skip(1).Take(3).Append(cells[7]).Select(Show));
+		Assert.Equal("day_3", Get<Image>(cells[2], "rewardIcon").sprite.name);
 		Claimed(3, 2);
 		Assert.Equal("Day 1|100 coins|Today|", Show(cells[0]));
 		Claimed(7, 1);
 		Assert.Equal(("Day 1|200 coins|Today|", "Day 7|2 key||"), (Show(cells[0]), Show(cells[6])));
+		Claimed(6, 1);
+		Assert.Equal(("Day 1|100 coins|Tomorrow|locked", "Day 7|1 key|Today|"), (Show(cells[0]), Show(cells[6])));
+		Claimed(7, 0);
+		Assert.Equal(("Day 1|200 coins|Tomorrow|", "Day 7|2 key|Today|"), (Show(cells[0]), Show(cells[6])));
 	}
 
 	[Fact]
