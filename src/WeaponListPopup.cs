@@ -127,6 +127,7 @@ public class WeaponListPopup : HeroPopup {
         foreach (WeaponListIcon i in icons)
         {
             i.SetLock();
+            i.SetLevelText();
             i.SetWeaponFrame();
         }
     }

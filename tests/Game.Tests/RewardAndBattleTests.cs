@@ -220,7 +220,7 @@ public class BattleJobTests : GameTest
 		popup.ShowWeaponList();
 		Assert.Equal((20, true, "Weapon upgrades"), (icons[0].transform.parent.childCount, back.activeSelf, popup.Title.text));
 		Assert.Equal("0 full sets|Heroes' DPS x100%|Every weapon to Lv.1", Texts());
-		Assert.True(On(Get<Image>(icons[4], "lockImage")));
+		Assert.Equal((true, "0"), (On(Get<Image>(icons[4], "lockImage")), Get<TextMeshProUGUI>(icons[4], "levelText").text));
 		popup.BackAction();
 		Assert.Equal((false, "Heroes", 1, true), (back.activeSelf, popup.Title.text, popup.Id, On(popup)));
 		popup.BackAction();
