@@ -115,9 +115,10 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
 
         var prefab = Resources.Load("Prefab/Effect/WeakPointFocus") as GameObject;
 
-        weakPointObject = prefab.ToInstantiate(transform);
+        weakPointObject = Instantiate(prefab, pos, transform.rotation);
+        weakPointObject.transform.SetParent(transform);
         // New instances are tracked so they can be stopped; they start through OnEnable when
-        // instantiated.
+        // instantiated, at their spawn spot.
         weakPointList.Add(weakPointObject.GetComponent<WeakPointHandler>());
         weakPointObject.transform.localScale = Vector3.one * GetSize();
         weakPointObject.transform.position = pos;

@@ -355,13 +355,13 @@ public class BattleJobTests : GameTest
 		EngineHost.Advance(1.1f);
 		Assert.Equal(0, gen.WeakPointCount);
 		actions.GenerateMonster(EnemyType.Normal);
-		EngineHost.Advance(3f);
+		while (gen.WeakPointCount == 0) EngineHost.Frame();
 		var point = gen.GetComponentInChildren<WeakPointHandler>();
 		var skin = point.GetComponentInChildren<SkeletonGraphic>().Skeleton;
 		Vector3 at = point.transform.position;
 		EngineHost.Frame();
 		Assert.Equal((1, 0.96f, "en"), (gen.WeakPointCount, point.transform.localScale.x, skin.Skin.Name));
-		Assert.NotEqual(at, point.transform.position);
+		Assert.InRange(Vector3.Distance(at, point.transform.position), 1e-4f, 0.1f);
 		GameSave.Language = LanguageCode.Japanese;
 		Spawn<Localization>().UpdateLocalization();
 		Assert.Equal("jp", skin.Skin.Name);
