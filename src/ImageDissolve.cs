@@ -37,8 +37,10 @@ public class ImageDissolve : MonoBehaviour
 
     void OnDisable()
     {
-        // Disabling snaps to the end colour, so a fade cut short still ends in its final state.
+        // Disabling snaps to the end colour, so a fade cut short still ends in its final state
+        // and a later Play runs again.
         imageRenderer.color = to;
+        isPlaying = false;
     }
 
     public void Play()

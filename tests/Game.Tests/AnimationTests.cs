@@ -114,10 +114,16 @@ public class AnimationTests : EngineTest
 	public void DissolveInactiveSnapsToEndAndIgnoresPlay()
 	{
 		var d = Dissolve(out var img);
+		d.Play();
+		Advance(0.25f, 0.25f);
 		d.gameObject.SetActive(false);
 		Assert.Equal(B, (Color32)img.color);
 		d.Play();
 		Assert.Empty(Logs);
+		d.gameObject.SetActive(true);
+		d.Play();
+		Advance(0.5f, 0.25f);
+		Assert.Equal(new Color32(25, 12, 5, 223), (Color32)img.color);
 	}
 
 	[Fact]
