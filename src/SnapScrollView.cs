@@ -92,10 +92,11 @@ public class SnapScrollView : ScrollRect {
     /// <summary>
     /// Velocity decays by decelerationRate per second. The method predicts where v would stop,
     /// rounds that to the nearest snap, and returns the start speed that covers the distance before
-    /// slowing to 1.
+    /// slowing to 1. An axis with no speed keeps none, so it snaps from where it is.
     /// </summary>
     protected float CorrectVelocity(float v, float snap, float offset)
     {
+        if (v == 0) return 0;
         float log = Mathf.Log(decelerationRate);
         float n = Mathf.Log(1 / Mathf.Abs(v)) / log;
         float t = v * (Mathf.Pow(decelerationRate, n) - 1) / log + offset;

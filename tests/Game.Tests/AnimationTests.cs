@@ -222,7 +222,6 @@ public class AnimationTests : EngineTest
 		c.SetParent(s.transform);
 		c.anchoredPosition = new Vector2(x, 0);
 		s.content = c;
-		s.vertical = false;
 		s.OnBeginDrag(new PointerEventData());
 		return c;
 	}
@@ -242,6 +241,11 @@ public class AnimationTests : EngineTest
 		Assert.True(snap < -100 && Mathf.Abs(x - snap) < 25, "x " + x);
 		Advance(1);
 		Assert.Equal(snap, c.anchoredPosition.x, 2);
+		c.anchoredPosition += new Vector2(30, 0);
+		s.OnBeginDrag(new PointerEventData());
+		s.OnEndDrag(new PointerEventData());
+		Advance(1);
+		Assert.Equal(new Vector2(snap, 0), c.anchoredPosition);
 	}
 
 	[Fact]
