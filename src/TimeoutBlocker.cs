@@ -4,7 +4,8 @@ public class TimeoutBlocker : MonoBehaviour {
 	public const float DefaultTimeout = 10f;
 
 	/// <summary>
-	/// A negative value means not counting. Show starts the countdown from the given time.
+	/// A negative value means not counting. Show starts the countdown from the given time; Close
+	/// ends it.
 	/// </summary>
 	protected float timeout = -1;
 	protected float timeoutDuration = DefaultTimeout;
@@ -50,6 +51,7 @@ public class TimeoutBlocker : MonoBehaviour {
 
 	public void Close()
 	{
+		timeout = -1;
 		HideBlocker();
 	}
 

@@ -305,6 +305,11 @@ public class AnimationTests : EngineTest
 		Assert.Equal((0f, 0, 1), (sr.color.a, first, n));
 		b.Close();
 		Assert.Equal(2, n);
+		b.Show(() => n++, 1);
+		Frame(0.4f);
+		b.Close();
+		Frame(1);
+		Assert.Equal(3, n);
 	}
 
 	[Fact]
