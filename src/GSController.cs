@@ -105,14 +105,16 @@ public class GSController : SceneInstance<GSController>
     }
 
     /// <summary>
-    /// Runs the action cached by LoginInWithAction, then resets the cache to 0 on success and on
-    /// failure alike.
+    /// Runs the action cached by LoginInWithAction and ends the request, then resets the cache to 0
+    /// on success and on failure alike.
     /// </summary>
     void OnLoginWithAction(GSCode _success)
     {
         if (_success == GSCode.SUCCESS)
         {
+            Credentials["id"] = GameAgent.Instance.getAccountId();
             ExecuteAction((GSAction)cachedActionIndex);
+            OnActionEnd(true);
             Log("OnLoginWithAction : " + cachedActionIndex);
             GameAgent.Instance.getAuthData(OnGetAuthData);
         }
@@ -127,7 +129,7 @@ public class GSController : SceneInstance<GSController>
                     Log("CloudSave: Failed to login Social");
                 }
 
-                IsRequestEnd = false;
+                OnActionEnd(false);
                 Log("Failed to Login Social");
             }
         }

@@ -99,11 +99,13 @@ public class BootAndServiceTests : GameTest
 		Assert.Null(PGCloudSavedGameManager.Instance.FailureMessage);
 		gs.LoginInWithAction(GSAction.LoadSave);
 		Assert.Equal("Failed to Login Social", PGCloudSavedGameManager.Instance.FailureMessage);
+		EngineHost.Advance(0.5f);
+		Assert.Null(popups.ActivePopup);
 		board.PostLeaderBoard("stage", 10);
 
 		agent.GiveAccount("p1", "tok");
 		menu.ShowAchievement();
-		Assert.Equal("tok", parse.AuthToken);
+		Assert.Equal(("p1", "tok"), (parse.UserId, parse.AuthToken));
 		menu.ShowLeaderboard();
 		Assert.Equal(new[] { "Achievement", "Leaderboard" }, agent.ShownUI);
 		Assert.Equal(4, EngineHost.Logs.Count(l => l == "No sound UIButtonClick"));
