@@ -320,22 +320,6 @@ public class ActionController : SceneInstance<ActionController>
     }
 
     /// <summary>
-    /// The player leaves a boss before killing it; the round stays.
-    /// </summary>
-    public bool LeaveBossBattle()
-    {
-        StageInfo stage = DataCenter.Instance.CurrentStage;
-        if (stage.MonsterHp <= 0 || stage.MonsterType != EnemyType.Boss)
-        {
-            return false;
-        }
-
-        stage.RemoveMonster();
-        if (OnLeaveBossBattle != null) OnLeaveBossBattle(EnemyType.Boss);
-        return true;
-    }
-
-    /// <summary>
     /// The battle has cleared the stage: its monster is killed.
     /// </summary>
     public void CompleteStage(int stage)

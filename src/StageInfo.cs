@@ -35,9 +35,4 @@ public class StageInfo
         MonsterHp = Math.Max(MonsterHp - damage, 0);
         return MonsterHp == 0;
     }
-
-    public void RemoveMonster()
-    {
-        MonsterHp = 0;
-    }
 }
