@@ -114,10 +114,16 @@ public class AnimationTests : EngineTest
 	public void DissolveInactiveSnapsToEndAndIgnoresPlay()
 	{
 		var d = Dissolve(out var img);
+		d.Play();
+		Advance(0.25f, 0.25f);
 		d.gameObject.SetActive(false);
 		Assert.Equal(B, (Color32)img.color);
 		d.Play();
 		Assert.Empty(Logs);
+		d.gameObject.SetActive(true);
+		d.Play();
+		Advance(0.5f, 0.25f);
+		Assert.Equal(new Color32(25, 12, 5, 223), (Color32)img.color);
 	}
 
 	[Fact]
@@ -216,7 +222,6 @@ public class AnimationTests : EngineTest
 		c.SetParent(s.transform);
 		c.anchoredPosition = new Vector2(x, 0);
 		s.content = c;
-		s.vertical = false;
 		s.OnBeginDrag(new PointerEventData());
 		return c;
 	}
@@ -236,6 +241,11 @@ public class AnimationTests : EngineTest
 		Assert.True(snap < -100 && Mathf.Abs(x - snap) < 25, "x " + x);
 		Advance(1);
 		Assert.Equal(snap, c.anchoredPosition.x, 2);
+		c.anchoredPosition += new Vector2(30, 0);
+		s.OnBeginDrag(new PointerEventData());
+		s.OnEndDrag(new PointerEventData());
+		Advance(1);
+		Assert.Equal(new Vector2(snap, 0), c.anchoredPosition);
 	}
 
 	[Fact]
@@ -295,6 +305,11 @@ public class AnimationTests : EngineTest
 		Assert.Equal((0f, 0, 1), (sr.color.a, first, n));
 		b.Close();
 		Assert.Equal(2, n);
+		b.Show(() => n++, 1);
+		Frame(0.4f);
+		b.Close();
+		Frame(1);
+		Assert.Equal(3, n);
 	}
 
 	[Fact]

@@ -41,6 +41,7 @@ public class HeroListTests : GameTest
             var skills = Get<SkillSetter>(cell, "skillSetter");
             EngineHost.SetField(skills, "skillBoxes", Children(skills.gameObject, 4).Select(c => c.GetComponent<Image>()).ToArray());
             EngineHost.SetField(Get<HeroUpgradeButton>(cell, "levelupButton"), "multipleButtons", Children(go, 2));
+            EngineHost.AddPersistentListener(Get<HeroUpgradeButton>(cell, "levelupButton").MainButton.onClick, cell.OnFirstClick);
             EngineHost.SetField(cell, "dieBlock", Children(go, 1));
             EngineHost.SetField(cell, "lockObjects", Children(go, 1));
             return go;
@@ -90,6 +91,16 @@ public class HeroListTests : GameTest
         Assert.False(Get<SkillSetter>(premium, "skillSetter").gameObject.activeSelf);
         premium.OnFirstClick();
         Assert.Equal(-1, DataCenter.Instance.HeroDic[21].Level);
+
+        // A row reused from the premium row clicks again.
+        ((RectTransform)view.transform).sizeDelta = new Vector2(100, 500);
+        view.scrollY = 3000;
+        view.scrollY = 0;
+        Button main = Get<HeroUpgradeButton>(Row(0), "levelupButton").MainButton;
+        Assert.True(main.interactable);
+        Coins(100);
+        main.onClick.Invoke();
+        Assert.Equal(2, DataCenter.Instance.Heman.Level);
     }
 
     [Fact]
@@ -157,7 +168,8 @@ public class HeroListTests : GameTest
     public void ADeadHeroCountsDownAndGemsBringItBack()
     {
         GameSave.SetHeroLevel(1, 5);
-        List();
+        GameSave.SetHeroLevel(20, 5);
+        GameObject list = List();
         HeroCell hero = Row(1);
         Assert.True(actions.KillHero(1));
         Assert.Equal(("<sprite=1> 5", "Revive", "btn_die"), (Text(hero, "price"), Text(hero, "buttonDescription"), Button(hero).name));
@@ -176,6 +188,20 @@ public class HeroListTests : GameTest
         EngineHost.Advance(GameSetting.HeroDeadTime + 0.5f, 0.25f);
         Assert.True(DataCenter.Instance.HeroDic[1].IsAlive);
         Assert.Equal(new[] { "dead 1", "revived 1", "dead 1", "revived 1" }, events);
+
+        // Each row counts down its own hero, once, however often the list reopens.
+        actions.KillHero(20);
+        EngineHost.Advance(5f);
+        actions.KillHero(1);
+        for (int i = 0; i < 3; i++)
+        {
+            list.SetActive(false);
+            list.SetActive(true);
+        }
+        EngineHost.Advance(1.5f);
+        Assert.Contains(">0:59<", Text(Row(1), "countDownText"));
+        Assert.Contains(">0:54<", Text(Row(20), "countDownText"));
+        Assert.All(new[] { 1, 20 }, id => Assert.Equal(2, Get<Action<float, float>>(DataCenter.Instance.HeroDic[id].HeroAnimation.DeadTimer, "OnCounting").GetInvocationList().Length));
     }
 
     [Fact]
@@ -206,7 +232,7 @@ public class HeroListTests : GameTest
         HeroCell heman = Row(0);
         heman.ShowHeroDetail();
         var popup = (ProbePopup)popups.ActivePopup;
-        Assert.Equal(("Heroes", "Hero 0", "Lv. <#1A89FF>1</color>", 0), ((string)popup.Parameters["title"], (string)popup.Parameters["name"], (string)popup.Parameters["lv"], (int)popup.Parameters["id"]));
+        Assert.Equal(("Heroes", "Hero 0", "Lv. <#1A89FF>1</color>", "DPS. <#E53127>1</color>", 0), ((string)popup.Parameters["title"], (string)popup.Parameters["name"], (string)popup.Parameters["lv"], (string)popup.Parameters["dps"], (int)popup.Parameters["id"]));
         Assert.True((bool)popup.Parameters["isUnlocked"]);
         Assert.Equal(0, HeroPassiveSkillTableView.SelectedHeroId);
         popup.Close();

@@ -53,7 +53,7 @@ public class RewardJobTests : GameTest
 		var reward = Spawn<Reward>();
 		Sprite bg = Img(), gem = Img();
 		Set(reward, "rewardName", "txt_max");
-		Set(reward, "description", "txt_reward");
+		Set(reward, "description", "txt_time_return");
 		Set(reward, "additionalDescription", "txt_level");
 		Set(reward, "background", bg);
 		Set(reward, "rewardItems", new[] { new Reward.RewardItem { icon = gem, currency = Currency.Gem, amount = 5 }, new Reward.RewardItem { currency = Currency.Coin, amount = 100 } });
@@ -64,6 +64,7 @@ public class RewardJobTests : GameTest
 		button.onClick.Invoke();
 		var popup = (SimpleRewardPopup)manager.ActivePopup;
 		Assert.Equal(("MAX", bg), (Get<Text>(popup, "titleText").text, Get<Image>(popup, "bgImage").sprite));
+		Assert.Contains(">App name<", Get<TextMeshProUGUI>(popup, "descriptionText").text);
 		var icons = Get<Transform>(popup, "rewardPanel").GetComponentsInChildren<RewardIcon>(true);
 		Assert.Equal((2, gem, "5"), (icons.Length, Get<Image>(icons[0], "icon").sprite, Get<TextMeshProUGUI>(icons[0], "title").text));
 
@@ -100,25 +101,20 @@ public class RewardJobTests : GameTest
 		On(Get<Text>(c, "status")) ? Get<Text>(c, "status").text : "", On(Get<Image>(c, "lockBG")) ? "locked" : "");
 
 	[Fact]
-	public void DailyCellsShowEachDayAroundToday()
-	{
-		var cells = Days();
-		Claimed(2, 1);
-		Assert.Equal(new[] { "Day 1|100 coins||locked", "Day 2|+25% DPS||locked", "Day 3|5 gems|Today|", "Day 4|500 coins|Tomorrow|", "Day 5|+50% DPS||", "|||locked" },
-			cells.Take(5).Append(cells[7]).Select(Show));
-		Assert.Equal("day_3", Get<Image>(cells[2], "rewardIcon").sprite.name);
-	}
-
-	[Fact]
 	public void StreakMovesOnAfterAClaimRestartsAfterAMissedDayAndGrows()
 	{
 		var cells = Days();
 		Claimed(3, 0);
-		Assert.Equal(new[] { "Today|locked", "Tomorrow|" }, cells.Skip(2).Take(2).Select(c => Show(c).Split('|', 3)[2]));
+		Assert.Equal(new[] { "Day 2|+25% DPS||locked", "Day 3|5 gems|Today|locked", "Day 4|500 coins|Tomorrow|", "|||locked" }, cells.Skip(1).Take(3).Append(cells[7]).Select(Show));
+		Assert.Equal("day_3", Get<Image>(cells[2], "rewardIcon").sprite.name);
 		Claimed(3, 2);
 		Assert.Equal("Day 1|100 coins|Today|", Show(cells[0]));
 		Claimed(7, 1);
 		Assert.Equal(("Day 1|200 coins|Today|", "Day 7|2 key||"), (Show(cells[0]), Show(cells[6])));
+		Claimed(6, 1);
+		Assert.Equal(("Day 1|100 coins|Tomorrow|locked", "Day 7|1 key|Today|"), (Show(cells[0]), Show(cells[6])));
+		Claimed(7, 0);
+		Assert.Equal(("Day 1|200 coins|Tomorrow|", "Day 7|2 key|Today|"), (Show(cells[0]), Show(cells[6])));
 	}
 
 	[Fact]
@@ -174,12 +170,12 @@ public class RewardJobTests : GameTest
 		var page = Off<ArtifactListItemUpdate>();
 		Wire(page.gameObject);
 		page.gameObject.SetActive(true);
-		string[] Page() => new[] { Get<Text>(page, "artifactName").text, Get<TextMeshProUGUI>(page, "lv").text, Get<Text>(page, "mainEffect").text,
+		string[] Page() => new[] { Get<Text>(page, "artifactName").text, Get<Text>(page, "story").text, Get<TextMeshProUGUI>(page, "lv").text, Get<Text>(page, "mainEffect").text,
 			Get<Text>(page, "sideEffect").text, Get<Image>(page, "icon").sprite.name + (Get<Image>(page, "icon").color.Equals(Color.white) ? "" : " black") };
-		Assert.Equal(new[] { "Wide Lens", "Lv. <#1A89FF>2</color>", "+0.2 weak point size", "+all damage 15%", "spin_artifact_5" }, Page());
+		Assert.Equal(new[] { "Wide Lens", "Story 5", "Lv. <#1A89FF>2</color>", "+0.2 weak point size", "+all damage 15%", "spin_artifact_5" }, Page());
 		ArtifactListPopup.SelectedArtifactId = 1;
 		page.UpdatePage();
-		Assert.Equal(new[] { "Golden Idol", "Lv. <#1A89FF>1</color>", "+12.5% gold", "+all damage 10%", "spin_artifact_1 black" }, Page());
+		Assert.Equal(new[] { "Golden Idol", "Story 1", "Lv. <#1A89FF>1</color>", "+12.5% gold", "+all damage 10%", "spin_artifact_1 black" }, Page());
 		ArtifactListPopup.SelectedArtifactId = -1;
 		page.UpdatePage();
 		Assert.Equal("Golden Idol", Page()[0]);
@@ -224,7 +220,7 @@ public class BattleJobTests : GameTest
 		popup.ShowWeaponList();
 		Assert.Equal((20, true, "Weapon upgrades"), (icons[0].transform.parent.childCount, back.activeSelf, popup.Title.text));
 		Assert.Equal("0 full sets|Heroes' DPS x100%|Every weapon to Lv.1", Texts());
-		Assert.True(On(Get<Image>(icons[4], "lockImage")));
+		Assert.Equal((true, "0"), (On(Get<Image>(icons[4], "lockImage")), Get<TextMeshProUGUI>(icons[4], "levelText").text));
 		popup.BackAction();
 		Assert.Equal((false, "Heroes", 1, true), (back.activeSelf, popup.Title.text, popup.Id, On(popup)));
 		popup.BackAction();
@@ -359,13 +355,13 @@ public class BattleJobTests : GameTest
 		EngineHost.Advance(1.1f);
 		Assert.Equal(0, gen.WeakPointCount);
 		actions.GenerateMonster(EnemyType.Normal);
-		EngineHost.Advance(3f);
+		while (gen.WeakPointCount == 0) EngineHost.Frame();
 		var point = gen.GetComponentInChildren<WeakPointHandler>();
 		var skin = point.GetComponentInChildren<SkeletonGraphic>().Skeleton;
 		Vector3 at = point.transform.position;
 		EngineHost.Frame();
 		Assert.Equal((1, 0.96f, "en"), (gen.WeakPointCount, point.transform.localScale.x, skin.Skin.Name));
-		Assert.NotEqual(at, point.transform.position);
+		Assert.InRange(Vector3.Distance(at, point.transform.position), 1e-4f, 0.1f);
 		GameSave.Language = LanguageCode.Japanese;
 		Spawn<Localization>().UpdateLocalization();
 		Assert.Equal("jp", skin.Skin.Name);
