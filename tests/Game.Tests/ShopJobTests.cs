@@ -223,7 +223,6 @@ public class ShopJobTests : GameTest, IDisposable
         info.FadeOut();
         EngineHost.Advance(0.5f);
         Assert.False(fade.gameObject.activeSelf);
-        fade.gameObject.SetActive(true);
         info.FadeIn();
         EngineHost.Advance(0.5f);
         Assert.Equal(1f, fade.GetComponent<CanvasGroup>().alpha);

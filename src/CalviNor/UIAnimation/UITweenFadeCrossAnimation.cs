@@ -5,7 +5,8 @@ namespace CalviNor.UIAnimation
 {
 	/// <summary>
 	/// Fades its CanvasGroup in or out over duration seconds of game time, so that one page can fade
-	/// in while another fades out. A page that has faded out is deactivated.
+	/// in while another fades out. A page that has faded out is deactivated, and fading in activates
+	/// it again.
 	/// </summary>
 	[RequireComponent(typeof(CanvasGroup))]
 	public class UITweenFadeCrossAnimation : MonoBehaviour {
@@ -17,6 +18,7 @@ namespace CalviNor.UIAnimation
 
 		public void FadeIn()
 		{
+			gameObject.SetActive(true);
 			Play(1f);
 		}
 
