@@ -26,8 +26,8 @@ public class TrinityController : MonoBehaviour
 
     private bool isInit;
     /// <summary>
-    /// Keys are the purchase ids checked at start-up; the unlock count is the number of true
-    /// entries, so it ranges 0 to 3.
+    /// One entry per stone, under its package's purchase id (24 dps, 25 gold, 26 runes); the unlock
+    /// count is the number of true entries, so it ranges 0 to 3.
     /// </summary>
     private Dictionary<int, bool> ActiveDict = new Dictionary<int, bool>
     {
@@ -96,7 +96,8 @@ public class TrinityController : MonoBehaviour
         foreach (int key in keys)
         {
             // 當購買過時
-            if (GameSave.GetPurchaseRecord(key) > 0)
+            // Either the stone's package or its single item (10 dps, 9 gold, 11 runes) lights it.
+            if (GameSave.GetPurchaseRecord(key) > 0 || GameSave.GetPurchaseRecord(new[] { 10, 9, 11 }[key - 24]) > 0)
             {
                 // 標記開啟狀態
                 ActiveDict[key] = true;
@@ -124,14 +125,14 @@ public class TrinityController : MonoBehaviour
         // 若為對應id，則標記對應小圖示為開啟
         switch (id)
         {
-            // Ids 9, 10 and 11 light the same icons as 24 to 26 but are not dictionary keys, so
-            // ActiveDict gains a fourth entry and the count can exceed 3.
+            // A stone bought alone (9, 10, 11) or as its package (24 to 26) counts once, under the
+            // package's id.
             case 10:
             case 24:
                 dps.enabled = true;    // 打開對應小圖示
                 position = dps.gameObject.transform.position;
                 parent = dps.transform;
-                ActiveDict[id] = true;  // 紀錄為開啟狀態
+                ActiveDict[24] = true;  // 紀錄為開啟狀態
                 showTrinity = true;
                 break;
             case 9:
@@ -139,7 +140,7 @@ public class TrinityController : MonoBehaviour
                 gold.enabled = true;   // 打開對應小圖示
                 position = gold.gameObject.transform.position;
                 parent = gold.transform;
-                ActiveDict[id] = true;  // 紀錄為開啟狀態
+                ActiveDict[25] = true;  // 紀錄為開啟狀態
                 showTrinity = true;
                 break;
             case 11:
@@ -147,7 +148,7 @@ public class TrinityController : MonoBehaviour
                 runes.enabled = true;  // 打開對應小圖示
                 position = runes.gameObject.transform.position;
                 parent = runes.transform;
-                ActiveDict[id] = true;  // 紀錄為開啟狀態
+                ActiveDict[26] = true;  // 紀錄為開啟狀態
                 showTrinity = true;
                 break;
             // Any other id leaves showTrinity false, so nothing below runs.

@@ -246,6 +246,7 @@ public class ShopJobTests : GameTest, IDisposable
     [Fact]
     public void TrinityStonesLightTheirIconsAndTripleTheIncomeAtThree()
     {
+        Store();
         GameSave.PremiumCurrency = 5000;
         var t = Trinity();
         Image frame = t.GetComponent<Image>(), gold = Get<Image>(t, "gold"), dps = Get<Image>(t, "dps"), runes = Get<Image>(t, "runes");
@@ -261,16 +262,18 @@ public class ShopJobTests : GameTest, IDisposable
         ((ButtonFormat)Popup.Parameters[PopupProperty.ConfirmButton]).ButtonAction();
         EngineHost.Advance(0.6f);
         Assert.Equal((2, 1), (Glows(t), Sounds()));
+        // The gold package is the same stone.
+        Pay(25);
+        Assert.Equal(1, t.UnlockCount);
 
         actions.PurchaseStoreItem(10);
-        Assert.Equal((true, "200%", 3, 2), (dps.enabled, Text(t, "indicatorText"), Glows(t), Sounds()));
+        Assert.Equal((true, "200%", 4, 2), (dps.enabled, Text(t, "indicatorText"), Glows(t), Sounds()));
         actions.PurchaseStoreItem(11);
         Assert.Equal((true, "300%", 3f, 3f, 3f), (runes.enabled, Text(t, "indicatorText"), GameSave.StoreDPSPermanentMultiplier, GameSave.StoreGoldPermanentMultiplier, GameSave.StoreRelicsPermanentMultiplier));
         Assert.True(GameSave.TrinityComplete);
         Assert.Equal(1, GameAnalyticsManager.Instance.DesignEvents.Count(e => e.Key == "Game:TrinityComplete"));
 
         // Owned stones light on start without replaying anything; the analytics event was sent already.
-        foreach (int id in new[] { 24, 25, 26 }) GameSave.SetPurchaseRecord(id, 1);
         int popupsShown = popups.GetComponentsInChildren<ProbePopup>(true).Length;
         var again = Trinity();
         Assert.Equal((true, true, true, true, "300%"), (again.GetComponent<Image>().enabled, Get<Image>(again, "gold").enabled, Get<Image>(again, "dps").enabled, Get<Image>(again, "runes").enabled, Text(again, "indicatorText")));
