@@ -16,6 +16,11 @@ public class ActionController : SceneInstance<ActionController>
     public static event Action<long> OnRelicsIncreased;
     public static event Action<long> OnTournamentPointsIncreased;
     public static event Action<int> OnStorePurchased;
+    /// <summary>
+    /// Raised once for each real-money payment, with the paid item's id, after its items are
+    /// granted; a restore is no payment.
+    /// </summary>
+    public static event Action<int> OnStorePaid;
     public static event Action<int> OnHeroPurchased;
     public static event Action<int, int> OnHeroUpgraded;
     public static event Action<int> OnHeroDead;
@@ -237,8 +242,10 @@ public class ActionController : SceneInstance<ActionController>
             return;
         }
 
-        GrantStoreItem(DataCenter.ShopItemDic.Values.First(item => item.ProductId == product.productId));
+        ShopItemData paid = DataCenter.ShopItemDic.Values.First(item => item.ProductId == product.productId);
+        GrantStoreItem(paid);
         IAPController.Instance.ConfirmPurchase(product.productId);
+        if (OnStorePaid != null) OnStorePaid(paid.Id);
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ public class HemanFBAppEventHandler : MonoBehaviour
 {
     protected virtual void OnEnable()
     {
-        ActionController.OnStorePurchased += HandleOnStorePurchased;
+        ActionController.OnStorePaid += HandleOnStorePurchased;
         ActionController.OnPremiumCurrencyIncreased += HandleOnPremiumCurrencyIncreased;
         AchievementHandler.OnAchievementCompleted += HandleOnAchievementCompleted;
         ActionController.OnStageCompleted += HandleOnStageCompleted;
@@ -16,7 +16,7 @@ public class HemanFBAppEventHandler : MonoBehaviour
 
     protected virtual void OnDisable()
     {
-        ActionController.OnStorePurchased -= HandleOnStorePurchased;
+        ActionController.OnStorePaid -= HandleOnStorePurchased;
         ActionController.OnPremiumCurrencyIncreased -= HandleOnPremiumCurrencyIncreased;
         AchievementHandler.OnAchievementCompleted -= HandleOnAchievementCompleted;
         ActionController.OnStageCompleted -= HandleOnStageCompleted;
@@ -50,10 +50,10 @@ public class HemanFBAppEventHandler : MonoBehaviour
 
     public void HandleOnPremiumCurrencyIncreased(long amount)
     {
-        // Only negative amounts, i.e. spending, are logged; the amount stays negative.
+        // Only negative amounts, i.e. spending, are logged, as the amount spent.
         if (amount < 0)
         {
-            Singleton<FBAppEventHandler>.Instance.LogSpentCreditsEvent("Gem", amount);
+            Singleton<FBAppEventHandler>.Instance.LogSpentCreditsEvent("Gem", -amount);
         }
     }
 

@@ -146,7 +146,7 @@ public class BootAndServiceTests : GameTest
 		AchievementHandler.Instance.AddProgress(AchievementHandler.Evolves, 1);
 		actions.CompleteStage(199);
 		actions.CompleteStage(200);
-		Assert.Equal(new[] { "ActivateApp", "ActivateApp", "LogPurchase 4.99 USD", AppEventName.SpentCredits + " -5",
+		Assert.Equal(new[] { "ActivateApp", "ActivateApp", "LogPurchase 4.99 USD", AppEventName.SpentCredits + " 5",
 			AppEventName.UnlockedAchievement, AppEventName.AchievedLevel + " 100" }, FB.Calls.Select(c => c.ToString()));
 		Assert.Equal("hero_21", FB.Calls[2].Parameters["fb_content_id"]);
 		Assert.Equal("Achievement_2", FB.Calls[4].Parameters["fb_content_id"]);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CalviNor;
 using CalviNor.UIAnimation;
+using Facebook.Unity;
 using Prinovio;
 using TMPro;
 using UnityEngine;
@@ -356,15 +357,21 @@ public class ShopJobTests : GameTest, IDisposable
     [Fact]
     public void RestoreGrantsOnlyMissingItemsThatAreNotConsumable()
     {
+        FB.Reset();
+        FB.Init();
+        PluginWrapper.Instance.IsValidAge = true;
+        Spawn<HemanFBAppEventHandler>();
         var iap = Store();
-        Pay(24);
+        Pay(23);
         Pay(3);
-        GameSave.SetPurchaseRecord(24, 0);
+        GameSave.SetPurchaseRecord(23, 0);
         GameSave.PremiumCurrency = 0;
         bought.Clear();
         iap.RestorePurchases();
         iap.RestorePurchases();
-        Assert.Equal(new[] { 24 }, bought);
-        Assert.Equal((1, 0L), (GameSave.GetPurchaseRecord(24), GameSave.PremiumCurrency));
+        Assert.Equal(new[] { 21, 23 }, bought);
+        Assert.Equal((1, 0L), (GameSave.GetPurchaseRecord(23), GameSave.PremiumCurrency));
+        // One purchase logged for each payment, at the paid item's price; none for the restore.
+        Assert.Equal(new[] { "LogPurchase 9.99 USD", "LogPurchase 0.99 USD" }, FB.Calls.Select(c => c.ToString()));
     }
 }
