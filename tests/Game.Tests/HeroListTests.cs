@@ -237,6 +237,17 @@ public class HeroListTests : GameTest
         Assert.Equal(11, table.GetNumberOfRowsForTableView(null));
         HeroPassiveSkillTableView.SelectedHeroId = 3;
         Assert.Equal(8, table.GetNumberOfRowsForTableView(null));
+
+        // Row i shows the hero's i-th skill, locked until the hero owns it.
+        GameSave.SetHeroSkills(3, new System.Collections.Generic.List<int> { 4 });
+        var cell = EngineHost.Prefab(null, () => Wire(new GameObject("Skill", typeof(RectTransform), typeof(PassiveSkillCell)))).GetComponent<PassiveSkillCell>();
+        ((RectTransform)cell.transform).sizeDelta = new Vector2(100, 40);
+        var page = Table<HeroPassiveSkillTableView>(cell, 80);
+        page.gameObject.SetActive(true);
+        EngineHost.Frame();
+        var rows = page.TableViewScript.GetAllCell();
+        Assert.Equal(("popup_skill_4", "Boss Hunter", "+10% boss gold", false), (Get<Image>(rows[0], "icon").sprite.name, Get<Text>(rows[0], "skillName").text, Get<Text>(rows[0], "description").text, Get<GameObject>(rows[0], "lockObject").activeSelf));
+        Assert.Equal(("Treasure Nose", true), (Get<Text>(rows[1], "skillName").text, Get<GameObject>(rows[1], "lockObject").activeSelf));
     }
 }
 
