@@ -162,6 +162,11 @@ public class ShopTableView : TableViewBase
                 reusableCell = isBundleCell ? cell : Instantiate(cell);
             }
 
+            // A bundle cell knows its bundle; any other row shows its effect item.
+            if (!isBundleCell)
+            {
+                (reusableCell as ShopCell).SetId(DataCenter.EffectItemDic[row - GameSetting.BundleCount].Id);
+            }
             reusableCell.SetRowNumber(row);
 
             return reusableCell;
@@ -191,6 +196,7 @@ public class ShopTableView : TableViewBase
             reusableCell = go.GetComponent<GameTableViewCell>();
         }
 
+        (reusableCell as ShopCell).SetId(DataCenter.IAPDic[row].Id);
         reusableCell.SetRowNumber(row);
 
         return reusableCell;

@@ -189,7 +189,12 @@ public class HeroListTests : GameTest
         Assert.Equal(("Premium hero", "$4.99"), (Get<Text>(shop, "title").text, Get<Text>(shop, "price").text));
         Assert.Equal("Hero 0", Label(Row(0), "name"));
 
-        PlayerPrefs.SetInt("PurchaseRecord21", 1);
+        IAPAgent.Reset();
+        IAPAgent.Instance.Products.Add(new IAPProduct { m_id = "hero_21" });
+        Spawn<Dispatcher>();
+        Spawn<IAPController>().Initialize();
+        IAPAgent.Instance.PayNextPurchase();
+        Get<Button>(shop, "buyButton").onClick.Invoke();
         list.SetActive(false);
         list.SetActive(true);
         EngineHost.Frame();

@@ -22,8 +22,9 @@ public class ShopJobTests : GameTest, IDisposable
     {
         effects = DataCenter.EffectItemDic;
         IAPAgent.Reset();
-        foreach (string name in new[] { "TutorialHints", "BundleNotificationPopup", "CustomizationPopup", "BundlePopup" })
+        foreach (string name in new[] { "TutorialHints", "BundleNotificationPopup", "CustomizationPopup" })
             EngineHost.Prefab("Prefab/Popup/" + name, () => new GameObject(name, typeof(ScrollRectPopupAnimation), typeof(ProbePopup)));
+        EngineHost.Prefab("Prefab/Popup/BundlePopup", () => Wire(new GameObject("BundlePopup", typeof(ScrollRectPopupAnimation), typeof(BundlePopup))));
         actions = Spawn<ActionController>();
         popups = Spawn<PopupManager>();
         Spawn<MainUIController>();
@@ -47,6 +48,8 @@ public class ShopJobTests : GameTest, IDisposable
     }
 
     static string Text(Component c, string field) => Get<TMP_Text>(c, field).text;
+    static void Buy(Component cell) => Get<Button>(cell, "buyButton").onClick.Invoke();
+    static (string, string, string) Shows(Component cell) => (Get<Text>(cell, "title").text, Get<Image>(cell, "icon").sprite.name, Get<Text>(cell, "price").text);
     ProbePopup Popup => (ProbePopup)popups.ActivePopup;
 
     IAPController Store()
@@ -64,10 +67,19 @@ public class ShopJobTests : GameTest, IDisposable
         Assert.True(actions.PurchaseStoreItem(id));
     }
 
+    NoticeHead head;
+
     ShopTableView Shop(ShopType type, float height)
     {
-        var row = EngineHost.Prefab(null, () => new GameObject("Row", typeof(RectTransform), typeof(CustomizationCell))).GetComponent<CustomizationCell>();
-        var iap = EngineHost.Prefab(null, () => new GameObject("Iap", typeof(RectTransform), typeof(CustomizationCell))).GetComponent<CustomizationCell>();
+        NoticeController.NoticeDic.Clear();
+        EngineHost.Prefab("Prefab/Effect/New", () => new GameObject("New", typeof(RectTransform)));
+        Spawn<NoticeController>();
+        head = Off<NoticeHead>();
+        EngineHost.SetField(head, "type", NoticeType.Store);
+        head.gameObject.SetActive(true);
+        head.SetStatus(true);
+        var row = EngineHost.Prefab(null, () => Wire(new GameObject("Row", typeof(RectTransform), typeof(ShopCell)))).GetComponent<ShopCell>();
+        var iap = EngineHost.Prefab(null, () => Wire(new GameObject("Iap", typeof(RectTransform), typeof(ShopCell)))).GetComponent<ShopCell>();
         var bundle = EngineHost.Prefab(null, () => Wire(new GameObject("Bundle", typeof(RectTransform), typeof(BundleCell)))).GetComponent<BundleCell>();
         foreach (var c in new GameTableViewCell[] { row, iap, bundle }) ((RectTransform)c.transform).sizeDelta = new Vector2(100, 40);
         iap.customReuseId = "iap";
@@ -82,33 +94,26 @@ public class ShopJobTests : GameTest, IDisposable
         return shop;
     }
 
-    string Rows() => string.Join(" ", view.GetAllCell().Select(c => c is BundleCell b ? "b" + b.BundleId : c.reuseIdentifier == "iap" ? "iap" : "fx"));
+    string Rows() => string.Join(" ", view.GetAllCell().Select(c => c is BundleCell b ? "b" + b.BundleId : (c.reuseIdentifier == "iap" ? "iap" : "fx") + Get<int>(c, "shopItemId")));
 
     [Fact]
     public void EffectShopShowsBundleRowsFirstAndFollowsTheirStartAndEnd()
     {
-        NoticeController.NoticeDic.Clear();
-        EngineHost.Prefab("Prefab/Effect/New", () => new GameObject("New", typeof(RectTransform)));
-        Spawn<NoticeController>();
-        var head = Off<NoticeHead>();
-        EngineHost.SetField(head, "type", NoticeType.Store);
-        head.gameObject.SetActive(true);
-        head.SetStatus(true);
         Store();
         GameSave.SetBundleStart(27, DateTime.Now.AddHours(1));
         Shop(ShopType.Effect, 300);
         Assert.False(head.GetComponent<NoticeIcon>().CurrentStatus);
         Assert.Equal(new[] { 1, 9, 10, 11, 24, 25, 26 }, DataCenter.EffectItemDic.Values.Select(i => i.Id));
-        Assert.Equal("b27 fx fx fx fx iap iap iap", Rows());
+        Assert.Equal("b27 fx1 fx9 fx10 fx11 iap24 iap25 iap26", Rows());
         BundleController.Instance.StartBundle(23, DateTime.Now.AddHours(1));
-        Assert.Equal("b23 b27 fx fx fx fx iap iap", Rows());
-        Assert.Equal("Boost bundle", Get<Text>(view.GetAllCell()[1], "title").text);
+        Assert.Equal("b23 b27 fx1 fx9 fx10 fx11 iap24 iap25", Rows());
+        Assert.Equal(("Boost bundle", "icon_store_27", "$1.99"), Shows(view.GetAllCell()[1]));
 
         // Bought: its row goes, the effect it held comes back in its place, and the list is at the top.
         view.scrollY = 60;
         Pay(27);
         Assert.Equal(new[] { 1, 2, 9, 10, 11, 24, 25, 26 }, DataCenter.EffectItemDic.Values.Select(i => i.Id));
-        Assert.Equal((0f, "b23 fx fx fx fx fx iap iap"), (view.scrollY, Rows()));
+        Assert.Equal((0f, "b23 fx1 fx2 fx9 fx10 fx11 iap24 iap25"), (view.scrollY, Rows()));
 
         // Ended, once: bundle 23's items never come back.
         var ended = new List<int>();
@@ -117,7 +122,21 @@ public class ShopJobTests : GameTest, IDisposable
         EngineHost.Advance(2.2f);
         BundleController.Instance.BundleComplete -= ended.Add;
         Assert.Equal(new[] { 23 }, ended);
-        Assert.Equal(("fx fx fx fx fx iap iap iap", 8), (Rows(), DataCenter.EffectItemDic.Count));
+        Assert.Equal(("fx1 fx2 fx9 fx10 fx11 iap24 iap25 iap26", 8), (Rows(), DataCenter.EffectItemDic.Count));
+    }
+
+    [Fact]
+    public void ShopRowsShowTheirItemAndBuyIt()
+    {
+        Store();
+        Shop(ShopType.Effect, 300);
+        var rows = view.GetAllCell();
+        Assert.Equal(("Double gold", "icon_store_1", "50"), Shows(rows[0]));
+        GameSave.PremiumCurrency = 549;
+        Buy(rows[0]);
+        Buy(rows[1]);
+        Buy(rows[4]);
+        Assert.Equal((499L, 1, 0, 0), (GameSave.PremiumCurrency, GameSave.GetPurchaseRecord(1), GameSave.GetPurchaseRecord(9), GameSave.GetPurchaseRecord(24)));
     }
 
     [Fact]
@@ -126,7 +145,7 @@ public class ShopJobTests : GameTest, IDisposable
         GameSave.SetBundleStart(27, DateTime.Now.AddHours(1));
         Shop(ShopType.IAP, 1000);
         Assert.Equal(new[] { 3, 4, 24, 25, 26 }, DataCenter.IAPDic.Values.Select(i => i.Id));
-        Assert.Equal("fx fx iap iap iap", Rows());
+        Assert.Equal("fx3 fx4 iap24 iap25 iap26", Rows());
     }
 
     [Fact]
@@ -176,10 +195,11 @@ public class ShopJobTests : GameTest, IDisposable
 
         button.OnButtonClicked();
         Assert.Equal(PluginWrapper.BundlePopupShowType.FloatingButton, PluginWrapper.Instance.bundleOpenedFrom);
-        Assert.Equal((27, 27), (MainUIController.Instance.BundleId, (int)Popup.Parameters["id"]));
-        Assert.StartsWith("BundlePopup", Popup.name);
+        var row = Get<ShopCell>(popups.ActivePopup, "bundleCell");
+        Assert.Equal(("Boost bundle", "icon_store_27", "$1.99"), Shows(row));
 
-        Pay(27);
+        IAPAgent.Instance.PayNextPurchase();
+        Buy(row);
         Assert.False(button.gameObject.activeSelf);
         Assert.False(Button(27).gameObject.activeSelf);
 
