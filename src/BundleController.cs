@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 /// <summary>
 /// The shop's bundles on sale for a time: a bundle runs from its saved start until its saved end
@@ -35,7 +36,8 @@ public class BundleController
         add
         {
             bundleComplete += value;
-            running = new List<int>(BundleInCountdown.Keys);
+            // Bundles already watched stay, so one that ended while nobody listened is still raised.
+            running = running.Union(BundleInCountdown.Keys).ToList();
             InGameTimer.TimeUpdateEvent -= CheckBundles;
             InGameTimer.TimeUpdateEvent += CheckBundles;
         }
@@ -91,7 +93,8 @@ public class BundleController
 
     /// <summary>
     /// A bundle that was on sale at the last check and no longer is has ended, unless it was bought:
-    /// the shop drops its row and BundleComplete is raised.
+    /// BundleComplete is raised. An open shop drops the row as it hears it, a closed one when it
+    /// opens.
     /// </summary>
     private void CheckBundles()
     {
@@ -100,10 +103,6 @@ public class BundleController
         {
             if (!now.Contains(bundleId) && GameSave.GetPurchaseRecord(bundleId) <= 0)
             {
-                if (shopTableView != null)
-                {
-                    shopTableView.HideShopBundleCell(bundleId);
-                }
                 if (bundleComplete != null) bundleComplete(bundleId);
             }
         }

@@ -220,6 +220,15 @@ public class ShopTableView : TableViewBase
             }
         }
 
+        // A bundle that ended or was bought while the shop was closed leaves, as it would have then.
+        foreach (BundleCell obj in shopBundleList.ToArray())
+        {
+            if (!BundleController.Instance.BundleInCountdown.ContainsKey(obj.BundleId))
+            {
+                RemoveBundle(obj.BundleId, false);
+            }
+        }
+
         bundleArray = null;
         // Sorting by BundleId keeps bundle rows in a stable order between reloads.
         bundleArray = shopBundleList.OrderBy(o => ((BundleCell)o).BundleId).ToArray();

@@ -101,7 +101,7 @@ public class ShopJobTests : GameTest, IDisposable
     {
         Store();
         GameSave.SetBundleStart(27, DateTime.Now.AddHours(1));
-        Shop(ShopType.Effect, 300);
+        var shop = Shop(ShopType.Effect, 300);
         Assert.False(head.GetComponent<NoticeIcon>().CurrentStatus);
         Assert.Equal(new[] { 1, 9, 10, 11, 24, 25, 26 }, DataCenter.EffectItemDic.Values.Select(i => i.Id));
         Assert.Equal("b27 fx1 fx9 fx10 fx11 iap24 iap25 iap26", Rows());
@@ -109,20 +109,24 @@ public class ShopJobTests : GameTest, IDisposable
         Assert.Equal("b23 b27 fx1 fx9 fx10 fx11 iap24 iap25", Rows());
         Assert.Equal(("Boost bundle", "icon_store_27", "$1.99"), Shows(view.GetAllCell()[1]));
 
-        // Bought: its row goes, the effect it held comes back in its place, and the list is at the top.
+        // Bought from its row: the row goes, bundle 23's items never come back, and the list is at the top.
+        var row = view.GetAllCell()[0];
         view.scrollY = 60;
-        Pay(27);
-        Assert.Equal(new[] { 1, 2, 9, 10, 11, 24, 25, 26 }, DataCenter.EffectItemDic.Values.Select(i => i.Id));
-        Assert.Equal((0f, "b23 fx1 fx2 fx9 fx10 fx11 iap24 iap25"), (view.scrollY, Rows()));
+        IAPAgent.Instance.PayNextPurchase();
+        Buy(row);
+        Assert.Equal((0f, "b27 fx1 fx9 fx10 fx11 iap24 iap25 iap26", 7), (view.scrollY, Rows(), DataCenter.EffectItemDic.Count));
 
-        // Ended, once: bundle 23's items never come back.
+        // Ended, once, while the shop was closed: on reopening its row is gone and its effect is back.
+        shop.gameObject.SetActive(false);
+        GameSave.SetBundleTime(27, DateTime.Now.AddSeconds(-1));
         var ended = new List<int>();
         BundleController.Instance.BundleComplete += ended.Add;
-        GameSave.SetBundleTime(23, DateTime.Now.AddSeconds(-1));
+        EngineHost.Advance(2.2f);
+        shop.gameObject.SetActive(true);
         EngineHost.Advance(2.2f);
         BundleController.Instance.BundleComplete -= ended.Add;
-        Assert.Equal(new[] { 23 }, ended);
-        Assert.Equal(("fx1 fx2 fx9 fx10 fx11 iap24 iap25 iap26", 8), (Rows(), DataCenter.EffectItemDic.Count));
+        Assert.Equal(new[] { 27 }, ended);
+        Assert.Equal("fx1 fx2 fx9 fx10 fx11 iap24 iap25 iap26", Rows());
     }
 
     [Fact]
