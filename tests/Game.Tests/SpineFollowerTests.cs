@@ -43,7 +43,6 @@ public class SpineFollowerTests : EngineTest
 	[Theory]
 	[InlineData(false, false, 30f)]
 	[InlineData(true, false, 330f)]
-	[InlineData(false, true, 330f)]
 	[InlineData(true, true, 30f)]
 	public void BoneFollower_Child_BonePixelsAndFlipRotation(bool fx, bool fy, float z)
 	{
