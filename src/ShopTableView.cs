@@ -162,6 +162,11 @@ public class ShopTableView : TableViewBase
                 reusableCell = isBundleCell ? cell : Instantiate(cell);
             }
 
+            // A bundle cell knows its bundle; any other row shows its effect item.
+            if (!isBundleCell)
+            {
+                (reusableCell as ShopCell).SetId(DataCenter.EffectItemDic[row - GameSetting.BundleCount].Id);
+            }
             reusableCell.SetRowNumber(row);
 
             return reusableCell;
@@ -191,6 +196,7 @@ public class ShopTableView : TableViewBase
             reusableCell = go.GetComponent<GameTableViewCell>();
         }
 
+        (reusableCell as ShopCell).SetId(DataCenter.IAPDic[row].Id);
         reusableCell.SetRowNumber(row);
 
         return reusableCell;
@@ -211,6 +217,15 @@ public class ShopTableView : TableViewBase
             foreach (KeyValuePair<int, ShopItemData> obj in BundleController.Instance.BundleInCountdown)
             {
                 InitBundleCell(obj.Key);
+            }
+        }
+
+        // A bundle that ended or was bought while the shop was closed leaves, as it would have then.
+        foreach (BundleCell obj in shopBundleList.ToArray())
+        {
+            if (!BundleController.Instance.BundleInCountdown.ContainsKey(obj.BundleId))
+            {
+                RemoveBundle(obj.BundleId, false);
             }
         }
 

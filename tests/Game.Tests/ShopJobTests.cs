@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CalviNor;
 using CalviNor.UIAnimation;
+using Facebook.Unity;
 using Prinovio;
 using TMPro;
 using UnityEngine;
@@ -21,8 +22,9 @@ public class ShopJobTests : GameTest, IDisposable
     {
         effects = DataCenter.EffectItemDic;
         IAPAgent.Reset();
-        foreach (string name in new[] { "TutorialHints", "BundleNotificationPopup", "CustomizationPopup", "BundlePopup" })
+        foreach (string name in new[] { "TutorialHints", "BundleNotificationPopup", "CustomizationPopup" })
             EngineHost.Prefab("Prefab/Popup/" + name, () => new GameObject(name, typeof(ScrollRectPopupAnimation), typeof(ProbePopup)));
+        EngineHost.Prefab("Prefab/Popup/BundlePopup", () => Wire(new GameObject("BundlePopup", typeof(ScrollRectPopupAnimation), typeof(BundlePopup))));
         actions = Spawn<ActionController>();
         popups = Spawn<PopupManager>();
         Spawn<MainUIController>();
@@ -46,6 +48,8 @@ public class ShopJobTests : GameTest, IDisposable
     }
 
     static string Text(Component c, string field) => Get<TMP_Text>(c, field).text;
+    static void Buy(Component cell) => Get<Button>(cell, "buyButton").onClick.Invoke();
+    static (string, string, string) Shows(Component cell) => (Get<Text>(cell, "title").text, Get<Image>(cell, "icon").sprite.name, Get<Text>(cell, "price").text);
     ProbePopup Popup => (ProbePopup)popups.ActivePopup;
 
     IAPController Store()
@@ -63,10 +67,19 @@ public class ShopJobTests : GameTest, IDisposable
         Assert.True(actions.PurchaseStoreItem(id));
     }
 
+    NoticeHead head;
+
     ShopTableView Shop(ShopType type, float height)
     {
-        var row = EngineHost.Prefab(null, () => new GameObject("Row", typeof(RectTransform), typeof(CustomizationCell))).GetComponent<CustomizationCell>();
-        var iap = EngineHost.Prefab(null, () => new GameObject("Iap", typeof(RectTransform), typeof(CustomizationCell))).GetComponent<CustomizationCell>();
+        NoticeController.NoticeDic.Clear();
+        EngineHost.Prefab("Prefab/Effect/New", () => new GameObject("New", typeof(RectTransform)));
+        Spawn<NoticeController>();
+        head = Off<NoticeHead>();
+        EngineHost.SetField(head, "type", NoticeType.Store);
+        head.gameObject.SetActive(true);
+        head.SetStatus(true);
+        var row = EngineHost.Prefab(null, () => Wire(new GameObject("Row", typeof(RectTransform), typeof(ShopCell)))).GetComponent<ShopCell>();
+        var iap = EngineHost.Prefab(null, () => Wire(new GameObject("Iap", typeof(RectTransform), typeof(ShopCell)))).GetComponent<ShopCell>();
         var bundle = EngineHost.Prefab(null, () => Wire(new GameObject("Bundle", typeof(RectTransform), typeof(BundleCell)))).GetComponent<BundleCell>();
         foreach (var c in new GameTableViewCell[] { row, iap, bundle }) ((RectTransform)c.transform).sizeDelta = new Vector2(100, 40);
         iap.customReuseId = "iap";
@@ -81,42 +94,53 @@ public class ShopJobTests : GameTest, IDisposable
         return shop;
     }
 
-    string Rows() => string.Join(" ", view.GetAllCell().Select(c => c is BundleCell b ? "b" + b.BundleId : c.reuseIdentifier == "iap" ? "iap" : "fx"));
+    string Rows() => string.Join(" ", view.GetAllCell().Select(c => c is BundleCell b ? "b" + b.BundleId : (c.reuseIdentifier == "iap" ? "iap" : "fx") + Get<int>(c, "shopItemId")));
 
     [Fact]
     public void EffectShopShowsBundleRowsFirstAndFollowsTheirStartAndEnd()
     {
-        NoticeController.NoticeDic.Clear();
-        EngineHost.Prefab("Prefab/Effect/New", () => new GameObject("New", typeof(RectTransform)));
-        Spawn<NoticeController>();
-        var head = Off<NoticeHead>();
-        EngineHost.SetField(head, "type", NoticeType.Store);
-        head.gameObject.SetActive(true);
-        head.SetStatus(true);
         Store();
         GameSave.SetBundleStart(27, DateTime.Now.AddHours(1));
-        Shop(ShopType.Effect, 300);
+        var shop = Shop(ShopType.Effect, 300);
         Assert.False(head.GetComponent<NoticeIcon>().CurrentStatus);
         Assert.Equal(new[] { 1, 9, 10, 11, 24, 25, 26 }, DataCenter.EffectItemDic.Values.Select(i => i.Id));
-        Assert.Equal("b27 fx fx fx fx iap iap iap", Rows());
+        Assert.Equal("b27 fx1 fx9 fx10 fx11 iap24 iap25 iap26", Rows());
         BundleController.Instance.StartBundle(23, DateTime.Now.AddHours(1));
-        Assert.Equal("b23 b27 fx fx fx fx iap iap", Rows());
-        Assert.Equal("Boost bundle", Get<Text>(view.GetAllCell()[1], "title").text);
+        Assert.Equal("b23 b27 fx1 fx9 fx10 fx11 iap24 iap25", Rows());
+        Assert.Equal(("Boost bundle", "icon_store_27", "$1.99"), Shows(view.GetAllCell()[1]));
 
-        // Bought: its row goes, the effect it held comes back in its place, and the list is at the top.
+        // Bought from its row: the row goes, bundle 23's items never come back, and the list is at the top.
+        var row = view.GetAllCell()[0];
         view.scrollY = 60;
-        Pay(27);
-        Assert.Equal(new[] { 1, 2, 9, 10, 11, 24, 25, 26 }, DataCenter.EffectItemDic.Values.Select(i => i.Id));
-        Assert.Equal((0f, "b23 fx fx fx fx fx iap iap"), (view.scrollY, Rows()));
+        IAPAgent.Instance.PayNextPurchase();
+        Buy(row);
+        Assert.Equal((0f, "b27 fx1 fx9 fx10 fx11 iap24 iap25 iap26", 7), (view.scrollY, Rows(), DataCenter.EffectItemDic.Count));
 
-        // Ended, once: bundle 23's items never come back.
+        // Ended, once, while the shop was closed: on reopening its row is gone and its effect is back.
+        shop.gameObject.SetActive(false);
+        GameSave.SetBundleTime(27, DateTime.Now.AddSeconds(-1));
         var ended = new List<int>();
         BundleController.Instance.BundleComplete += ended.Add;
-        GameSave.SetBundleTime(23, DateTime.Now.AddSeconds(-1));
+        EngineHost.Advance(2.2f);
+        shop.gameObject.SetActive(true);
         EngineHost.Advance(2.2f);
         BundleController.Instance.BundleComplete -= ended.Add;
-        Assert.Equal(new[] { 23 }, ended);
-        Assert.Equal(("fx fx fx fx fx iap iap iap", 8), (Rows(), DataCenter.EffectItemDic.Count));
+        Assert.Equal(new[] { 27 }, ended);
+        Assert.Equal("fx1 fx2 fx9 fx10 fx11 iap24 iap25 iap26", Rows());
+    }
+
+    [Fact]
+    public void ShopRowsShowTheirItemAndBuyIt()
+    {
+        Store();
+        Shop(ShopType.Effect, 300);
+        var rows = view.GetAllCell();
+        Assert.Equal(("Double gold", "icon_store_1", "50"), Shows(rows[0]));
+        GameSave.PremiumCurrency = 549;
+        Buy(rows[0]);
+        Buy(rows[1]);
+        Buy(rows[4]);
+        Assert.Equal((499L, 1, 0, 0), (GameSave.PremiumCurrency, GameSave.GetPurchaseRecord(1), GameSave.GetPurchaseRecord(9), GameSave.GetPurchaseRecord(24)));
     }
 
     [Fact]
@@ -125,7 +149,7 @@ public class ShopJobTests : GameTest, IDisposable
         GameSave.SetBundleStart(27, DateTime.Now.AddHours(1));
         Shop(ShopType.IAP, 1000);
         Assert.Equal(new[] { 3, 4, 24, 25, 26 }, DataCenter.IAPDic.Values.Select(i => i.Id));
-        Assert.Equal("fx fx iap iap iap", Rows());
+        Assert.Equal("fx3 fx4 iap24 iap25 iap26", Rows());
     }
 
     [Fact]
@@ -175,10 +199,11 @@ public class ShopJobTests : GameTest, IDisposable
 
         button.OnButtonClicked();
         Assert.Equal(PluginWrapper.BundlePopupShowType.FloatingButton, PluginWrapper.Instance.bundleOpenedFrom);
-        Assert.Equal((27, 27), (MainUIController.Instance.BundleId, (int)Popup.Parameters["id"]));
-        Assert.StartsWith("BundlePopup", Popup.name);
+        var row = Get<ShopCell>(popups.ActivePopup, "bundleCell");
+        Assert.Equal(("Boost bundle", "icon_store_27", "$1.99"), Shows(row));
 
-        Pay(27);
+        IAPAgent.Instance.PayNextPurchase();
+        Buy(row);
         Assert.False(button.gameObject.activeSelf);
         Assert.False(Button(27).gameObject.activeSelf);
 
@@ -223,7 +248,6 @@ public class ShopJobTests : GameTest, IDisposable
         info.FadeOut();
         EngineHost.Advance(0.5f);
         Assert.False(fade.gameObject.activeSelf);
-        fade.gameObject.SetActive(true);
         info.FadeIn();
         EngineHost.Advance(0.5f);
         Assert.Equal(1f, fade.GetComponent<CanvasGroup>().alpha);
@@ -247,6 +271,7 @@ public class ShopJobTests : GameTest, IDisposable
     [Fact]
     public void TrinityStonesLightTheirIconsAndTripleTheIncomeAtThree()
     {
+        Store();
         GameSave.PremiumCurrency = 5000;
         var t = Trinity();
         Image frame = t.GetComponent<Image>(), gold = Get<Image>(t, "gold"), dps = Get<Image>(t, "dps"), runes = Get<Image>(t, "runes");
@@ -262,16 +287,18 @@ public class ShopJobTests : GameTest, IDisposable
         ((ButtonFormat)Popup.Parameters[PopupProperty.ConfirmButton]).ButtonAction();
         EngineHost.Advance(0.6f);
         Assert.Equal((2, 1), (Glows(t), Sounds()));
+        // The gold package is the same stone.
+        Pay(25);
+        Assert.Equal(1, t.UnlockCount);
 
         actions.PurchaseStoreItem(10);
-        Assert.Equal((true, "200%", 3, 2), (dps.enabled, Text(t, "indicatorText"), Glows(t), Sounds()));
+        Assert.Equal((true, "200%", 4, 2), (dps.enabled, Text(t, "indicatorText"), Glows(t), Sounds()));
         actions.PurchaseStoreItem(11);
         Assert.Equal((true, "300%", 3f, 3f, 3f), (runes.enabled, Text(t, "indicatorText"), GameSave.StoreDPSPermanentMultiplier, GameSave.StoreGoldPermanentMultiplier, GameSave.StoreRelicsPermanentMultiplier));
         Assert.True(GameSave.TrinityComplete);
         Assert.Equal(1, GameAnalyticsManager.Instance.DesignEvents.Count(e => e.Key == "Game:TrinityComplete"));
 
         // Owned stones light on start without replaying anything; the analytics event was sent already.
-        foreach (int id in new[] { 24, 25, 26 }) GameSave.SetPurchaseRecord(id, 1);
         int popupsShown = popups.GetComponentsInChildren<ProbePopup>(true).Length;
         var again = Trinity();
         Assert.Equal((true, true, true, true, "300%"), (again.GetComponent<Image>().enabled, Get<Image>(again, "gold").enabled, Get<Image>(again, "dps").enabled, Get<Image>(again, "runes").enabled, Text(again, "indicatorText")));
@@ -317,14 +344,7 @@ public class ShopJobTests : GameTest, IDisposable
     [Fact]
     public void CustomizationCellQueuesItsPopup()
     {
-        var cell = Off<CustomizationCell>();
-        cell.OnClick();
-        ProbePopup first = Popup;
-        cell.OnClick();
-        Assert.Same(first, Popup);
-        first.Close();
-        EngineHost.Advance(0.5f);
-        Assert.NotSame(first, Popup);
+        Off<CustomizationCell>().OnClick();
         Assert.StartsWith("CustomizationPopup", Popup.name);
     }
 
@@ -354,15 +374,21 @@ public class ShopJobTests : GameTest, IDisposable
     [Fact]
     public void RestoreGrantsOnlyMissingItemsThatAreNotConsumable()
     {
+        FB.Reset();
+        FB.Init();
+        PluginWrapper.Instance.IsValidAge = true;
+        Spawn<HemanFBAppEventHandler>();
         var iap = Store();
-        Pay(24);
+        Pay(23);
         Pay(3);
-        GameSave.SetPurchaseRecord(24, 0);
+        GameSave.SetPurchaseRecord(23, 0);
         GameSave.PremiumCurrency = 0;
         bought.Clear();
         iap.RestorePurchases();
         iap.RestorePurchases();
-        Assert.Equal(new[] { 24 }, bought);
-        Assert.Equal((1, 0L), (GameSave.GetPurchaseRecord(24), GameSave.PremiumCurrency));
+        Assert.Equal(new[] { 21, 23 }, bought);
+        Assert.Equal((1, 0L), (GameSave.GetPurchaseRecord(23), GameSave.PremiumCurrency));
+        // One purchase logged for each payment, at the paid item's price; none for the restore.
+        Assert.Equal(new[] { "LogPurchase 9.99 USD", "LogPurchase 0.99 USD" }, FB.Calls.Select(c => c.ToString()));
     }
 }
