@@ -247,7 +247,7 @@ public class DataCenter
         return items.OrderBy(item => item.SortingOrder).ThenBy(item => item.Id).Select((item, row) => new { item, row }).ToDictionary(pair => pair.row, pair => pair.item);
     }
 
-    private static bool IsBundleOver(int bundleId)
+    public static bool IsBundleOver(int bundleId)
     {
         return GameSave.GetPurchaseRecord(bundleId) > 0 || (GameSave.GetBundleStart(bundleId) && !BundleController.Instance.CheckBundleEnd(bundleId));
     }

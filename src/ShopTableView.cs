@@ -221,12 +221,9 @@ public class ShopTableView : TableViewBase
         }
 
         // A bundle that ended or was bought while the shop was closed leaves, as it would have then.
-        foreach (BundleCell obj in shopBundleList.ToArray())
+        foreach (int bundleId in DataCenter.BundleVsShopItemDic.Values.Distinct().Where(DataCenter.IsBundleOver).ToArray())
         {
-            if (!BundleController.Instance.BundleInCountdown.ContainsKey(obj.BundleId))
-            {
-                RemoveBundle(obj.BundleId, false);
-            }
+            RemoveBundle(bundleId, false);
         }
 
         bundleArray = null;
