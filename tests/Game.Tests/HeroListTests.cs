@@ -19,7 +19,7 @@ public class HeroListTests : GameTest
     {
         foreach (string effect in new[] { "GlowFrame", "HeroPurchased", "HeroUpgrade", "New" })
             EngineHost.Prefab("Prefab/Effect/" + effect, () => new GameObject(effect, typeof(RectTransform)));
-        EngineHost.Prefab("Prefab/Popup/HeroDetailPopup", () => new GameObject("HeroDetailPopup", typeof(ScrollRectPopupAnimation), typeof(ProbePopup)));
+        EngineHost.Prefab("Prefab/Popup/HeroDetailPopup", () => Wire(new GameObject("HeroDetailPopup", typeof(RectTransform), typeof(ScrollRectPopupAnimation), typeof(HeroPopup))));
         actions = Spawn<ActionController>();
         Spawn<MainUIController>();
         popups = Spawn<PopupManager>();
@@ -236,9 +236,10 @@ public class HeroListTests : GameTest
         List();
         HeroCell heman = Row(0);
         heman.ShowHeroDetail();
-        var popup = (ProbePopup)popups.ActivePopup;
-        Assert.Equal(("Heroes", "Hero 0", "Lv. <#1A89FF>1</color>", "DPS. <#E53127>1</color>", 0), ((string)popup.Parameters["title"], (string)popup.Parameters["name"], (string)popup.Parameters["lv"], (string)popup.Parameters["dps"], (int)popup.Parameters["id"]));
-        Assert.True((bool)popup.Parameters["isUnlocked"]);
+        var popup = (HeroPopup)popups.ActivePopup;
+        string Label(string field) => Get<UnityEngine.UI.Text>(popup, field).text;
+        Assert.Equal(("Heroes", "Hero 0", "Lv. <#1A89FF>1</color>", "DPS. <#E53127>1</color>", 0), (popup.Title.text, Label("heroName"), Label("level"), Label("dps"), popup.Id));
+        Assert.Equal(Color.white, Get<UnityEngine.UI.Image>(popup, "icon").color);
         Assert.Equal(0, HeroPassiveSkillTableView.SelectedHeroId);
         popup.Close();
         EngineHost.Advance(0.5f);

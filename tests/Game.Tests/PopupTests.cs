@@ -142,7 +142,6 @@ public class PopupTests : GameTest
     public void MessagePopupShowsItsKeysImageAndButtons()
     {
         View<MessagePopup>("SimplePopup");
-        View<MessagePopup>("TutorialHints");
         manager.NoInternetPopup();
         var network = (MessagePopup)manager.ActivePopup;
         manager.UnstableInternetPopup();
@@ -165,15 +164,6 @@ public class PopupTests : GameTest
         manager.QuitGamePopup();
         Click(manager.ActivePopup, "confirmButton");
         Assert.True(EngineHost.QuitRequested);
-
-        int effects = 0;
-        Sprite stone = Sprite.Create(null, new Rect(), Vector2.zero);
-        manager.ShowPopup(new Hashtable { [PopupProperty.Prefab] = manager.GetPopupPrefab(PopupPrefab.TutorialHints), [PopupProperty.Image] = stone,
-            [PopupProperty.ConfirmButton] = new ButtonFormat("txt_ok", () => effects++, SpriteAlignment.BottomCenter, false, new Vector3(0, 100)) });
-        Image image = Get<Image>(manager.ActivePopup, "image");
-        Assert.Equal((true, stone), (image.gameObject.activeSelf, image.sprite));
-        Click(manager.ActivePopup, "confirmButton");
-        Assert.Equal((1, null), (effects, manager.ActivePopup));
     }
 
     [Fact]

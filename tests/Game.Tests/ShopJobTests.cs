@@ -22,7 +22,8 @@ public class ShopJobTests : GameTest, IDisposable
     {
         effects = DataCenter.EffectItemDic;
         IAPAgent.Reset();
-        foreach (string name in new[] { "TutorialHints", "BundleNotificationPopup", "CustomizationPopup" })
+        EngineHost.Prefab("Prefab/Popup/TutorialHints", () => Wire(new GameObject("TutorialHints", typeof(RectTransform), typeof(ScrollRectPopupAnimation), typeof(MessagePopup))));
+        foreach (string name in new[] { "BundleNotificationPopup", "CustomizationPopup" })
             EngineHost.Prefab("Prefab/Popup/" + name, () => new GameObject(name, typeof(ScrollRectPopupAnimation), typeof(ProbePopup)));
         EngineHost.Prefab("Prefab/Popup/BundlePopup", () => Wire(new GameObject("BundlePopup", typeof(ScrollRectPopupAnimation), typeof(BundlePopup))));
         actions = Spawn<ActionController>();
@@ -280,11 +281,12 @@ public class ShopJobTests : GameTest, IDisposable
 
         actions.PurchaseStoreItem(9);
         Assert.Equal((true, false, "200%"), (gold.enabled, dps.enabled, Text(t, "indicatorText")));
-        Assert.Equal(("TutorialHints", "icon_tutorial_trinitystone"), (Popup.name.Substring(0, 13), ((Sprite)Popup.Parameters[PopupProperty.Image]).name));
+        var hint = popups.ActivePopup;
+        Assert.Equal(("txt_tutorial_text_11_title", "icon_tutorial_trinitystone"), (Get<Text>(hint, "title").text, Get<Image>(hint, "image").sprite.name));
         Assert.Equal((1, 0, false), (Glows(t), Sounds(), frame.enabled));
         EngineHost.Advance(0.5f);
         Assert.True(frame.enabled);
-        ((ButtonFormat)Popup.Parameters[PopupProperty.ConfirmButton]).ButtonAction();
+        Get<Button>(hint, "confirmButton").onClick.Invoke();
         EngineHost.Advance(0.6f);
         Assert.Equal((2, 1), (Glows(t), Sounds()));
         // The gold package is the same stone.
