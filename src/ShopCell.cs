@@ -15,6 +15,11 @@ public class ShopCell : GameTableViewCell
 
     private int shopItemId;
 
+    void Awake()
+    {
+        buyButton.onClick.AddListener(Buy);
+    }
+
     public void SetId(int shopItemId)
     {
         this.shopItemId = shopItemId;
@@ -26,8 +31,6 @@ public class ShopCell : GameTableViewCell
         title.text = Language.Get(item.Name, "Game");
         price.text = item.DisplayPrice;
         icon.sprite = ShopTableView.Sprites.GetSpriteByName(item.IconName);
-        buyButton.onClick.RemoveAllListeners();
-        buyButton.onClick.AddListener(Buy);
     }
 
     /// <summary>

@@ -237,9 +237,9 @@ public class HeroListTests : GameTest
         HeroCell heman = Row(0);
         heman.ShowHeroDetail();
         var popup = (HeroPopup)popups.ActivePopup;
-        string Label(string field) => Get<UnityEngine.UI.Text>(popup, field).text;
+        string Label(string field) => Get<Text>(popup, field).text;
         Assert.Equal(("Heroes", "Hero 0", "Lv. <#1A89FF>1</color>", "DPS. <#E53127>1</color>", 0), (popup.Title.text, Label("heroName"), Label("level"), Label("dps"), popup.Id));
-        Assert.Equal(Color.white, Get<UnityEngine.UI.Image>(popup, "icon").color);
+        Assert.Equal(Color.white, Get<Image>(popup, "icon").color);
         Assert.Equal(0, HeroPassiveSkillTableView.SelectedHeroId);
         popup.Close();
         EngineHost.Advance(0.5f);
