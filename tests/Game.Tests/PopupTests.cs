@@ -147,7 +147,7 @@ public class PopupTests : GameTest
         manager.UnstableInternetPopup();
         var unstable = (MessagePopup)manager.ActivePopup;
         Assert.Same(manager.transform, unstable.transform.parent);
-        Assert.Equal(("txt_network_problem", "txt_connection_fail", "txt_unstable_internet", "txt_ok"), (Label(network, "title"), Label(network, "description"), Label(unstable, "description"), Label(network, "confirmText")));
+        Assert.Equal(("Network problem", "Your internet connection is unstable.", "OK"), (Label(network, "title"), Label(unstable, "description"), Label(network, "confirmText")));
         Assert.False(Get<Image>(network, "image").gameObject.activeSelf || Get<Button>(network, "dismissButton").gameObject.activeSelf);
         Click(unstable, "confirmButton");
         Assert.Same(network, manager.ActivePopup);
@@ -157,7 +157,7 @@ public class PopupTests : GameTest
 
         manager.QuitGamePopup();
         var quit = (MessagePopup)manager.ActivePopup;
-        Assert.Equal((new Vector3(100, 50), new Vector3(-100, 50), "txt_no"), (Get<Button>(quit, "confirmButton").transform.localPosition, Get<Button>(quit, "dismissButton").transform.localPosition, Label(quit, "dismissText")));
+        Assert.Equal((new Vector3(100, 50), new Vector3(-100, 50), "No"), (Get<Button>(quit, "confirmButton").transform.localPosition, Get<Button>(quit, "dismissButton").transform.localPosition, Label(quit, "dismissText")));
         Click(quit, "dismissButton");
         Assert.Equal((false, null), (EngineHost.QuitRequested, manager.ActivePopup));
         EngineHost.Advance(0.5f);

@@ -282,7 +282,7 @@ public class ShopJobTests : GameTest, IDisposable
         actions.PurchaseStoreItem(9);
         Assert.Equal((true, false, "200%"), (gold.enabled, dps.enabled, Text(t, "indicatorText")));
         var hint = popups.ActivePopup;
-        Assert.Equal(("txt_tutorial_text_11_title", "icon_tutorial_trinitystone"), (Get<Text>(hint, "title").text, Get<Image>(hint, "image").sprite.name));
+        Assert.Equal(("Trinity stone", "icon_tutorial_trinitystone"), (Get<Text>(hint, "title").text, Get<Image>(hint, "image").sprite.name));
         Assert.Equal((1, 0, false), (Glows(t), Sounds(), frame.enabled));
         EngineHost.Advance(0.5f);
         Assert.True(frame.enabled);
