@@ -63,7 +63,7 @@ public class ActionController : SceneInstance<ActionController>
         {
             GameSave.HighestHero = heroId;
         }
-        PayMainCurrency(price);
+        ChangeMainCurrency(-price);
         AchievementHandler.Instance.AddProgress(AchievementHandler.HeroLevels, amount);
 
         if (purchase)
@@ -94,7 +94,7 @@ public class ActionController : SceneInstance<ActionController>
 
         skills.Add(skillId);
         GameSave.SetHeroSkills(heroId, skills);
-        PayMainCurrency(price);
+        ChangeMainCurrency(-price);
         AchievementHandler.Instance.AddProgress(AchievementHandler.PassiveSkills, 1);
         return true;
     }
@@ -112,7 +112,7 @@ public class ActionController : SceneInstance<ActionController>
         }
 
         GameSave.SetHeroEvolveCount(heroId, GameSave.GetHeroEvolveCount(heroId) + 1);
-        PayMainCurrency(price);
+        ChangeMainCurrency(-price);
         AchievementHandler.Instance.AddProgress(AchievementHandler.Evolves, 1);
         return true;
     }
@@ -277,8 +277,7 @@ public class ActionController : SceneInstance<ActionController>
         switch (currency)
         {
             case Currency.Coin:
-                GameSave.MainCurrency += amount;
-                if (OnMainCurrencyIncreased != null) OnMainCurrencyIncreased(amount);
+                ChangeMainCurrency(amount);
                 break;
             case Currency.Gem:
                 ChangePremiumCurrency(amount);
@@ -359,9 +358,9 @@ public class ActionController : SceneInstance<ActionController>
         if (OnPremiumCurrencyIncreased != null) OnPremiumCurrencyIncreased(change);
     }
 
-    private static void PayMainCurrency(double price)
+    private static void ChangeMainCurrency(double change)
     {
-        GameSave.MainCurrency -= price;
-        if (OnMainCurrencyIncreased != null) OnMainCurrencyIncreased(-price);
+        GameSave.MainCurrency += change;
+        if (OnMainCurrencyIncreased != null) OnMainCurrencyIncreased(change);
     }
 }
