@@ -77,7 +77,7 @@ namespace UnityEngine
 
         internal static Sprite Placeholder(string name)
         {
-            return name == null ? null : new Sprite { name = name };
+            return new Sprite { name = name };
         }
     }
 

@@ -45,7 +45,7 @@ namespace UnityEngine
         internal static int frame;
         internal static double time;
         internal static bool inFrame;
-        private static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> messages = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
 
         internal static List<GameObject> SceneObjects()
         {
@@ -58,7 +58,7 @@ namespace UnityEngine
         /// <summary>The most derived declaration of the message wins, whatever its access.</summary>
         private static MethodInfo FindMessage(Type type, string name, int argc)
         {
-            var key = Tuple.Create(type, name, argc);
+            var key = (type, name, argc);
             if (messages.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {

@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
 
-        public Transform GetChild(int index) { return children[index]; }
-
         public void SetAsLastSibling()
         {
             if (m_Parent == null) return;
