@@ -14,8 +14,7 @@ public class AnimationTests : EngineTest
 	static T Make<T>(GameObject go, params object[] f) where T : Component
 	{
 		go.SetActive(false);
-		var c = go.AddComponent<T>();
-		for (int i = 0; i < f.Length; i += 2) SetField(c, (string)f[i], f[i + 1]);
+		var c = Set(go.AddComponent<T>(), f);
 		go.SetActive(true);
 		return c;
 	}

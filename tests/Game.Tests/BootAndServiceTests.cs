@@ -25,13 +25,6 @@ public class BootAndServiceTests : GameTest
 			EngineHost.Prefab("Prefab/Popup/" + name, () => new GameObject(name, typeof(ScrollRectPopupAnimation), typeof(SimplePopup)));
 	}
 
-	static T Off<T>(out GameObject go, params Type[] with) where T : Component
-	{
-		go = new GameObject(typeof(T).Name, with);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
 	static T Web<T>(GameObject parent) where T : Component
 	{
 		var web = new GameObject("Web", typeof(RectTransform));
@@ -311,7 +304,8 @@ public class BootAndServiceTests : GameTest
 	{
 		Spawn<PopupManager>();
 		Spawn<Camera>();
-		var popup = Off<SettingPopup>(out GameObject go, typeof(RectTransform), typeof(ScrollRectPopupAnimation));
+		var popup = Off<SettingPopup>(typeof(RectTransform), typeof(ScrollRectPopupAnimation));
+		var go = popup.gameObject;
 		var view = Web<SettingUIWebView>(go);
 		EngineHost.SetField(view, "settingPopup", popup);
 		go.SetActive(true);
@@ -348,8 +342,8 @@ public class BootAndServiceTests : GameTest
 	public void InviteIconFollowsReadPermissionAndSocialBadgeHidesOnceTaken()
 	{
 		var social = Spawn<SocialMenu>();
-		var invite = Off<InviteFriendButton>(out GameObject go);
-		Wire(go);
+		var invite = Off<InviteFriendButton>();
+		var go = Wire(invite.gameObject);
 		EngineHost.SetField(invite, "iconSprites", new[] { blue, gray });
 		go.SetActive(true);
 		var icon = Get<Image>(invite, "icon");
@@ -358,8 +352,8 @@ public class BootAndServiceTests : GameTest
 		invite.RefreshButton();
 		Assert.Same(blue, icon.sprite);
 
-		var info = Off<SocialRewardMiniInfo>(out GameObject infoGo);
-		Wire(infoGo);
+		var info = Off<SocialRewardMiniInfo>();
+		var infoGo = Wire(info.gameObject);
 		EngineHost.SetField(info, "socialType", "facebook");
 		var badge = Get<GameObject>(info, "miniInfo");
 		foreach (bool taken in new[] { false, true })
@@ -374,8 +368,8 @@ public class BootAndServiceTests : GameTest
 
 	ComicController Comic(out ComicComponent[] panels)
 	{
-		var comic = Off<ComicController>(out GameObject go);
-		Wire(go);
+		var comic = Off<ComicController>();
+		var go = Wire(comic.gameObject);
 		foreach (string button in new[] { "skipButton", "startButton" })
 		{
 			var b = Get<GameObject>(comic, button);

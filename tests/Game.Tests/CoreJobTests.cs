@@ -11,13 +11,6 @@ using Xunit;
 
 public class CurrencyJobTests : GameTest
 {
-	static T Off<T>(params Type[] with) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name, with);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
 	static void Gems(ActionController a, int level)
 	{
 		GameSave.SetAchievementLevel(0, level);
@@ -85,13 +78,10 @@ public class NoticeJobTests : GameTest
 
 	static NoticeIcon Head(NoticeType type)
 	{
-		var go = new GameObject(type.ToString(), typeof(RectTransform));
-		go.SetActive(false);
-		var head = go.AddComponent<NoticeHead>();
-		EngineHost.SetField(head, "type", type);
-		EngineHost.SetField(head, "notice", go.GetComponent<NoticeIcon>());
-		go.SetActive(true);
-		return go.GetComponent<NoticeIcon>();
+		var head = Off<NoticeHead>(typeof(RectTransform));
+		var icon = head.GetComponent<NoticeIcon>();
+		Set(head, "type", type, "notice", icon).gameObject.SetActive(true);
+		return icon;
 	}
 
 	[Fact]
@@ -186,9 +176,7 @@ public class AchievementJobTests : GameTest
 
 	AchievementCell[] Table()
 	{
-		var cell = EngineHost.Prefab(null, () => Wire(new GameObject("Cell", typeof(RectTransform), typeof(AchievementCell)))).GetComponent<AchievementCell>();
-		((RectTransform)cell.transform).sizeDelta = new Vector2(100, 40);
-		var table = Table<AchievementTableView>(cell, 100);
+		var table = Table<AchievementTableView>(Cell<AchievementCell>("Cell", 40), 100);
 		view = table.TableViewScript;
 		table.gameObject.SetActive(true);
 		EngineHost.Frame();
@@ -245,10 +233,8 @@ public class AchievementJobTests : GameTest
 	{
 		var closed = new List<string>();
 		Spawn<PopupManager>().OnPopupClosed = closed.Add;
-		var go = new GameObject("M", typeof(ScrollRectPopupAnimation));
-		go.SetActive(false);
-		var menu = go.AddComponent<AchievementMenu>();
-		Wire(go);
+		var menu = Off<AchievementMenu>(typeof(ScrollRectPopupAnimation));
+		var go = Wire(menu.gameObject);
 		GameSave.PremiumCurrency = 7;
 		go.SetActive(true);
 		var gems = Get<Text>(menu, "gemCount");
@@ -300,10 +286,9 @@ public class EffectJobTests : GameTest
 	[Fact]
 	public void SheetRowFollowsTheLanguageOrZero()
 	{
-		var go = new GameObject("P", typeof(ParticleSystem));
-		go.SetActive(false);
+		var l = Off<SheetTextureLocalize>(typeof(ParticleSystem));
+		var go = l.gameObject;
 		var ps = go.GetComponent<ParticleSystem>();
-		var l = go.AddComponent<SheetTextureLocalize>();
 		EngineHost.SetField(l, "particleSystem", ps);
 		EngineHost.SetField(l, "languages", new List<TextureSheetAnimationLocalize> {
 			new TextureSheetAnimationLocalize { code = LanguageCode.Japanese, index = 2 } });

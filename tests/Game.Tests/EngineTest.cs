@@ -22,4 +22,19 @@ public abstract class EngineTest
         var go = new GameObject(typeof(T).Name, before);
         return go.AddComponent<T>();
     }
+
+    /// <summary>An inactive object with the given components and T, so fields can be set before Awake.</summary>
+    protected static T Off<T>(params System.Type[] with) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name, with);
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Sets fields given as name, value pairs; returns the target.</summary>
+    protected static T Set<T>(T target, params object[] fields)
+    {
+        for (int i = 0; i < fields.Length; i += 2) EngineHost.SetField(target, (string)fields[i], fields[i + 1]);
+        return target;
+    }
 }

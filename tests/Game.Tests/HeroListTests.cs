@@ -19,7 +19,7 @@ public class HeroListTests : GameTest
     {
         foreach (string effect in new[] { "GlowFrame", "HeroPurchased", "HeroUpgrade", "New" })
             EngineHost.Prefab("Prefab/Effect/" + effect, () => new GameObject(effect, typeof(RectTransform)));
-        EngineHost.Prefab("Prefab/Popup/HeroDetailPopup", () => Wire(new GameObject("HeroDetailPopup", typeof(RectTransform), typeof(ScrollRectPopupAnimation), typeof(HeroPopup))));
+        View<HeroPopup>("HeroDetailPopup");
         actions = Spawn<ActionController>();
         Spawn<MainUIController>();
         popups = Spawn<PopupManager>();
@@ -46,7 +46,7 @@ public class HeroListTests : GameTest
             EngineHost.SetField(cell, "lockObjects", Children(go, 1));
             return go;
         }).GetComponent<HeroCell>();
-        var shopCell = EngineHost.Prefab(null, () => Wire(new GameObject("Shop", typeof(RectTransform), typeof(ShopCell)))).GetComponent<ShopCell>();
+        var shopCell = Cell<ShopCell>("Shop");
         var table = Table<HeroesTableView>(heroCell, 3000);
         EngineHost.SetField(table, "shopCell", shopCell);
         GameObject list = table.gameObject;
@@ -262,9 +262,7 @@ public class HeroListTests : GameTest
     [Fact]
     public void ThePassiveSkillTableHasElevenRowsForTheOwnHeroAndEightForOthers()
     {
-        var go = new GameObject("Skills");
-        go.SetActive(false);
-        var table = go.AddComponent<HeroPassiveSkillTableView>();
+        var table = Off<HeroPassiveSkillTableView>();
         HeroPassiveSkillTableView.SelectedHeroId = 0;
         Assert.Equal(11, table.GetNumberOfRowsForTableView(null));
         HeroPassiveSkillTableView.SelectedHeroId = 3;
@@ -272,9 +270,7 @@ public class HeroListTests : GameTest
 
         // Row i shows the hero's i-th skill, locked until the hero owns it.
         GameSave.SetHeroSkills(3, new System.Collections.Generic.List<int> { 4 });
-        var cell = EngineHost.Prefab(null, () => Wire(new GameObject("Skill", typeof(RectTransform), typeof(PassiveSkillCell)))).GetComponent<PassiveSkillCell>();
-        ((RectTransform)cell.transform).sizeDelta = new Vector2(100, 40);
-        var page = Table<HeroPassiveSkillTableView>(cell, 80);
+        var page = Table<HeroPassiveSkillTableView>(Cell<PassiveSkillCell>("Skill", 40), 80);
         page.gameObject.SetActive(true);
         EngineHost.Frame();
         var rows = page.TableViewScript.GetAllCell();

@@ -47,11 +47,6 @@ public class PopupTests : GameTest
 
     private ProbePopup Active { get { return (ProbePopup)manager.ActivePopup; } }
 
-    private static void View<T>(string name) where T : SimplePopup
-    {
-        EngineHost.Prefab("Prefab/Popup/" + name, () => Wire(new GameObject(name, typeof(RectTransform), typeof(ScrollRectPopupAnimation), typeof(T))));
-    }
-
     private static string Label(Component popup, string field) { return Get<Text>(popup, field).text; }
 
     private static void Click(Component popup, string field) { Get<Button>(popup, field).onClick.Invoke(); }

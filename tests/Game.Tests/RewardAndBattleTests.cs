@@ -18,19 +18,7 @@ using static RewardJobTests;
 
 public class RewardJobTests : GameTest
 {
-	internal static T Off<T>(params Type[] with) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name, with);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
-	internal static void Set(object target, string field, object value) => EngineHost.SetField(target, field, value);
-
 	internal static bool On(Component c) => c.gameObject.activeSelf;
-
-	static GameObject Popup<T>(string path) where T : SimplePopup =>
-		EngineHost.Prefab(path, () => Wire(new GameObject(typeof(T).Name, typeof(ScrollRectPopupAnimation), typeof(T))));
 
 	static Sprite Img() => Sprite.Create(null, new Rect(), Vector2.zero);
 
@@ -39,7 +27,7 @@ public class RewardJobTests : GameTest
 	{
 		EngineHost.Prefab("Prefab/RewardButtons/DailyRewardButton", () => new GameObject("Gift", typeof(RectTransform), typeof(Button)));
 		var icon = EngineHost.Prefab(null, () => Wire(new GameObject("Icon", typeof(RewardIcon))));
-		Set(Popup<SimpleRewardPopup>("Prefab/Popup/SimpleRewardPopup").GetComponent<SimpleRewardPopup>(), "rewardPrefab", icon);
+		Set(View<SimpleRewardPopup>("SimpleRewardPopup").GetComponent<SimpleRewardPopup>(), "rewardPrefab", icon);
 		var manager = Spawn<PopupManager>();
 		Spawn<ActionController>();
 		var group = new GameObject("Group").transform;
@@ -120,7 +108,7 @@ public class RewardJobTests : GameTest
 	[Fact]
 	public void OfflinePopupCollectsAndPlaysVideoOnlyWithAnAd()
 	{
-		var prefab = Popup<OfflinePopup>("Prefab/Popup/Offline");
+		var prefab = View<OfflinePopup>("Offline");
 		var video = Get<Button>(prefab.GetComponent<OfflinePopup>(), "freeVideoButton");
 		Wire(video.gameObject.AddComponent<ImageSetter>().gameObject);
 		var manager = Spawn<PopupManager>();

@@ -22,10 +22,10 @@ public class ShopJobTests : GameTest, IDisposable
     {
         effects = DataCenter.EffectItemDic;
         IAPAgent.Reset();
-        EngineHost.Prefab("Prefab/Popup/TutorialHints", () => Wire(new GameObject("TutorialHints", typeof(RectTransform), typeof(ScrollRectPopupAnimation), typeof(MessagePopup))));
+        View<MessagePopup>("TutorialHints");
         foreach (string name in new[] { "BundleNotificationPopup", "CustomizationPopup" })
             EngineHost.Prefab("Prefab/Popup/" + name, () => new GameObject(name, typeof(ScrollRectPopupAnimation), typeof(ProbePopup)));
-        EngineHost.Prefab("Prefab/Popup/BundlePopup", () => Wire(new GameObject("BundlePopup", typeof(ScrollRectPopupAnimation), typeof(BundlePopup))));
+        View<BundlePopup>("BundlePopup");
         actions = Spawn<ActionController>();
         popups = Spawn<PopupManager>();
         Spawn<MainUIController>();
@@ -79,10 +79,8 @@ public class ShopJobTests : GameTest, IDisposable
         EngineHost.SetField(head, "type", NoticeType.Store);
         head.gameObject.SetActive(true);
         head.SetStatus(true);
-        var row = EngineHost.Prefab(null, () => Wire(new GameObject("Row", typeof(RectTransform), typeof(ShopCell)))).GetComponent<ShopCell>();
-        var iap = EngineHost.Prefab(null, () => Wire(new GameObject("Iap", typeof(RectTransform), typeof(ShopCell)))).GetComponent<ShopCell>();
-        var bundle = EngineHost.Prefab(null, () => Wire(new GameObject("Bundle", typeof(RectTransform), typeof(BundleCell)))).GetComponent<BundleCell>();
-        foreach (var c in new GameTableViewCell[] { row, iap, bundle }) ((RectTransform)c.transform).sizeDelta = new Vector2(100, 40);
+        ShopCell row = Cell<ShopCell>("Row", 40), iap = Cell<ShopCell>("Iap", 40);
+        var bundle = Cell<BundleCell>("Bundle", 40);
         iap.customReuseId = "iap";
         var shop = Table<ShopTableView>(row, height);
         EngineHost.SetField(shop, "type", type);

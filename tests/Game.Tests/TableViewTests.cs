@@ -38,9 +38,8 @@ public class TableViewTests : EngineTest
 
 	GameObject Table()
 	{
-		var go = new GameObject("T");
-		go.SetActive(false);
-		view = go.AddComponent<TableView>();
+		view = Off<TableView>();
+		var go = view.gameObject;
 		content = new GameObject("C", typeof(RectTransform)).transform as RectTransform;
 		content.SetParent(go.transform, false);
 		go.GetComponent<ScrollRect>().content = content;

@@ -13,12 +13,6 @@ public class WidgetTests : EngineTest
 
 	static Sprite Sp(float w = 1, float h = 1) => Sprite.Create(null, new Rect(0, 0, w, h), Vector2.zero);
 
-	static T Set<T>(T c, params object[] kv)
-	{
-		for (int i = 0; i < kv.Length; i += 2) EngineHost.SetField(c, (string)kv[i], kv[i + 1]);
-		return c;
-	}
-
 	BingoNumber Bingo()
 	{
 		hit = Spawn<Image>(); nonHit = Spawn<Image>(); star = Spawn<Image>(); num = Spawn<Text>();
