@@ -114,7 +114,7 @@ public class ComicController : MonoBehaviour
         }
 
         isStartGame = _isStartGame;
-        startButton.GetComponentInChildren<TMProLocalize>().Key = _isStartGame ? "txt_start_game" : "txt_back";
+        startButton.GetComponentInChildren<TMProLocalize>(true).Key = _isStartGame ? "txt_start_game" : "txt_back";
         Reset();
         index = 0;
         // The first panel starts fully transparent so the Update fade-in has something to fade
@@ -128,11 +128,12 @@ public class ComicController : MonoBehaviour
 
 
     /// <summary>
-    /// This is reached from the Escape key, the skip button and StartGame. Escape still calls it
-    /// while a skip is already running, so each press starts another SkipComicIE.
+    /// This is reached from the Escape key, the skip button and StartGame. A skip already running
+    /// is not started again.
     /// </summary>
     public void SkipComic()
     {
+        if (skipComic) return;
         skipButton.GetComponent<Button>().interactable = false;
 
         if (GameSave.IsNewGame)
@@ -218,6 +219,10 @@ public class ComicController : MonoBehaviour
         index = 0;
         startComic = false;
         skipComic = false;
+        // A ShowComic cut short by a skip or by deactivation is stopped and forgotten, so the next
+        // comic starts its own.
+        if (coroutine != null) StopCoroutine(coroutine);
+        coroutine = null;
         foreach (ComicComponent comic in ImageList)
         {
             comic.gameObject.SetActive(false);

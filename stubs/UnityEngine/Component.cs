@@ -18,7 +18,7 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
 
-        public T GetComponentInChildren<T>() { return gameObjectValue.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
 

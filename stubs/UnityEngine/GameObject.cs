@@ -98,9 +98,9 @@ namespace UnityEngine
             return components.OfType<T>().ToArray();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] found = GetComponentsInChildren<T>(false);
+            T[] found = GetComponentsInChildren<T>(includeInactive);
             return found.Length > 0 ? found[0] : default(T);
         }
 

@@ -426,11 +426,16 @@ public class BootAndServiceTests : GameTest
 		comic = Comic(out panels);
 		comic.gameObject.SetActive(true);
 		comic.StartComic(false);
+		EngineHost.Frame();
 		comic.SkipComic();
 		EngineHost.Advance(2.1f);
 		Assert.False(comic.gameObject.activeSelf);
 		Assert.Equal(1, battles);
 		Assert.Equal(new[] { "GameFlow:Comic:Skip", "GameFlow:Comic:Rewatch" }, GameAnalyticsManager.Instance.DesignEvents.Select(e => e.Key));
+		comic.gameObject.SetActive(true);
+		comic.StartComic(false);
+		EngineHost.Advance(1.1f);
+		Assert.True(panels[1].gameObject.activeSelf);
 	}
 
 	[Fact]
