@@ -107,7 +107,9 @@ public class ImageDissolve : MonoBehaviour
 
         if (isSwapColor)
         {
+            // SwapColor also flips the flag, so it is set again to keep swapping after every play.
             SwapColor();
+            isSwapColor = true;
         }
 
         if (callback != null)

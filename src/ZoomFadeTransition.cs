@@ -9,11 +9,13 @@ public class ZoomFadeTransition : MonoBehaviour {
     private Sprite replaceImage;
 
     /// <summary>
-    /// The sprite is stored here and only swapped in when ImageChange runs.
+    /// The sprite is stored here and only swapped in when ImageChange runs. The animator that End
+    /// turned off is turned on again.
     /// </summary>
     public void PlayTransition(Sprite sprite)
     {
         replaceImage = sprite;
+        transitionAnimator.enabled = true;
         transitionAnimator.Play("ZoomFade");
     }
 

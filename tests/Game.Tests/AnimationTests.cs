@@ -106,6 +106,9 @@ public class AnimationTests : EngineTest
 		d.Play();
 		Advance(1.5f, 0.25f);
 		Assert.Equal(B, (Color32)img.color);
+		d.Play();
+		Advance(1.5f, 0.25f);
+		Assert.Equal(A, (Color32)img.color);
 		Assert.Equal(1, calls);
 	}
 
@@ -172,6 +175,8 @@ public class AnimationTests : EngineTest
 		Assert.Same(s, img.sprite);
 		z.End();
 		Assert.False(anim.enabled);
+		z.PlayTransition(s);
+		Assert.True(anim.enabled);
 	}
 
 	[Fact]
