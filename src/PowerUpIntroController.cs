@@ -103,8 +103,10 @@ public class PowerUpIntroController : MonoBehaviour
 			isPlayingIntro = false;
 		}else
 		{
-			// On this path the callback is not invoked and isPlayingIntro stays unchanged.
+			// With no such intro the callback still runs, so the power-up flow goes on; isPlayingIntro
+			// stays unchanged.
 			Debug.LogWarning(gameObject.name + " powerup intro does not exists");
+			if (callback != null) callback();
 		}
 	}
 }

@@ -317,7 +317,7 @@ public class BattleJobTests : GameTest
 		Assert.Contains(EngineHost.Logs, l => l.Contains("powerup intro does not exists"));
 		Set(c, "introTriggerPercentage", 0f);
 		c.PlayPowerUpIntro(new ActiveSkillData { PowerUpIntro = "Speech" }, () => runs++);
-		Assert.Equal((2, false), (runs, On(speech)));
+		Assert.Equal((3, false), (runs, On(speech)));
 	}
 
 	[Fact]
