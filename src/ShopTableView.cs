@@ -284,6 +284,7 @@ public class ShopTableView : TableViewBase
             if (obj.BundleId == bundleId)
             {
                 shopBundleList.Remove(obj);
+                Destroy(obj.gameObject);
             }
         }
 

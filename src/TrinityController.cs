@@ -36,7 +36,7 @@ public class TrinityController : MonoBehaviour
         {26, false},
     };
 
-    private TrinityController instance;
+    private static TrinityController instance;
 
     // 外框
     private Image frame;
@@ -50,7 +50,7 @@ public class TrinityController : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = new TrinityController();
+            instance = this;
             DontDestroyOnLoad(this);
         }
         else
@@ -184,13 +184,13 @@ public class TrinityController : MonoBehaviour
             // the glow is spawned.
             if (!isInit && position != Vector3.zero && parent != transform)
             {
-                // 顯示提示光束
-                GameObject glowIndicator = Instantiate(glowPrefab, parent);
-
-                // The first unlock gets its sound from StoneEffectDelay after the tutorial is
-                // confirmed, so the sound here is for the second unlock onward.
+                // The first unlock gets its glow and sound from StoneEffectDelay after the tutorial
+                // is confirmed, so the ones here are for the second unlock onward.
                 if (count > 1)
                 {
+                    // 顯示提示光束
+                    GameObject glowIndicator = Instantiate(glowPrefab, parent);
+
                     // 顯示音效
                     SoundManager.Instance.Play("Customization_Effect_01", false);
                 }

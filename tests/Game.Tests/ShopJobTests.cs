@@ -126,6 +126,7 @@ public class ShopJobTests : GameTest, IDisposable
         BundleController.Instance.BundleComplete -= ended.Add;
         Assert.Equal(new[] { 27 }, ended);
         Assert.Equal("fx1 fx2 fx9 fx10 fx11 iap24 iap25 iap26", Rows());
+        Assert.True(row == null);
     }
 
     [Fact]
@@ -281,18 +282,18 @@ public class ShopJobTests : GameTest, IDisposable
         Assert.Equal((true, false, "200%"), (gold.enabled, dps.enabled, Text(t, "indicatorText")));
         var hint = popups.ActivePopup;
         Assert.Equal(("Trinity stone", "icon_tutorial_trinitystone"), (Get<Text>(hint, "title").text, Get<Image>(hint, "image").sprite.name));
-        Assert.Equal((1, 0, false), (Glows(t), Sounds(), frame.enabled));
+        Assert.Equal((0, 0, false), (Glows(t), Sounds(), frame.enabled));
         EngineHost.Advance(0.5f);
         Assert.True(frame.enabled);
         Get<Button>(hint, "confirmButton").onClick.Invoke();
         EngineHost.Advance(0.6f);
-        Assert.Equal((2, 1), (Glows(t), Sounds()));
+        Assert.Equal((1, 1), (Glows(t), Sounds()));
         // The gold package is the same stone.
         Pay(25);
         Assert.Equal(1, t.UnlockCount);
 
         actions.PurchaseStoreItem(10);
-        Assert.Equal((true, "200%", 4, 2), (dps.enabled, Text(t, "indicatorText"), Glows(t), Sounds()));
+        Assert.Equal((true, "200%", 2, 2), (dps.enabled, Text(t, "indicatorText"), Glows(t), Sounds()));
         actions.PurchaseStoreItem(11);
         Assert.Equal((true, "300%", 3f, 3f, 3f), (runes.enabled, Text(t, "indicatorText"), GameSave.StoreDPSPermanentMultiplier, GameSave.StoreGoldPermanentMultiplier, GameSave.StoreRelicsPermanentMultiplier));
         Assert.True(GameSave.TrinityComplete);
@@ -300,6 +301,10 @@ public class ShopJobTests : GameTest, IDisposable
 
         // Owned stones light on start without replaying anything; the analytics event was sent already.
         int popupsShown = popups.GetComponentsInChildren<ProbePopup>(true).Length;
+        Assert.Same(t, t.Instance);
+        Assert.True(Trinity() == null);
+        UnityEngine.Object.Destroy(t.gameObject);
+        EngineHost.Frame();
         var again = Trinity();
         Assert.Equal((true, true, true, true, "300%"), (again.GetComponent<Image>().enabled, Get<Image>(again, "gold").enabled, Get<Image>(again, "dps").enabled, Get<Image>(again, "runes").enabled, Text(again, "indicatorText")));
         Assert.Equal((0, 3, popupsShown), (Glows(again), Sounds(), popups.GetComponentsInChildren<ProbePopup>(true).Length));
