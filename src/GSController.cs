@@ -270,6 +270,8 @@ public class GSController : SceneInstance<GSController>
     /// </summary>
     public void CaptureScreenshot()
     {
+        // The previous capture is released before a new one takes its place.
+        if (savedImage != null) Destroy(savedImage);
         savedImage = new Texture2D(Screen.width, Screen.height);
         savedImage.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         savedImage.Apply();
