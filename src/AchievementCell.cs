@@ -26,7 +26,7 @@ public class AchievementCell : GameTableViewCell
     private Transform gem;
 
     private AchievementData data;
-    private bool isCollective;
+    private bool isCollectable;
     private int rewardLevel;
     private int achievementReward;
 
@@ -47,9 +47,9 @@ public class AchievementCell : GameTableViewCell
         // Depends on data set by UpdateInformations; with no achievement for this row data is null
         // and this throws.
         int level = GameSave.GetAchievementLevel(data.Id);
-        string process = string.Empty;
+        string progress = string.Empty;
 
-        isCollective = false;
+        isCollectable = false;
         // From level 5 with every reward claimed, the cell shows complete.
         if (level >= 5 && rewardLevel >= level)
         {
@@ -58,7 +58,7 @@ public class AchievementCell : GameTableViewCell
         }
         else if (rewardLevel < level)
         {
-            isCollective = true;
+            isCollectable = true;
             // A reward level below the achievement level means a claim is pending, indexed by
             // reward level.
             int currentReward = GameSetting.AchievementRewardList[rewardLevel];
@@ -70,20 +70,20 @@ public class AchievementCell : GameTableViewCell
         else
         {
             reward.gameObject.SetActive(true);
-            process = AchievementHandler.Instance.ReportProgress(data.Id);
+            progress = AchievementHandler.Instance.ReportProgress(data.Id);
             reward.text = "<sprite=1> " + GameSetting.AchievementRewardList[level].ToString();
             buttonDescription.text = Evmevan.Language.Get("txt_reward", "Game");
         }
-        progressBar.SetProgress(GameSave.GetAchievementRewardLevel(data.Id), process);
-        collectButton.image.sprite = AchievementTableView.Sprites.GetSpriteByName(isCollective ? "btn_ach_reward" : "btn_lock");
+        progressBar.SetProgress(GameSave.GetAchievementRewardLevel(data.Id), progress);
+        collectButton.image.sprite = AchievementTableView.Sprites.GetSpriteByName(isCollectable ? "btn_ach_reward" : "btn_lock");
 
-        notice.SetStatus(isCollective);
+        notice.SetStatus(isCollectable);
     }
 
     // Button..
     public void OnButtonClick()
     {
-        if (isCollective)
+        if (isCollectable)
         {
             SoundManager.Instance.Play("GetAchievement");
             SceneInstance<ActionController>.Instance.CollectAchievementReward(data.Id);

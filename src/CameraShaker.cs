@@ -44,16 +44,16 @@ public class CameraShaker : SceneInstance<CameraShaker>
 		}
 	}
 	
-	public void Shake(IntensityLevel iLevel)
+	public void Shake(IntensityLevel level)
 	{
         originPosition = transform.position;
         originRotation = transform.rotation;
-        int multiplier = (int)iLevel;
+        int multiplier = (int)level;
 		// For High, 0.003 intensity decays by 0.0001 per frame, about 30 frames; Low lasts 0.001 /
 		// 0.0003, about 4 frames.
 		shakeIntensity = baseIntensity * multiplier;
         shakeDecay = baseShakeDecay / multiplier;
-        if (iLevel != IntensityLevel.Low && GameSave.VibrationOn)
+        if (level != IntensityLevel.Low && GameSave.VibrationOn)
         {
             Handheld.Vibrate();
         }

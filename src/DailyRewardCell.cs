@@ -47,14 +47,14 @@ public class DailyRewardCell : MonoBehaviour
 
 		// If today's reward is already claimed, the current index points at the next day. Moving
 		// it back by one keeps "today" on the day just claimed.
-		int indexBias = (currentIndex + (SceneInstance<DailyRewardHandler>.Instance.IsDailyRewardReady ? 0 : -1) + DataCenter.DailyRewardDataDic.Count) % DataCenter.DailyRewardDataDic.Count;
-		if (index == indexBias)
+		int todayIndex = (currentIndex + (SceneInstance<DailyRewardHandler>.Instance.IsDailyRewardReady ? 0 : -1) + DataCenter.DailyRewardDataDic.Count) % DataCenter.DailyRewardDataDic.Count;
+		if (index == todayIndex)
 		{
 			if (!status.gameObject.activeSelf)
 				status.gameObject.SetActive(true);
 			status.text = Language.Get("txt_daily_bonus_today", "Game");
 		}
-		else if (index == (indexBias + 1) % DataCenter.DailyRewardDataDic.Count)
+		else if (index == (todayIndex + 1) % DataCenter.DailyRewardDataDic.Count)
 		{
 			if (!status.gameObject.activeSelf)
 				status.gameObject.SetActive(true);

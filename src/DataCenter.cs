@@ -160,10 +160,10 @@ public class DataCenter
     /// <summary>
     /// The keys the next artifact costs; true when the keys cover it.
     /// </summary>
-    public bool CheckArtifactPrice(out long gemPrice)
+    public bool CheckArtifactPrice(out long keyPrice)
     {
-        gemPrice = GameSetting.ArtifactBasePrice * (GameSave.ArtifactCount + 1);
-        return Relics >= gemPrice;
+        keyPrice = GameSetting.ArtifactBasePrice * (GameSave.ArtifactCount + 1);
+        return Relics >= keyPrice;
     }
 
     /// <summary>

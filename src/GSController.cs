@@ -84,9 +84,9 @@ public class GSController : SceneInstance<GSController>
         }
     }
 
-    void OnLogin(GSCode _success)
+    void OnLogin(GSCode _code)
     {
-        if (_success == GSCode.SUCCESS)
+        if (_code == GSCode.SUCCESS)
         {
             // This builds a new enumerator rather than stopping the started one, so the countdown
             // still runs; it only proceeds while Authenticated is false.
@@ -108,9 +108,9 @@ public class GSController : SceneInstance<GSController>
     /// Runs the action cached by LoginInWithAction and ends the request, then resets the cache to 0
     /// on success and on failure alike.
     /// </summary>
-    void OnLoginWithAction(GSCode _success)
+    void OnLoginWithAction(GSCode _code)
     {
-        if (_success == GSCode.SUCCESS)
+        if (_code == GSCode.SUCCESS)
         {
             Credentials["id"] = GameAgent.Instance.getAccountId();
             ExecuteAction((GSAction)cachedActionIndex);
@@ -136,9 +136,9 @@ public class GSController : SceneInstance<GSController>
         cachedActionIndex = 0;
     }
 
-    void OnLogout(GSCode _success)
+    void OnLogout(GSCode _code)
     {
-        if (_success == GSCode.SUCCESS)
+        if (_code == GSCode.SUCCESS)
             Log("Successfully Logged Out.");
     }
 
@@ -200,9 +200,9 @@ public class GSController : SceneInstance<GSController>
         GameAgent.Instance.logout(OnLogout);
     }
 
-    void OnGetAuthData(GSCode _success, string _data)
+    void OnGetAuthData(GSCode _code, string _data)
     {
-        if (_success == GSCode.SUCCESS)
+        if (_code == GSCode.SUCCESS)
         {
             authData = _data;
             Credentials["token"] = _data;
@@ -229,7 +229,7 @@ public class GSController : SceneInstance<GSController>
                 SceneInstance<ParseController>.Instance.StartGameDirectly();
             }
         }
-        else if (_success == GSCode.AUTH_DISABLED)
+        else if (_code == GSCode.AUTH_DISABLED)
         {
             authData = string.Empty;
         }

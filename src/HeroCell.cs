@@ -112,10 +112,10 @@ public class HeroCell : GameTableViewCell
 	{
 		for (int id = 21; id < GameSetting.MaxHeroCount; id++)
 		{
-			Hero data = DataCenter.Instance.HeroDic[id];
-			if (data.IsAvaliable)
+			Hero hero = DataCenter.Instance.HeroDic[id];
+			if (hero.IsAvaliable)
 			{
-				description.text = (data.Damage).ToDecimalDisplay();
+				description.text = (hero.Damage).ToDecimalDisplay();
 			}
 		}
 	}
@@ -169,11 +169,11 @@ public class HeroCell : GameTableViewCell
 			if (data.IsAlive)
 			{
 				levelupButtonImage.NormalSprite = HeroesTableView.Sprites.GetSpriteByName("btn_hero");
-				double price;
+				double cost;
 				if (data.OwnedSkill.Count < availableSkillForUnlock)
 				{
 					unlockSkillId = data.Data.Skills[data.OwnedSkill.Count];
-					DataCenter.Instance.CheckPassiveSkillPrice(heroId, unlockSkillId, out price);
+					DataCenter.Instance.CheckPassiveSkillPrice(heroId, unlockSkillId, out cost);
 					levelupButtonImage.NormalSprite = HeroesTableView.Sprites.GetSpriteByName("btn_hero_unlock_skill");
 					buttonDescription.text = Language.Get("txt_unlock_skill", "Game");
 					executeActionType = ButtonAction.Skill;
@@ -182,7 +182,7 @@ public class HeroCell : GameTableViewCell
 				else if (upgradableLevel <= 0)
 				{
 					buttonDescription.text = Language.Get("txt_master_evolve", "Master");
-					price = data.EvolveCost;
+					cost = data.EvolveCost;
 					executeActionType = ButtonAction.Evolve;
 					levelupButtonImage.NormalSprite = HeroesTableView.Sprites.GetSpriteByName("btn_hero_unlock_skill");
 					levelupButton.AllowMultipleButton = false;
@@ -190,15 +190,15 @@ public class HeroCell : GameTableViewCell
 				else
 				{
 					buttonDescription.text = string.Format(Language.Get("txt_level_up_dps", "Game"), (data.DamageIncrease).ToDecimalDisplay());
-					price = data.BaseUpgradePrice;
+					cost = data.BaseUpgradePrice;
 					executeActionType = ButtonAction.Upgrade;
 					levelupButton.AllowMultipleButton = true;
 				}
-				this.price.text = "<sprite=0> " + price.ToDecimalDisplay();
+				price.text = "<sprite=0> " + cost.ToDecimalDisplay();
 
 				// This is checked only against the main-currency price. Revive uses
 				// CheckReviveCost instead.
-				bool isEnough = DataCenter.Instance.MainCurrency >= price;
+				bool isEnough = DataCenter.Instance.MainCurrency >= cost;
 				levelupButtonImage.SetStatus(isEnough ? ButtonStatus.Normal : ButtonStatus.Limited);
 				if (upgradableLevel <= 0 || !isEnough)
 					levelupButton.Refresh();

@@ -24,9 +24,9 @@ public class LeaderboardHandler : MonoBehaviour
         }
     }
 
-    void OnPostLeaderboard(GSCode _success, string message, long score)
+    void OnPostLeaderboard(GSCode _code, string message, long score)
     {
-        if (_success == GSCode.SUCCESS)
+        if (_code == GSCode.SUCCESS)
         {
             Debug.Log("report score success,code: " + cachedCode + " score: " + score);
         }

@@ -130,9 +130,9 @@ public class NoticeController : SceneInstance<NoticeController>
             case NoticeType.Store:
                 return BundleController.Instance.BundleInCountdown.Count > 0;
             case NoticeType.Artifact:
-                long gemPrice;
-                DataCenter.Instance.CheckArtifactPrice(out gemPrice);
-                return DataCenter.Instance.Relics >= gemPrice;
+                long keyPrice;
+                DataCenter.Instance.CheckArtifactPrice(out keyPrice);
+                return DataCenter.Instance.Relics >= keyPrice;
         }
 
         // Child, and any case that matched nothing, is hidden.

@@ -32,14 +32,14 @@ public class OfflinePopup : SimplePopup
         icon.sprite = (Sprite)parameters[PopupProperty.Image];
         effectName.text = parameters["Name"].ToString();
         description.text = parameters[PopupProperty.Description].ToString();
-        ButtonFormat conf = (ButtonFormat)parameters[PopupProperty.ConfirmButton];
-        ButtonFormat die = (ButtonFormat)parameters[PopupProperty.DismissButton];
-        freeButtonDescrption.text = "<sprite=3> " + Evmevan.Language.Get(conf.ButtonText, "Game");
-        collectButtonDescrption.text = Evmevan.Language.Get(die.ButtonText, "Game");
+        ButtonFormat confirm = (ButtonFormat)parameters[PopupProperty.ConfirmButton];
+        ButtonFormat dismiss = (ButtonFormat)parameters[PopupProperty.DismissButton];
+        freeButtonDescrption.text = "<sprite=3> " + Evmevan.Language.Get(confirm.ButtonText, "Game");
+        collectButtonDescrption.text = Evmevan.Language.Get(dismiss.ButtonText, "Game");
         // Collect Button
         collectButton.onClick.RemoveAllListeners();
         collectButton.onClick.AddListener(Close);
-        collectButton.onClick.AddListener(die.ButtonAction.Invoke);
+        collectButton.onClick.AddListener(dismiss.ButtonAction.Invoke);
 
         // Reward Button
         freeVideoButton.onClick.RemoveAllListeners();
@@ -49,7 +49,7 @@ public class OfflinePopup : SimplePopup
         {
             // Close is added before the reward action, so the popup closes before the action runs.
             freeVideoButton.onClick.AddListener(Close);
-            freeVideoButton.onClick.AddListener(conf.ButtonAction.Invoke);
+            freeVideoButton.onClick.AddListener(confirm.ButtonAction.Invoke);
         }
 
         freeVideoButton.GetComponent<Button>().interactable = isAvailable;

@@ -38,22 +38,22 @@ public class PopupUIWebView : UIWebView {
     public void PopupDidShow()
     {
         // GetWorldCorners fills bottom-left, top-left, top-right, bottom-right in that order.
-        Vector3[] screenCoordinate = new Vector3[4];
-        ((RectTransform)transform).GetWorldCorners(screenCoordinate);
+        Vector3[] worldCorners = new Vector3[4];
+        ((RectTransform)transform).GetWorldCorners(worldCorners);
 
-        Vector2[] screenPosition = new Vector2[4];
+        Vector2[] screenCorners = new Vector2[4];
 
-        for (int i = 0; i < screenCoordinate.Length; i++)
+        for (int i = 0; i < worldCorners.Length; i++)
         {
-            screenPosition[i] = RectTransformUtility.WorldToScreenPoint(Camera.main, screenCoordinate[i]);
+            screenCorners[i] = RectTransformUtility.WorldToScreenPoint(Camera.main, worldCorners[i]);
         }
 
         // Margins are distances from each screen edge. For example, a top-left corner at y=1700 on
         // a 1920-pixel-high camera gives a top margin of 220.
-        SetMargin((int)screenPosition[0].x, // left
-             (int)(Camera.main.pixelRect.height - screenPosition[1].y), // top
-             (int)(Camera.main.pixelRect.width - screenPosition[2].x), // right
-             (int)screenPosition[0].y); // bottom
+        SetMargin((int)screenCorners[0].x, // left
+             (int)(Camera.main.pixelRect.height - screenCorners[1].y), // top
+             (int)(Camera.main.pixelRect.width - screenCorners[2].x), // right
+             (int)screenCorners[0].y); // bottom
     }
 
     public void PopupWillClose()

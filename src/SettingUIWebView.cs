@@ -42,22 +42,22 @@ public class SettingUIWebView : UIWebView {
     /// </summary>
     public void NewsPageOpened()
     {
-        Vector3[] screenCoordinate = new Vector3[4];
-        ((RectTransform)transform).GetWorldCorners(screenCoordinate);
+        Vector3[] worldCorners = new Vector3[4];
+        ((RectTransform)transform).GetWorldCorners(worldCorners);
 
-        Vector2[] screenPosition = new Vector2[4];
+        Vector2[] screenCorners = new Vector2[4];
 
-        for(int i = 0; i < screenCoordinate.Length; i++)
+        for(int i = 0; i < worldCorners.Length; i++)
         {
-            screenPosition[i] = RectTransformUtility.WorldToScreenPoint(Camera.main, screenCoordinate[i]);
+            screenCorners[i] = RectTransformUtility.WorldToScreenPoint(Camera.main, worldCorners[i]);
         }
 
         // Uses corners 0 (bottom-left), 1 (top-left) and 2 (top-right) to measure each margin from
         // its screen edge.
-        SetMargin((int)screenPosition[0].x, // left
-             (int)(Camera.main.pixelRect.height - screenPosition[1].y), // top
-             (int)(Camera.main.pixelRect.width - screenPosition[2].x), // right
-             (int)screenPosition[0].y); // bottom
+        SetMargin((int)screenCorners[0].x, // left
+             (int)(Camera.main.pixelRect.height - screenCorners[1].y), // top
+             (int)(Camera.main.pixelRect.width - screenCorners[2].x), // right
+             (int)screenCorners[0].y); // bottom
 
         ShowEventWebview();
     }
@@ -123,8 +123,8 @@ public class SettingUIWebView : UIWebView {
     /// </summary>
     public TableViewBase ScrollToTop(string path)
     {
-        TableViewBase tableShopEffect = GameObject.Find(path).GetComponent<TableViewBase>();
-        tableShopEffect.TableViewScript.scrollY = 0f;
-        return tableShopEffect;
+        TableViewBase table = GameObject.Find(path).GetComponent<TableViewBase>();
+        table.TableViewScript.scrollY = 0f;
+        return table;
     }
 }

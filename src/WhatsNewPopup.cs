@@ -122,8 +122,8 @@ public class WhatsNewPopup : SimplePopup {
     /// </summary>
     public TableViewBase ScrollToTop(string path)
     {
-        TableViewBase tableShopEffect = GameObject.Find(path).GetComponent<TableViewBase>();
-        tableShopEffect.TableViewScript.scrollY = 0f;
-        return tableShopEffect;
+        TableViewBase table = GameObject.Find(path).GetComponent<TableViewBase>();
+        table.TableViewScript.scrollY = 0f;
+        return table;
     }
 }
