@@ -44,10 +44,10 @@ public class CurrencyAnimation : SceneInstance<CurrencyAnimation>
 
     public void FadeIn(Currency type)
     {
-        // Currency 0 and BlueCoin never get a fade icon.
-        if((int)type != 0 && type != Currency.BlueCoin)
+        // Coin and BlueCoin never get a fade icon.
+        if(type != Currency.Coin && type != Currency.BlueCoin)
         {
-            int currency = (int)type;
+            int index = (int)type;
             // While an icon is still showing, a new gain just resets its timer instead of starting
             // a second coroutine.
             if(iconHoldingTime.ContainsKey(type) && iconHoldingTime[type] > 0)
@@ -56,11 +56,11 @@ public class CurrencyAnimation : SceneInstance<CurrencyAnimation>
             }
             else
             {
-                if(!transitions[currency].gameObject.activeSelf)
+                if(!transitions[index].gameObject.activeSelf)
                 {
-                    transitions[currency].gameObject.SetActive(true);
+                    transitions[index].gameObject.SetActive(true);
                 }
-                transitions[currency].FadeIn();
+                transitions[index].FadeIn();
                 iconHoldingTime[type] = holdingTime;
                 StartCoroutine(WaitingForCollect(type));
             }

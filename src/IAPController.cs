@@ -8,7 +8,7 @@ using System.Linq;
 /// </summary>
 public class IAPController : MonoBehaviour {
 
-    public delegate void IAPCallback(int n, string s, IAPVerifiedProduct product);
+    public delegate void IAPCallback(int code, string content, IAPVerifiedProduct product);
     public static IAPCallback IAPPurchaseCallback;
     
     public Dictionary<string, IAPProduct> IAPProductList;
@@ -172,13 +172,13 @@ public class IAPController : MonoBehaviour {
         }
     }
 
-    void OnRestore(IAPCode _code, string _content, List<IAPVerifiedProduct> _verifiedProduct)
+    void OnRestore(IAPCode _code, string _content, List<IAPVerifiedProduct> _verifiedProducts)
     {
         // Reset every time so a failed restore leaves an empty list, not old results.
         IAPRestoreProductList = new Dictionary<string, IAPVerifiedProduct>();
         if (_code == IAPCode.SUCCESS)
         {
-            IAPRestoreProductList = _verifiedProduct.ToDictionary(x => x.productId, x => x);
+            IAPRestoreProductList = _verifiedProducts.ToDictionary(x => x.productId, x => x);
         }
         else
         {
@@ -186,7 +186,7 @@ public class IAPController : MonoBehaviour {
         }
 
         // The restore result is passed on as a plain success flag.
-        PluginWrapper.Instance.InternalPurchaseRestore(_code == IAPCode.SUCCESS ? true : false);
+        PluginWrapper.Instance.InternalPurchaseRestore(_code == IAPCode.SUCCESS);
     }
 
     /// <summary>

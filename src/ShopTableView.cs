@@ -192,7 +192,7 @@ public class ShopTableView : TableViewBase
         reusableCell = tableView.GetReusableCell(cell.reuseIdentifier) as GameTableViewCell;
         if (reusableCell == null)
         {
-            GameObject go = (GameObject)Instantiate(cell.gameObject);
+            GameObject go = Instantiate(cell.gameObject);
             reusableCell = go.GetComponent<GameTableViewCell>();
         }
 
@@ -214,9 +214,9 @@ public class ShopTableView : TableViewBase
 
         if (BundleController.Instance.BundleInCountdown != null)
         {
-            foreach (KeyValuePair<int, ShopItemData> obj in BundleController.Instance.BundleInCountdown)
+            foreach (KeyValuePair<int, ShopItemData> bundle in BundleController.Instance.BundleInCountdown)
             {
-                InitBundleCell(obj.Key);
+                InitBundleCell(bundle.Key);
             }
         }
 
@@ -238,26 +238,26 @@ public class ShopTableView : TableViewBase
         // Only bundle ids above 22 get a cell; lower ids are ignored.
         if (bundleId > 22)
         {
-            bool add = false;
+            bool alreadyAdded = false;
             // Stops a bundle already in the list from getting a second cell.
-            foreach (BundleCell obj in shopBundleList)
+            foreach (BundleCell cell in shopBundleList)
             {
-                if (obj.BundleId == bundleId)
+                if (cell.BundleId == bundleId)
                 {
-                    add = true;
+                    alreadyAdded = true;
                 }
             }
 
-            if (!add)
+            if (!alreadyAdded)
             {
                 Transform parent = tableViewScript.GetComponent<ScrollRect>().content.transform;
 
-                GameTableViewCell obj = Instantiate(bundleCellPrefab, parent) as GameTableViewCell;
-                (obj as BundleCell).BundleId = bundleId;
+                GameTableViewCell cell = Instantiate(bundleCellPrefab, parent);
+                (cell as BundleCell).BundleId = bundleId;
                 // The bundle id becomes the reuse id so each bundle cell is looked up on its own.
-                obj.customReuseId = bundleId.ToString();
-                obj.gameObject.SetActive(true);
-                shopBundleList.Add(obj);
+                cell.customReuseId = bundleId.ToString();
+                cell.gameObject.SetActive(true);
+                shopBundleList.Add(cell);
             }
         }
     }
@@ -273,18 +273,18 @@ public class ShopTableView : TableViewBase
     {
         // Removal works on a copy because removing from shopBundleList while enumerating it would
         // throw.
-        List<GameTableViewCell> List = new List<GameTableViewCell>();
-        foreach (BundleCell obj in shopBundleList)
+        List<GameTableViewCell> cells = new List<GameTableViewCell>();
+        foreach (BundleCell cell in shopBundleList)
         {
-            List.Add(obj);
+            cells.Add(cell);
         }
         
-        foreach (BundleCell obj in List)
+        foreach (BundleCell cell in cells)
         {
-            if (obj.BundleId == bundleId)
+            if (cell.BundleId == bundleId)
             {
-                shopBundleList.Remove(obj);
-                Destroy(obj.gameObject);
+                shopBundleList.Remove(cell);
+                Destroy(cell.gameObject);
             }
         }
 

@@ -5,7 +5,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
 {
     private bool isGenerate;
 
-    public static readonly Vector2 weakPointCenterPosition = new Vector3(0f, 1.5f);
+    public static readonly Vector2 weakPointCenterPosition = new Vector2(0f, 1.5f);
 
     private Stack<GameObject> usableWeakPointObject = new Stack<GameObject>();
 
@@ -14,8 +14,8 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
     // 焦點位置
     private Vector2[] pointList =
     {
-        new Vector3(0f, 2.46f),
-        new Vector3(0f, 0.88f)
+        new Vector2(0f, 2.46f),
+        new Vector2(0f, 0.88f)
     };
 
     // 焦點半徑
@@ -84,7 +84,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
     {
         // Checked on every timer tick while a normal enemy lives; with at most one active point
         // the chance per tick is the probability.
-        if (isGenerate && Random.Range(0f, 1f) <= GetProbability() && WeakPointCount < 1f)
+        if (isGenerate && Random.Range(0f, 1f) <= GetProbability() && WeakPointCount < 1)
         {
             GenerateWeakPoint();
         }
@@ -95,7 +95,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
     /// </summary>
     public void GenerateWeakPoint()
     {
-        Vector3 pos = GetFoucsPoint();
+        Vector3 pos = GetFocusPoint();
 
         GameObject weakPointObject;
         // Pooled objects are reused; a destroyed one popped as null falls through to a new
@@ -137,7 +137,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
         }
 
         // 取得當前難度
-        int diffculty = DataCenter.Instance.CurrentStage.CurrentRound;
+        int currentRound = DataCenter.Instance.CurrentStage.CurrentRound;
 
         // 公式
         var equation = new System.Func<int, float>(x => 0.25f * (1 - (x / 10) * 0.04f));
@@ -149,7 +149,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
         float lower = 0.8f;
 
         // The relic modifier adds in steps of 0.25 chance, then the result is clamped.
-        return Calculation.Clamp(equation.Invoke(diffculty) + DataCenter.Instance.ArtifactEffect.WeakPointFrequencyModifier * 0.25f, upper, lower);
+        return Calculation.Clamp(equation.Invoke(currentRound) + DataCenter.Instance.ArtifactEffect.WeakPointFrequencyModifier * 0.25f, upper, lower);
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
     public float GetSpeed()
     {
         // 取得當前關卡
-        int diffculty = DataCenter.Instance.CurrentStage.CurrentRound;
+        int currentRound = DataCenter.Instance.CurrentStage.CurrentRound;
 
         // 公式
         var equation = new System.Func<int, float>(x => 1f * (x / 5 * 0.08f));
@@ -170,7 +170,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
         float lower = equation.Invoke(200);
 
         // The speed modifier divides, so a modifier of 1 halves the speed.
-        return Calculation.Clamp(equation.Invoke(diffculty) / (1 + DataCenter.Instance.ArtifactEffect.WeakPointSpeedModifier), upper, lower);
+        return Calculation.Clamp(equation.Invoke(currentRound) / (1 + DataCenter.Instance.ArtifactEffect.WeakPointSpeedModifier), upper, lower);
     }
 
     /// <summary>
@@ -179,7 +179,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
     public float GetDuration()
     {
         // 取得當前關卡
-        int diffculty = DataCenter.Instance.CurrentStage.CurrentRound;
+        int currentRound = DataCenter.Instance.CurrentStage.CurrentRound;
 
         // 公式
         var equation = new System.Func<int, float>(x => 7.5f * (1 - (x / 10) * 0.03f));
@@ -190,7 +190,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
         // 持續時間下限
         float lower = 10;
 
-        return Calculation.Clamp(equation.Invoke(diffculty), upper, lower);
+        return Calculation.Clamp(equation.Invoke(currentRound), upper, lower);
     }
 
     /// <summary>
@@ -199,7 +199,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
     public float GetSize()
     {
         // 取得當前關卡
-        int diffculty = DataCenter.Instance.CurrentStage.CurrentRound;
+        int currentRound = DataCenter.Instance.CurrentStage.CurrentRound;
 
         // 公式
         var equation = new System.Func<int, float>(x => 1f * (1 - (x / 10) * 0.04f));
@@ -210,7 +210,7 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
         // 大小下限
         float lower = 1;
 
-        return Calculation.Clamp(equation.Invoke(diffculty) + DataCenter.Instance.ArtifactEffect.WeakPointAreaModifier * 1f, upper, lower);
+        return Calculation.Clamp(equation.Invoke(currentRound) + DataCenter.Instance.ArtifactEffect.WeakPointAreaModifier * 1f, upper, lower);
     }
 
     /// <summary>
@@ -262,10 +262,10 @@ public class WeakPointGenerator : SceneInstance<WeakPointGenerator>
     /// <summary>
     /// 取得焦點位置
     /// </summary>
-    public Vector3 GetFoucsPoint()
+    public Vector3 GetFocusPoint()
     {
         // Picks one of the two focus circles at random and then a uniform point inside it.
         int pointIndex = Random.Range(0, pointList.Length);
-        return Random.insideUnitCircle * radiusList[pointIndex] + (Vector2)pointList[pointIndex];
+        return Random.insideUnitCircle * radiusList[pointIndex] + pointList[pointIndex];
     }
 }
