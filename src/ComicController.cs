@@ -208,8 +208,7 @@ public class ComicController : MonoBehaviour
         {
             ImageList[index].gameObject.SetActive(true);
             ImageList[index].image.CrossFadeAlpha(1, 0f, false);
-            var comic = ImageList[index];
-            DisplayedImageList.Add(comic);
+            DisplayedImageList.Add(ImageList[index]);
             index++;
         }
     }

@@ -134,7 +134,7 @@ public class FBAppEventHandler : CalviNor.Singleton<FBAppEventHandler>
 	public virtual void LogCompletedTutorialEvent()
 	{
 		var parameters = new Dictionary<string, object>();
-		parameters["fb_success"] = true ? 1 : 0;
+		parameters["fb_success"] = 1;
 
 		LogAppEvent(AppEventName.CompletedTutorial, parameters: parameters);
 	}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Vector3 = UnityEngine.Vector3;
 
 public class HeroData
 {

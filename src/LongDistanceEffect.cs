@@ -69,7 +69,7 @@ public class LongDistanceEffect
 	public virtual void Emit()
 	{
 		pathEffect.transform.position = emitPoint.position;
-		pathEffect.gameObject.SetActive(true);
+		pathEffect.SetActive(true);
 
 		// The flight always lasts 1 second, whatever explosionTime is. The target comes from
 		// Calculation.GetPointFromCircle around (0.2, 1.2), kept at the emitter's depth.
@@ -90,7 +90,7 @@ public class LongDistanceEffect
 		// explosionTime is under the 1-second flight.
 		explosionEffect.transform.position = pathEffect.transform.position;
 		explosionEffect.SetActive(true);
-		pathEffect.gameObject.SetActive(false);
+		pathEffect.SetActive(false);
 
 		if (attackCallback != null)
 		{

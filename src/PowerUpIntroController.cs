@@ -75,8 +75,7 @@ public class PowerUpIntroController : MonoBehaviour
 	{
 		// Random.value lies in [0, 1]. A percentage of 1 plays every intro, and 0.3 plays about
 		// 30% of them.
-		float prob = UnityEngine.Random.value;
-		if (prob > introTriggerPercentage)
+		if (UnityEngine.Random.value > introTriggerPercentage)
 		{
 			return false;
 		}

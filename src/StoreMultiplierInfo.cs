@@ -44,7 +44,7 @@ public class StoreMultiplierInfo : MonoBehaviour
 		valueText.enabled = false;
 
 		// Zero size, so the bar opens from nothing.
-		bar.sizeDelta = new Vector2(0f, 0f);
+		bar.sizeDelta = Vector2.zero;
 
 
 		switch (type)

@@ -29,8 +29,7 @@ public class TopUIEffect : SceneInstance<TopUIEffect>
             go.transform.localScale = Vector3.one;
             go.transform.position = fromPosition;
 
-            PointToPointAnimator animator = go.GetComponent<PointToPointAnimator>();
-            animator.Play(fromPosition, toPosition, 0.8f, PointToPointAnimator.PathType.RandomCurve);
+            go.GetComponent<PointToPointAnimator>().Play(fromPosition, toPosition, 0.8f, PointToPointAnimator.PathType.RandomCurve);
 
             yield return new WaitForSeconds(0.1f);
         }

@@ -4,9 +4,6 @@ using CalviNor;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Hashtable = System.Collections.Hashtable;
-using Vector2 = UnityEngine.Vector2;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// 三位一體
@@ -189,7 +186,7 @@ public class TrinityController : MonoBehaviour
                 if (count > 1)
                 {
                     // 顯示提示光束
-                    GameObject glowIndicator = Instantiate(glowPrefab, parent);
+                    Instantiate(glowPrefab, parent);
 
                     // 顯示音效
                     SoundManager.Instance.Play("Customization_Effect_01", false);
@@ -333,7 +330,7 @@ public class TrinityController : MonoBehaviour
         if (!isInit && position != Vector3.zero && parent != transform)
         {
             // 顯示提示光束
-            GameObject glowIndicator = Instantiate(glowPrefab, parent);
+            Instantiate(glowPrefab, parent);
 
             // 顯示音效
             SoundManager.Instance.Play("Customization_Effect_01", false);

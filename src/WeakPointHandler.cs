@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CalviNor;
 using UnityEngine;
-using Vector3 = UnityEngine.Vector3;
 
 public class WeakPointHandler : MonoBehaviour
 {

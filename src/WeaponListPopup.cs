@@ -106,7 +106,7 @@ public class WeaponListPopup : HeroPopup {
                 weaponListIcon.Id = i;
                 weaponListIcon.Type = "weapon";
 
-                g.transform.localScale = new Vector3(1f, 1f, 1f);
+                g.transform.localScale = Vector3.one;
 
                 weaponListIcon.SetIconImage(sprites.GetSpriteByName(WeaponListHandler.Instance.WeaponKey + weapon.Icon));
                 weaponListIcon.SetLockImage(sprites.GetSpriteByName("icon_hero_lock"));
